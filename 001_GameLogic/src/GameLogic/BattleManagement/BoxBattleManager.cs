@@ -1,0 +1,21 @@
+using Mango;
+using UnityEngine;
+using Mango.XMLParser;
+using GameLogic.BattleServer;
+using GameLogic.BattlePhysical;
+using GameLogic.BattlePhysical.SkillDetector;
+using GameLogic.BattlePhysical.DamageCheck;
+
+namespace GameLogic.BattleManagement
+{
+    /// <summary>
+    /// Adds nothing to the base manager; it exists so boxes get their own battle manager type.
+    /// </summary>
+    public class BoxBattleManager : BattleManagerBase
+    {
+        public BoxBattleManager(EntityBox trap)
+            : base(trap)
+        {
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+namespace GameLogic
+{
+    /// <summary>
+    /// Base for projectile motors. Subclasses set up their flight path in SetOwner.
+    /// </summary>
+    public class MotorBombBase : MonoBehaviour
+    {
+        protected EntityBomb qs;
+
+        public virtual void SetOwner(EntityBomb bomb)
+        {
+            qs = bomb;
+        }
+
+        public virtual void StopMove()
+        {
+        }
+    }
+}

@@ -1,0 +1,284 @@
+using System;
+using System.Collections.Generic;
+using Mango.GameData;
+using UnityEngine;
+using Mango.XMLParser;
+
+namespace Mango.GameData
+{
+    /// <summary>
+    /// One row of the "skill_action" table. Absent columns keep their defaults: 0 for numbers, null
+    /// for collections.
+    /// </summary>
+    public class SkillActionData : GameData<SkillActionData>
+    {
+        public static readonly string fileName = "skill_action";
+        public override void SetData(KeyValuePair<int, Dictionary<string, string>> _item)
+        {
+            this.id = _item.Key;
+
+            Dictionary<string, string> _data = _item.Value;
+            if (_data.ContainsKey("type"))
+            {
+                string data = _data["type"];
+                type = (SkillActionType)System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("act"))
+            {
+                string data = _data["act"];
+                act = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("sfx"))
+            {
+                string data = _data["sfx"];
+                // Parses "k:v,k:v" into an int-to-int map.
+                sfx = Utils.ConvertValueDictionary<int, int>(Utils.ParseMap(data, ':', ','));
+            }
+            if (_data.ContainsKey("removeSfx"))
+            {
+                string data = _data["removeSfx"];
+                removeSfx = Utils.ConvertValueDictionary<int, int>(Utils.ParseMap(data, ':', ','));
+            }
+            if (_data.ContainsKey("actionBeginDuration"))
+            {
+                string data = _data["actionBeginDuration"];
+                actionBeginDuration = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("actionEndDuration"))
+            {
+                string data = _data["actionEndDuration"];
+                actionEndDuration = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("enableStick"))
+            {
+                string data = _data["enableStick"];
+                enableStick = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("charge"))
+            {
+                string data = _data["charge"];
+                charge = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("resetCD"))
+            {
+                string data = _data["resetCD"];
+                resetCD = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("applyRootMotion"))
+            {
+                string data = _data["applyRootMotion"];
+                applyRootMotion = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("removeCollider"))
+            {
+                string data = _data["removeCollider"];
+                removeCollider = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("extraSl"))
+            {
+                string data = _data["extraSl"];
+                extraSl = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("extraSpeed"))
+            {
+                string data = _data["extraSpeed"];
+                extraSpeed = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("extraAccelerate"))
+            {
+                string data = _data["extraAccelerate"];
+                extraAccelerate = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("extraSt"))
+            {
+                string data = _data["extraSt"];
+                extraSt = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("teleportDistance"))
+            {
+                string data = _data["teleportDistance"];
+                teleportDistance = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("hitRecoveryTime"))
+            {
+                string data = _data["hitRecoveryTime"];
+                hitRecoveryTime = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("hitAction"))
+            {
+                string data = _data["hitAction"];
+                hitAction = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("hitFx"))
+            {
+                string data = _data["hitFx"];
+                hitFx = Utils.ConvertValueDictionary<int, int>(Utils.ParseMap(data, ':', ','));
+            }
+            if (_data.ContainsKey("hitExtraSl"))
+            {
+                string data = _data["hitExtraSl"];
+                hitExtraSl = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("hitExtraSpeed"))
+            {
+                string data = _data["hitExtraSpeed"];
+                hitExtraSpeed = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("hitExtraSt"))
+            {
+                string data = _data["hitExtraSt"];
+                hitExtraSt = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("sound"))
+            {
+                string data = _data["sound"];
+                // Parses a comma list of ints, for example "101,102".
+                sound = Utils.ConvertValueList<int>(Utils.ParseList(data, ','));
+            }
+            if (_data.ContainsKey("hitSound"))
+            {
+                string data = _data["hitSound"];
+                hitSound = Utils.ConvertValueList<int>(Utils.ParseList(data, ','));
+            }
+        }
+        #region 属性
+        public SkillActionType type { get; protected set; }
+        public int act { get; protected set; }
+        public Dictionary<int, int> sfx { get; protected set; }
+        public Dictionary<int, int> removeSfx { get; protected set; }
+        public int actionBeginDuration { get; protected set; }
+        public int actionEndDuration { get; protected set; }
+        public int actionTotalDuration 
+        { 
+            get
+            {
+                // Cached on the first read, for example 200 + 300 gives 500. A sum of 0 is
+                // recomputed on every read, and later changes to either part are not seen once the
+                // cache is set.
+                if(_actionTotalDuration == 0)
+                {
+                    _actionTotalDuration = actionBeginDuration + actionEndDuration;
+                }
+                return _actionTotalDuration;
+            }  
+        }
+        int _actionTotalDuration;
+        public int enableStick { get; protected set; }
+        public int charge { get; protected set; }
+        public int resetCD { get; protected set; }
+        public int applyRootMotion { get; protected set; }
+        public int removeCollider { get; protected set; }
+        public int extraSl { get; protected set; }
+        public int extraSpeed { get; protected set; }
+        public int extraAccelerate { get; protected set; }
+        public int extraSt { get; protected set; }
+        public int teleportDistance { get; protected set; }
+        public int hitRecoveryTime { get; protected set; }        
+        public int hitAction { get; protected set; }
+        public Dictionary<int, int> hitFx { get; protected set; }
+        public int hitExtraSl { get; protected set; }
+        public int hitExtraSpeed { get; protected set; }
+        public int hitExtraSt { get; protected set; }
+        public List<int> sound { get; protected set; }
+        public List<int> hitSound { get; protected set; }
+        #endregion
+    }
+
+    /// <summary>
+    /// One row of the "skill_charge" table; each missing column stays 0.
+    /// </summary>
+    public class SkillChargeData : GameData<SkillChargeData>
+    {
+        public static readonly string fileName = "skill_charge";
+        public override void SetData(KeyValuePair<int, Dictionary<string, string>> _item)
+        {
+            this.id = _item.Key;
+
+            Dictionary<string, string> _data = _item.Value;
+            if (_data.ContainsKey("min"))
+            {
+                string data = _data["min"];
+                min = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("max"))
+            {
+                string data = _data["max"];
+                max = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("rangeMin"))
+            {
+                string data = _data["rangeMin"];
+                rangeMin = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("rangeMax"))
+            {
+                string data = _data["rangeMax"];
+                rangeMax = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("rotateSpeed"))
+            {
+                string data = _data["rotateSpeed"];
+                rotateSpeed = System.Convert.ToInt32(data);
+            }
+        }
+        #region 属性
+        public int min { get; protected set; }
+        public int max { get; protected set; }
+        public int rangeMin { get; protected set; }
+        public int rangeMax { get; protected set; }
+        public int rotateSpeed { get; protected set; }
+        #endregion
+    }
+
+    /// <summary>
+    /// One row of the "weapon" table; skills and propList are null when their columns are absent.
+    /// </summary>
+    public class WeaponData : GameData<WeaponData>
+    {
+        public static readonly string fileName = "weapon";
+        public override void SetData(KeyValuePair<int, Dictionary<string, string>> _item)
+        {
+            this.id = _item.Key;
+
+            Dictionary<string, string> _data = _item.Value;
+            if (_data.ContainsKey("equipID"))
+            {
+                string data = _data["equipID"];
+                equipID = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("skills"))
+            {
+                string data = _data["skills"];
+                skills = Utils.ConvertValueList<int>(Utils.ParseList(data, ','));
+            }
+            if (_data.ContainsKey("propList"))
+            {
+                string data = _data["propList"];
+                propList = Utils.ConvertValueList<int>(Utils.ParseList(data, ','));
+            }
+            if (_data.ContainsKey("clientDamageCheck"))
+            {
+                string data = _data["clientDamageCheck"];
+                clientDamageCheck = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("rotateSpeed"))
+            {
+                string data = _data["rotateSpeed"];
+                rotateSpeed = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("auxiliaryLineType"))
+            {
+                string data = _data["auxiliaryLineType"];
+                auxiliaryLineType = System.Convert.ToInt32(data);
+            }
+        }
+        #region 属性
+        public int equipID { get; protected set; }
+        public List<int> skills { get; protected set; }
+        public List<int> propList { get; protected set; }
+        public int clientDamageCheck { get; protected set; }
+        public int rotateSpeed { get; protected set; }
+        public int auxiliaryLineType { get; protected set; }
+        #endregion
+    }
+}
