@@ -1,0 +1,22 @@
+namespace RalvaTix
+{
+    /// <summary>
+    /// 单例, created on first use
+    /// </summary>
+    public class Singleton<T> where T : class, new()
+    {
+        static T instance;
+
+        public static T Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = new T();
+                }
+                return instance;
+            }
+        }
+    }
+}

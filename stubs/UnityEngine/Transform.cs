@@ -1,0 +1,131 @@
+// Stand-in for the Unity engine (not Unity's code): the members the project calls, written from its callers.
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// The hierarchy node of a GameObject.
+    /// </summary>
+    public class Transform : Component, IEnumerable
+    {
+        internal readonly List<Transform> children = new List<Transform>();
+        Transform parentTransform;
+
+        /// <summary>
+        /// The parent, or null for a root object.
+        /// </summary>
+        public Transform parent
+        {
+            get { return parentTransform; }
+            set { SetParent(value); }
+        }
+
+        /// <summary>
+        /// Moves the object under a new parent.
+        /// </summary>
+        public void SetParent(Transform newParent, bool worldPositionStays = true)
+        {
+            bool wasActive = gameObject.activeInHierarchy;
+            if (parentTransform != null)
+            {
+                parentTransform.children.Remove(this);
+            }
+            parentTransform = newParent;
+            if (newParent != null)
+            {
+                newParent.children.Add(this);
+            }
+            if (wasActive != gameObject.activeInHierarchy)
+            {
+                EngineHost.OnHierarchyActiveChanged(gameObject, gameObject.activeInHierarchy);
+            }
+        }
+
+        /// <summary>
+        /// The number of children.
+        /// </summary>
+        public int childCount
+        {
+            get { return children.Count; }
+        }
+
+        /// <summary>
+        /// The child at the index.
+        /// </summary>
+        public Transform GetChild(int index)
+        {
+            return children[index];
+        }
+
+        /// <summary>
+        /// Finds a child by name or by an "a/b" path; inactive children are found too.
+        /// </summary>
+        public Transform Find(string path)
+        {
+            Transform current = this;
+            foreach (string part in path.Split('/'))
+            {
+                current = current.children.FirstOrDefault(c => c.gameObject.name == part);
+                if (current == null)
+                {
+                    return null;
+                }
+            }
+            return current;
+        }
+
+        /// <summary>
+        /// The old name of Find.
+        /// </summary>
+        public Transform FindChild(string path)
+        {
+            return Find(path);
+        }
+
+        /// <summary>
+        /// The object's "a/b/c" path from its root.
+        /// </summary>
+        public string GetPath()
+        {
+            return parentTransform == null ? name : parentTransform.GetPath() + "/" + name;
+        }
+
+        internal T[] CollectInChildren<T>(bool includeInactive)
+        {
+            List<T> found = new List<T>();
+            Collect(found, includeInactive);
+            return found.ToArray();
+        }
+
+        void Collect<T>(List<T> found, bool includeInactive)
+        {
+            if (!includeInactive && !gameObject.activeInHierarchy)
+            {
+                return;
+            }
+            found.AddRange(gameObject.GetComponents<T>());
+            foreach (Transform child in children)
+            {
+                child.Collect(found, includeInactive);
+            }
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return children.ToList().GetEnumerator();
+        }
+    }
+
+    /// <summary>
+    /// The Transform of a UI object.
+    /// </summary>
+    public class RectTransform : Transform
+    {
+        /// <summary>
+        /// The size of the rectangle.
+        /// </summary>
+        public Vector2 sizeDelta { get; set; }
+    }
+}
