@@ -8,7 +8,7 @@ namespace UnityEngine
     /// <summary>
     /// A scene object: a Transform and the components added to it.
     /// </summary>
-    public sealed class GameObject : Object
+    public sealed partial class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
         bool active = true;

@@ -8,7 +8,7 @@ namespace UnityEngine
     /// <summary>
     /// The hierarchy node of a GameObject.
     /// </summary>
-    public class Transform : Component, IEnumerable
+    public partial class Transform : Component, IEnumerable
     {
         internal readonly List<Transform> children = new List<Transform>();
         Transform parentTransform;

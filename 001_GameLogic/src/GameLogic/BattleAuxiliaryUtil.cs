@@ -1,10 +1,7 @@
 using UnityEngine;
 using Mango;
 using System.Collections.Generic;
-using Mango.Timer;
 using System;
-using Mango.Assist;
-using Mango.Utils;
 using Mango.DataStructure;
 
 namespace GameLogic

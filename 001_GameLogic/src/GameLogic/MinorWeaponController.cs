@@ -2,11 +2,8 @@ using System.Collections.Generic;
 using Mango.GameData;
 using UnityEngine;
 using Mango;
-using Mango.Assist;
 using GameLogic.BattleManagement;
 using Mango.DataStructure;
-using Mango.Network;
-using Mango.Utils;
 using LayerMask = Mango.Utils.LayerMask;
 
 namespace GameLogic

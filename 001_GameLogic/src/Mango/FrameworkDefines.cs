@@ -29,6 +29,9 @@ namespace Mango
             public const string GetServerTimeStampReq = "FrameworkEvent.TimeEvent.GetServerTimeStamp";
             public const string GetServerTimeEscapeReq = "FrameworkEvent.TimeEvent.GetServerTimeEscapeReq";
             public const string GetServerTimeZoneReq = "FrameworkEvent.TimeEvent.GetServerTimeZone";
+            public const string GetServerOpenTime = GetServerOpenTimeReq;
+            public const string GetServerTimeStamp = GetServerTimeStampReq;
+            public const string GetServerTimeZone = GetServerTimeZoneReq;
         }
     }
 

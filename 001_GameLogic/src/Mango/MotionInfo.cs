@@ -55,7 +55,7 @@ namespace Mango
 
             // Start runs once per component, so this only skips Init if the flag was already moved
             // past uninitialized.
-            if (_initFlag != InitFlag.uninitialized)
+            if (_initFlag != InitFlag.uninitalized)
             {
                 return;
             }
@@ -192,7 +192,7 @@ namespace Mango
 
         static void InitGUI()
         {
-            if (isGUIInit != InitFlag.uninitialized)
+            if (isGUIInit != InitFlag.uninitalized)
             {
                 return;
             }

@@ -200,7 +200,7 @@ namespace Mango.GameData
                     xmlTextDic.Add(asset.name, asset.text);
                 }
 
-                new Action(() => { this.InitAsynData(typeof(GameDataControler).Assembly, this.FormatXMLDataMethod, progress, asynFinished); }).BeginInvoke(null, null);
+                System.Threading.Tasks.Task.Run(() => { this.InitAsynData(typeof(GameDataControler).Assembly, this.FormatXMLDataMethod, progress, asynFinished); });
             });
         }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Mango.GameData;
 using UnityEngine;
-using Mango.XMLParser;
 
 namespace Mango.GameData
 {

@@ -92,7 +92,7 @@ namespace Mango.Net.RPC
                         asynFinished();
                     }
                 };
-                action.BeginInvoke(null, null);
+                System.Threading.Tasks.Task.Run(action);
             });
         }
 

@@ -1,0 +1,9 @@
+namespace Mango
+{
+    /// <summary>
+    /// 单例, created on first use (the launcher's Singleton holds the instance).
+    /// </summary>
+    public class Singleton<T> : RalvaTix.Singleton<T> where T : class, new()
+    {
+    }
+}
