@@ -31,6 +31,7 @@ namespace UnityEngine
         {
             Time.BeginFrame();
             Input.BeginFrame();
+            UnitySynchronizationContext.ExecuteTasks();
             List<MonoBehaviour> scripts = LiveScripts();
             foreach (MonoBehaviour s in scripts.Where(s => !s.started))
             {

@@ -183,9 +183,8 @@ namespace Mango.GameData
         }
 
         /// <summary>
-        /// The XML text is read on the caller's side, but parsing runs on a thread-pool thread.
-        /// Because of that, progress and asynFinished are called off the Unity main thread and must
-        /// not touch Unity objects directly.
+        /// The XML text is read on the caller's side, but parsing runs on a thread-pool thread (a
+        /// Task); progress and asynFinished are posted back to the calling (main) thread, in order.
         /// </summary>
         public void Init(Action<int, int> progress = null, Action asynFinished = null)
         {
@@ -200,7 +199,8 @@ namespace Mango.GameData
                     xmlTextDic.Add(asset.name, asset.text);
                 }
 
-                System.Threading.Tasks.Task.Run(() => { this.InitAsynData(typeof(GameDataControler).Assembly, this.FormatXMLDataMethod, progress, asynFinished); });
+                var mainThread = System.Threading.SynchronizationContext.Current ?? new System.Threading.SynchronizationContext();
+                System.Threading.Tasks.Task.Run(() => { this.InitAsynData(typeof(GameDataControler).Assembly, this.FormatXMLDataMethod, progress == null ? null : new Action<int, int>((i, n) => mainThread.Post(_ => progress(i, n), null)), () => mainThread.Post(_ => { if (asynFinished != null) asynFinished(); }, null)); });
             });
         }
 

@@ -65,8 +65,8 @@ namespace Mango.Net.RPC
         public byte[] DefMd5 { get; private set; }
 
         /// <summary>
-        /// Parsing runs on a thread-pool thread through BeginInvoke, so asynFinished is called off
-        /// the Unity main thread. The catalogue is complete only once it fires.
+        /// Parsing runs on a thread-pool thread (a Task); asynFinished is posted back to the calling
+        /// (main) thread. The catalogue is complete only once it fires.
         /// </summary>
         public void Init(Action asynFinished = null)
         {
@@ -84,15 +84,8 @@ namespace Mango.Net.RPC
                     }
                     defTextDic.Add(asset.name, asset.text);
                 }
-                Action action = () =>
-                {
-                    InitEntityData();
-                    if(asynFinished != null)
-                    {
-                        asynFinished();
-                    }
-                };
-                System.Threading.Tasks.Task.Run(action);
+                var mainThread = System.Threading.SynchronizationContext.Current ?? new System.Threading.SynchronizationContext();
+                System.Threading.Tasks.Task.Run(() => { InitEntityData(); mainThread.Post(_ => { if (asynFinished != null) asynFinished(); }, null); });
             });
         }
 
