@@ -1,7 +1,6 @@
 using Mango;
 using Mango.GameData;
 using UnityEngine;
-using Mango.GameData.Mogo.GameData;
 using GameLogic.BattleManagement;
 
 namespace GameLogic
