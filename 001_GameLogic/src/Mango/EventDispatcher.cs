@@ -6,7 +6,8 @@ namespace Mango
 {
     /// <summary>
     /// 事件分发: listeners keyed by event name, typed (0 to 3 arguments) or taking the arguments as object[].
-    /// A trigger reaches the typed listeners of its key whose arguments match, and every _Objects listener of the key.
+    /// A trigger reaches the typed listeners of its key whose arguments match (a listener of other types is logged as an
+    /// error), and every _Objects listener of the key.
     /// </summary>
     public static class EventDispatcher
     {
@@ -119,6 +120,10 @@ namespace Mango
                 {
                     Call(eventType, () => handler());
                 }
+                else
+                {
+                    Mismatch(eventType, d);
+                }
             }
             TriggerObjects(eventType, new object[0]);
         }
@@ -134,6 +139,10 @@ namespace Mango
                 if (handler != null)
                 {
                     Call(eventType, () => handler(arg1));
+                }
+                else
+                {
+                    Mismatch(eventType, d);
                 }
             }
             TriggerObjects(eventType, new object[] { arg1 });
@@ -151,6 +160,10 @@ namespace Mango
                 {
                     Call(eventType, () => handler(arg1, arg2));
                 }
+                else
+                {
+                    Mismatch(eventType, d);
+                }
             }
             TriggerObjects(eventType, new object[] { arg1, arg2 });
         }
@@ -166,6 +179,10 @@ namespace Mango
                 if (handler != null)
                 {
                     Call(eventType, () => handler(arg1, arg2, arg3));
+                }
+                else
+                {
+                    Mismatch(eventType, d);
                 }
             }
             TriggerObjects(eventType, new object[] { arg1, arg2, arg3 });
@@ -210,6 +227,12 @@ namespace Mango
                     Call(eventType, () => handler(args));
                 }
             }
+        }
+
+        static void Mismatch(string eventType, Delegate listener)
+        {
+            LoggerHelper.Error(string.Format("event {0}: a listener takes ({1}), not the arguments triggered", eventType,
+                string.Join(", ", Array.ConvertAll(listener.Method.GetParameters(), p => p.ParameterType.Name))));
         }
 
         static void Add(string eventType, Delegate handler)
