@@ -23,11 +23,13 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Moves the object under a new parent.
+        /// Moves the object under a new parent, keeping its world position and rotation unless told not to.
         /// </summary>
         public void SetParent(Transform newParent, bool worldPositionStays = true)
         {
             bool wasActive = gameObject.activeInHierarchy;
+            Vector3 worldPosition = position;
+            Quaternion worldRotation = rotation;
             if (parentTransform != null)
             {
                 parentTransform.children.Remove(this);
@@ -36,6 +38,11 @@ namespace UnityEngine
             if (newParent != null)
             {
                 newParent.children.Add(this);
+            }
+            if (worldPositionStays)
+            {
+                position = worldPosition;
+                rotation = worldRotation;
             }
             if (wasActive != gameObject.activeInHierarchy)
             {
