@@ -34,6 +34,17 @@ namespace LuaInterface
             : base(message)
         {
         }
+
+        internal LuaScriptException(string message, bool fromLua)
+            : base(message)
+        {
+            this.fromLua = fromLua;
+        }
+
+        /// <summary>
+        /// Whether Lua raised it (a failed call into Lua), rather than C# code.
+        /// </summary>
+        internal readonly bool fromLua;
     }
 
     /// <summary>

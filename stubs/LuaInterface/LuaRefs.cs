@@ -105,7 +105,7 @@ namespace LuaInterface
             {
                 string message = lua.ToString(-1, false) ?? status.ToString();
                 lua.SetTop(oldTop);
-                throw new LuaScriptException(message);
+                throw new LuaScriptException(message, true);
             }
         }
 

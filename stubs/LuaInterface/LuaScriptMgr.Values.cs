@@ -69,19 +69,19 @@ public partial class LuaScriptMgr
     }
 
     /// <summary>
-    /// Pushes a number.
+    /// Pushes a number (an integral one as a Lua integer).
     /// </summary>
     public static void Push(IntPtr L, float n)
     {
-        Lua.FromIntPtr(L).PushNumber(n);
+        ObjectTranslator.PushNumber(Lua.FromIntPtr(L), n);
     }
 
     /// <summary>
-    /// Pushes a number.
+    /// Pushes a number (an integral one as a Lua integer).
     /// </summary>
     public static void Push(IntPtr L, double n)
     {
-        Lua.FromIntPtr(L).PushNumber(n);
+        ObjectTranslator.PushNumber(Lua.FromIntPtr(L), n);
     }
 
     /// <summary>

@@ -125,7 +125,7 @@ public partial class LuaScriptMgr
         {
             string message = state.ToString(-1, false);
             state.SetTop(oldTop);
-            throw new LuaScriptException(message);
+            throw new LuaScriptException(message, true);
         }
         object[] results = new object[state.GetTop() - oldTop - 1];
         for (int i = 0; i < results.Length; i++)
