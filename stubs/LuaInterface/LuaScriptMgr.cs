@@ -195,8 +195,8 @@ public partial class LuaScriptMgr
     {
         if (!translator.isDestroyed)
         {
-            translator.Destroy();
             translator.lua.Close();
+            translator.Destroy();
         }
         lua = null;
     }
