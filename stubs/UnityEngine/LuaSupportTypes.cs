@@ -7,8 +7,17 @@ namespace UnityEngine
     /// </summary>
     public struct Vector3
     {
+        /// <summary>
+        /// X component.
+        /// </summary>
         public float x;
+        /// <summary>
+        /// Y component.
+        /// </summary>
         public float y;
+        /// <summary>
+        /// Z component.
+        /// </summary>
         public float z;
 
         /// <summary>
@@ -27,9 +36,21 @@ namespace UnityEngine
     /// </summary>
     public struct Color
     {
+        /// <summary>
+        /// Red, 0 to 1.
+        /// </summary>
         public float r;
+        /// <summary>
+        /// Green, 0 to 1.
+        /// </summary>
         public float g;
+        /// <summary>
+        /// Blue, 0 to 1.
+        /// </summary>
         public float b;
+        /// <summary>
+        /// Alpha, 0 to 1.
+        /// </summary>
         public float a;
 
         /// <summary>
