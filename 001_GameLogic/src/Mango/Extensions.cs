@@ -19,11 +19,16 @@ namespace Mango
         }
 
         /// <summary>
-        /// Null or without items (lists, arrays, dictionaries, queues).
+        /// Null or without items (lists, arrays, dictionaries, queues, sets).
         /// </summary>
-        public static bool IsNullOrEmpty(this ICollection collection)
+        public static bool IsNullOrEmpty(this IEnumerable collection)
         {
-            return collection == null || collection.Count == 0;
+            if (collection == null)
+            {
+                return true;
+            }
+            ICollection counted = collection as ICollection;
+            return counted != null ? counted.Count == 0 : !collection.GetEnumerator().MoveNext();
         }
 
         /// <summary>
