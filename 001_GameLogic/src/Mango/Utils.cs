@@ -85,12 +85,12 @@ namespace Mango
         /// <summary>
         /// "k1:v1,k2:v2" to a dictionary of strings; items without the key separator are skipped.
         /// </summary>
-        public static Dictionary<string, string> ParseMap(string value, char keyValueSpriter = ':', char itemSpriter = ',')
+        public static Dictionary<string, string> ParseMap(string value, char keyValueSeparator = ':', char itemSeparator = ',')
         {
             Dictionary<string, string> map = new Dictionary<string, string>();
-            foreach (string item in ParseList(value, itemSpriter))
+            foreach (string item in ParseList(value, itemSeparator))
             {
-                int index = item.IndexOf(keyValueSpriter);
+                int index = item.IndexOf(keyValueSeparator);
                 if (index > 0)
                 {
                     map[item.Substring(0, index).Trim()] = item.Substring(index + 1).Trim();
@@ -102,14 +102,14 @@ namespace Mango
         /// <summary>
         /// "a,b,c" to a list of trimmed strings; empty items are skipped.
         /// </summary>
-        public static List<string> ParseList(string value, char listSpriter = ',')
+        public static List<string> ParseList(string value, char separator = ',')
         {
             List<string> list = new List<string>();
             if (string.IsNullOrEmpty(value))
             {
                 return list;
             }
-            foreach (string item in value.Split(listSpriter))
+            foreach (string item in value.Split(separator))
             {
                 string s = item.Trim();
                 if (s.Length > 0)
@@ -144,17 +144,17 @@ namespace Mango
         /// <summary>
         /// The items joined by the separator.
         /// </summary>
-        public static string PackArray<T>(T[] array, char listSpriter = ',')
+        public static string PackArray<T>(T[] array, char separator = ',')
         {
-            return array == null ? string.Empty : string.Join(listSpriter.ToString(), array);
+            return array == null ? string.Empty : string.Join(separator.ToString(), array);
         }
 
         /// <summary>
         /// The items joined by the separator.
         /// </summary>
-        public static string PackList<T>(List<T> list, char listSpriter = ',')
+        public static string PackList<T>(List<T> list, char separator = ',')
         {
-            return list == null ? string.Empty : string.Join(listSpriter.ToString(), list);
+            return list == null ? string.Empty : string.Join(separator.ToString(), list);
         }
 
         #endregion
