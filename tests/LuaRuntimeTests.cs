@@ -34,8 +34,6 @@ public class LuaRuntimeTests
         UnityEngine.Application.persistentDataPath = persistent;
         LuaScriptMgr mgr = new LuaScriptMgr();
         mgr.Start();
-        NoticeXmlWrap.Register(mgr.lua.L);
-        Kvp_Int_IntWrap.Register(mgr.lua.L);
         return mgr;
     }
 

@@ -4,7 +4,6 @@
 using System;
 using System.Collections;
 using System.IO;
-using System.Reflection;
 using KeraLua;
 using LuaInterface;
 using LuaFunction = LuaInterface.LuaFunction;
@@ -90,16 +89,11 @@ public partial class LuaScriptMgr
     }
 
     /// <summary>
-    /// Registers the wraps: calls the project's LuaBinder.Bind(IntPtr) when the assembly has one.
+    /// Registers the wraps through the project's LuaBinder.
     /// </summary>
     public void Start()
     {
-        Type binder = typeof(LuaScriptMgr).Assembly.GetType("LuaBinder");
-        MethodInfo bind = binder == null ? null : binder.GetMethod("Bind", BindingFlags.Public | BindingFlags.Static, null, new[] { typeof(IntPtr) }, null);
-        if (bind != null)
-        {
-            bind.Invoke(null, new object[] { translator.lua.Handle });
-        }
+        LuaBinder.Bind(translator.lua.Handle);
     }
 
     /// <summary>

@@ -1,0 +1,28 @@
+using System;
+
+/// <summary>
+/// Registers the wraps with Lua, each base type before the types derived from it.
+/// </summary>
+public static class LuaBinder
+{
+    /// <summary>
+    /// Bind
+    /// </summary>
+    public static void Bind(IntPtr L)
+    {
+        GameLogic_LogicEvent_LoginEventWrap.Register(L);
+        GameLogic_LogicEvent_PingEventWrap.Register(L);
+        GameLogic_LogicEvent_PropertyEventWrap.Register(L);
+        GameLogic_LogicEvent_SceneEventWrap.Register(L);
+        GameLogic_LogicEvent_SettingEventWrap.Register(L);
+        GameLogic_LuaActionWrap.Register(L);
+        Kvp_Int_IntWrap.Register(L);
+        Mango_GameData_VocationWrap.Register(L);
+        Mango_LoggerHelperWrap.Register(L);
+        Mango_LuaTableWrap.Register(L);
+        Mango_MangoTimeWrap.Register(L);
+        Mango_Net_RPC_PlutoEventsWrap.Register(L);
+        Mango_SystemDefineWrap.Register(L);
+        NoticeXmlWrap.Register(L);
+    }
+}
