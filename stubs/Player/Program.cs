@@ -7,6 +7,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
@@ -22,7 +23,7 @@ namespace Player
         static readonly Dictionary<Text, string> shownTexts = new Dictionary<Text, string>();
 
         /// <summary>
-        /// Usage: Player [--persistent DIR]
+        /// Usage: Player [--persistent DIR] [--lua FILE]; the Lua file runs once the game has launched.
         /// </summary>
         public static int Main(string[] args)
         {
@@ -32,6 +33,8 @@ namespace Player
                 Application.persistentDataPath = Path.GetFullPath(args[persistentArg + 1]);
             }
             Directory.CreateDirectory(Application.persistentDataPath);
+            int luaArg = Array.IndexOf(args, "--lua");
+            string luaFile = luaArg >= 0 && luaArg + 1 < args.Length ? Path.GetFullPath(args[luaArg + 1]) : null;
 
             // The editor has the game's assembly loaded; a published player gets it from the launcher's cache.
             SystemDefine.Init();
@@ -40,7 +43,8 @@ namespace Player
                 Assembly.Load(new AssemblyName("Assembly-CSharp"));
             }
 
-            BuildStartScene().AddComponent<UpdateModule>();
+            GameObject launcher = BuildStartScene();
+            launcher.AddComponent<UpdateModule>();
 
             ConcurrentQueue<string> typed = new ConcurrentQueue<string>();
             Thread reader = new Thread(() =>
@@ -64,6 +68,10 @@ namespace Player
                     HandleLine(line);
                 }
                 EngineHost.RunFrame();
+                if (luaFile != null && RunLuaFile(launcher, luaFile))
+                {
+                    luaFile = null;
+                }
                 PrintTexts(Console.Out);
                 int frameMs = 1000 / Math.Max(1, Application.targetFrameRate);
                 int rest = frameMs - (int)frameClock.ElapsedMilliseconds;
@@ -72,7 +80,26 @@ namespace Player
                     Thread.Sleep(rest);
                 }
             }
+            EngineHost.Shutdown();
             return 0;
+        }
+
+        /// <summary>
+        /// Once the game's LaunchSystem has started, runs the file through the game's own Lua state, standing in
+        /// for the game's Lua UI. The game may have been loaded from the launcher's cache, so its types are reached
+        /// through the component's assembly.
+        /// </summary>
+        static bool RunLuaFile(GameObject launcher, string luaFile)
+        {
+            Component launchSystem = launcher.GetComponents<Component>().FirstOrDefault(c => c.GetType().FullName == "GameLogic.LaunchSystem");
+            if (launchSystem == null || Time.frameCount < 2)
+            {
+                return false;
+            }
+            Type luaSystem = launchSystem.GetType().Assembly.GetType("GameLogic.LuaSystem");
+            object instance = luaSystem.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy).GetValue(null);
+            luaSystem.GetMethod("CallMethod").Invoke(instance, new object[] { "_G", "dofile", new object[] { luaFile } });
+            return true;
         }
 
         /// <summary>

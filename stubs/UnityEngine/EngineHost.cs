@@ -71,6 +71,24 @@ namespace UnityEngine
             pendingDestroy.Clear();
         }
 
+        /// <summary>
+        /// Ends the player: OnApplicationQuit on every live script, then every object is destroyed.
+        /// </summary>
+        public static void Shutdown()
+        {
+            foreach (MonoBehaviour s in LiveScripts())
+            {
+                Invoke(s, "OnApplicationQuit");
+            }
+            foreach (GameObject go in allObjects.ToArray())
+            {
+                if (go.transform.parent == null)
+                {
+                    go.DestroyNow();
+                }
+            }
+        }
+
         static List<MonoBehaviour> LiveScripts()
         {
             return allObjects.ToArray().Where(go => go.activeInHierarchy)
