@@ -201,6 +201,8 @@ namespace UnityEngine
                     return c.isDone || c.owner.isDestroyed;
                 case WWW www:
                     return www.isDone;
+                case AsyncOperation op:
+                    return op.isDone;
                 case WaitForSeconds w:
                     return Time.time >= w.until;
                 case CustomYieldInstruction custom:

@@ -12,6 +12,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         bool active = true;
+        internal bool keptOnLoad;
 
         /// <summary>
         /// Creates an active root object; a RectTransform among the types replaces its Transform.

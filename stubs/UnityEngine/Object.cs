@@ -8,7 +8,7 @@ namespace UnityEngine
     /// <summary>
     /// Base of every engine object. A destroyed object compares equal to null, as in the engine.
     /// </summary>
-    public class Object
+    public partial class Object
     {
         internal bool isDestroyed;
 
@@ -56,10 +56,15 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Keeps the object when a scene is unloaded (the stand-in never unloads a scene's objects).
+        /// Keeps the object when a scene is unloaded (only objects made by a scene load are unloaded).
         /// </summary>
         public static void DontDestroyOnLoad(Object target)
         {
+            GameObject go = target is Component c ? c.gameObject : target as GameObject;
+            if (go != null)
+            {
+                go.keptOnLoad = true;
+            }
         }
 
         /// <summary>

@@ -21,7 +21,16 @@ namespace UnityEngine
         public WWW(string url)
         {
             this.url = url;
-            Task.Run(() => Fetch(url));
+            Task.Run(() => Fetch(url, null));
+        }
+
+        /// <summary>
+        /// A POST of the data to an http:// URL.
+        /// </summary>
+        public WWW(string url, byte[] postData)
+        {
+            this.url = url;
+            Task.Run(() => Fetch(url, postData));
         }
 
         public string url { get; private set; }
@@ -61,7 +70,7 @@ namespace UnityEngine
             }
         }
 
-        async Task Fetch(string address)
+        async Task Fetch(string address, byte[] postData)
         {
             try
             {
@@ -72,7 +81,12 @@ namespace UnityEngine
                 }
                 else if (uri.Scheme == "http" || uri.Scheme == "https")
                 {
-                    using (HttpResponseMessage response = await client.GetAsync(uri, HttpCompletionOption.ResponseHeadersRead))
+                    HttpRequestMessage request = new HttpRequestMessage(postData != null ? HttpMethod.Post : HttpMethod.Get, uri);
+                    if (postData != null)
+                    {
+                        request.Content = new ByteArrayContent(postData);
+                    }
+                    using (HttpResponseMessage response = await client.SendAsync(request, HttpCompletionOption.ResponseHeadersRead))
                     {
                         if (!response.IsSuccessStatusCode)
                         {

@@ -6,6 +6,114 @@ using UnityEngine;
 namespace Mango.GameData
 {
     /// <summary>
+    /// One row of the "skill" table; absent columns keep their defaults.
+    /// </summary>
+    public class SkillData : GameData<SkillData>
+    {
+        public static readonly string fileName = "skill";
+        public override void SetData(KeyValuePair<int, Dictionary<string, string>> _item)
+        {
+            this.id = _item.Key;
+
+            Dictionary<string, string> _data = _item.Value;
+            string data;
+            if (_data.TryGetValue("useAction", out data)) useAction = System.Convert.ToInt32(data);
+            if (_data.TryGetValue("victimAction", out data)) victimAction = System.Convert.ToInt32(data);
+            if (_data.TryGetValue("actionDuration", out data)) actionDuration = System.Convert.ToInt32(data);
+            if (_data.TryGetValue("canMove", out data)) canMove = System.Convert.ToInt32(data);
+            if (_data.TryGetValue("cdClient", out data)) cdClient = System.Convert.ToInt32(data);
+            if (_data.TryGetValue("common", out data)) common = System.Convert.ToInt32(data);
+            if (_data.TryGetValue("chargeID", out data)) chargeID = System.Convert.ToInt32(data);
+            if (_data.TryGetValue("timingID", out data)) timingID = System.Convert.ToInt32(data);
+            if (_data.TryGetValue("autoRotate", out data)) autoRotate = Utils.ConvertValueList<int>(Utils.ParseList(data, ','));
+            if (_data.TryGetValue("distance", out data)) distance = System.Convert.ToInt32(data);
+            if (_data.TryGetValue("effectiveRadius", out data)) effectiveRadius = System.Convert.ToSingle(data, System.Globalization.CultureInfo.InvariantCulture);
+            if (_data.TryGetValue("arrowFx", out data)) arrowFx = data;
+            if (_data.TryGetValue("effectiveRangeFx", out data)) effectiveRangeFx = data;
+            if (_data.TryGetValue("effectiveRangeFxCanMove", out data)) effectiveRangeFxCanMove = System.Convert.ToInt32(data);
+            if (_data.TryGetValue("sfx", out data)) sfx = Utils.ConvertValueDictionary<int, int>(Utils.ParseMap(data, ':', ','));
+            if (_data.TryGetValue("sound", out data)) sound = Utils.ConvertValueList<int>(Utils.ParseList(data, ','));
+            if (_data.TryGetValue("nextSkill", out data)) nextSkill = System.Convert.ToInt32(data);
+            if (_data.TryGetValue("comboTimes", out data)) comboTimes = Utils.ConvertValueList<int>(Utils.ParseList(data, ','));
+        }
+
+        #region 属性
+        /// <summary>
+        /// The action the caster plays.
+        /// </summary>
+        public int useAction { get; protected set; }
+        /// <summary>
+        /// The hit action of the target.
+        /// </summary>
+        public int victimAction { get; protected set; }
+        /// <summary>
+        /// How long the caster is held by the skill, in ms.
+        /// </summary>
+        public int actionDuration { get; protected set; }
+        /// <summary>
+        /// 0: the caster can not move while the skill runs.
+        /// </summary>
+        public int canMove { get; protected set; }
+        /// <summary>
+        /// Cooldown in ms.
+        /// </summary>
+        public int cdClient { get; protected set; }
+        /// <summary>
+        /// Common cooldown in ms.
+        /// </summary>
+        public int common { get; protected set; }
+        /// <summary>
+        /// The skill_charge row.
+        /// </summary>
+        public int chargeID { get; protected set; }
+        /// <summary>
+        /// The skill_charge row of a timed charge.
+        /// </summary>
+        public int timingID { get; protected set; }
+        /// <summary>
+        /// [angle ×100, target layers] of the auto aim.
+        /// </summary>
+        public List<int> autoRotate { get; protected set; }
+        /// <summary>
+        /// Reach, in world units.
+        /// </summary>
+        public int distance { get; protected set; }
+        /// <summary>
+        /// Radius of the hit area.
+        /// </summary>
+        public float effectiveRadius { get; protected set; }
+        /// <summary>
+        /// Prefab of the aim arrow.
+        /// </summary>
+        public string arrowFx { get; protected set; }
+        /// <summary>
+        /// Prefab of the hit area marker.
+        /// </summary>
+        public string effectiveRangeFx { get; protected set; }
+        /// <summary>
+        /// 1: the hit area marker moves with the bomb.
+        /// </summary>
+        public int effectiveRangeFxCanMove { get; protected set; }
+        /// <summary>
+        /// fx id → delay in ms.
+        /// </summary>
+        public Dictionary<int, int> sfx { get; protected set; }
+        /// <summary>
+        /// Sounds, one picked at random.
+        /// </summary>
+        public List<int> sound { get; protected set; }
+        /// <summary>
+        /// The next skill of a combo, 0 for none.
+        /// </summary>
+        public int nextSkill { get; protected set; }
+        /// <summary>
+        /// [cooldown, combo window] in ms.
+        /// </summary>
+        public List<int> comboTimes { get; protected set; }
+        #endregion
+    }
+
+    /// <summary>
     /// One row of the "skill_action" table. Absent columns keep their defaults: 0 for numbers, null
     /// for collections.
     /// </summary>

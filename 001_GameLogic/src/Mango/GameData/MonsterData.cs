@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Mango.GameData
+{
+    /// <summary>
+    /// One row of the "monster" table.
+    /// </summary>
+    public class MonsterData : GameData<MonsterData>
+    {
+        public static readonly string fileName = "monster";
+        public override void SetData(KeyValuePair<int, Dictionary<string, string>> _item)
+        {
+            this.id = _item.Key;
+
+            Dictionary<string, string> _data = _item.Value;
+            string data;
+            if (_data.TryGetValue("model", out data)) model = System.Convert.ToInt32(data);
+        }
+
+        #region 属性
+        /// <summary>
+        /// The model row.
+        /// </summary>
+        public int model { get; protected set; }
+        #endregion
+    }
+}

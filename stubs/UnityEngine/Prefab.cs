@@ -1,0 +1,187 @@
+// Stand-in for the Unity engine (not Unity's code): placeholder prefabs and Object.Instantiate.
+// A prefab is a text file "<name>.prefab" under Resources listing the objects the code looks up by name, one a line,
+// indented two spaces per level below the root, each optionally followed by " : " and the type names of its
+// components (full or short names, comma separated). Lines starting with '#' are comments; a leading '!' marks an
+// inactive object. Example:
+//   Hero : GameLogic.ActorAvatar
+//     Bip001
+//       slot_billboard
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// Builds the template object of a placeholder prefab.
+    /// </summary>
+    internal static class Prefab
+    {
+        static readonly Dictionary<string, Type> typeCache = new Dictionary<string, Type>();
+
+        /// <summary>
+        /// The prefab's objects, kept out of the scene (not updated nor found) until instantiated.
+        /// </summary>
+        internal static GameObject Parse(string name, string text)
+        {
+            GameObject root = null;
+            List<Transform> path = new List<Transform>();
+            foreach (string raw in text.Replace("\r", string.Empty).Split('\n'))
+            {
+                string line = raw.TrimEnd();
+                if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#"))
+                {
+                    continue;
+                }
+                int depth = (line.Length - line.TrimStart().Length) / 2;
+                string[] parts = line.Trim().Split(new[] { " : " }, 2, StringSplitOptions.None);
+                bool inactive = parts[0].StartsWith("!");
+                GameObject go = new GameObject(root == null ? name : parts[0].TrimStart('!'));
+                EngineHost.allObjects.Remove(go);
+                go.SetActive(false);
+                if (root == null)
+                {
+                    root = go;
+                }
+                else
+                {
+                    depth = Math.Max(1, Math.Min(depth, path.Count));
+                    go.transform.SetParent(path[depth - 1], false);
+                    go.SetActive(!inactive);
+                }
+                path.RemoveRange(Math.Min(depth, path.Count), path.Count - Math.Min(depth, path.Count));
+                path.Add(go.transform);
+                if (parts.Length > 1)
+                {
+                    foreach (string typeName in parts[1].Split(',').Select(s => s.Trim()).Where(s => s.Length > 0))
+                    {
+                        Type type = FindType(typeName);
+                        if (type == null)
+                        {
+                            Debug.LogWarning("prefab " + name + ": no component type " + typeName);
+                            continue;
+                        }
+                        go.AddComponent(type);
+                    }
+                }
+            }
+            return root;
+        }
+
+        static Type FindType(string typeName)
+        {
+            Type type;
+            if (!typeCache.TryGetValue(typeName, out type))
+            {
+                IEnumerable<Type> types = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a =>
+                {
+                    try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); }
+                }).Where(t => typeof(Component).IsAssignableFrom(t));
+                type = types.FirstOrDefault(t => t.FullName == typeName) ?? types.FirstOrDefault(t => t.Name == typeName);
+                typeCache[typeName] = type;
+            }
+            return type;
+        }
+    }
+
+    public partial class Object
+    {
+        static int nextInstanceId;
+        int instanceId;
+
+        /// <summary>
+        /// A number unique to this object.
+        /// </summary>
+        public int GetInstanceID()
+        {
+            if (instanceId == 0)
+            {
+                instanceId = ++nextInstanceId;
+            }
+            return instanceId;
+        }
+
+        /// <summary>
+        /// A copy of a GameObject (its hierarchy, components and their fields; references inside the copied hierarchy
+        /// point to the copy; serialized fields only) or of a component's GameObject, made active in the scene.
+        /// </summary>
+        public static T Instantiate<T>(T original) where T : Object
+        {
+            Component component = original as Component;
+            GameObject source = component != null ? component.gameObject : original as GameObject;
+            if (source == null)
+            {
+                return original;
+            }
+            Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+            GameObject copy = CopyHierarchy(source, null, map);
+            foreach (KeyValuePair<Object, Object> pair in map.Where(p => p.Key is Component && !(p.Key is Transform)).ToArray())
+            {
+                CopyFields(pair.Key, pair.Value, map);
+            }
+            copy.name = source.name + "(Clone)";
+            copy.SetActive(true);
+            return (T)map[original];
+        }
+
+        /// <summary>
+        /// A copy of the object, as Instantiate&lt;T&gt;.
+        /// </summary>
+        public static Object Instantiate(Object original)
+        {
+            return Instantiate<Object>(original);
+        }
+
+        static GameObject CopyHierarchy(GameObject source, Transform parent, Dictionary<Object, Object> map)
+        {
+            GameObject go = new GameObject(source.name);
+            go.SetActive(false);
+            map[source] = go;
+            map[source.transform] = go.transform;
+            if (parent != null)
+            {
+                go.transform.SetParent(parent, false);
+            }
+            go.transform.localPosition = source.transform.localPosition;
+            go.transform.localRotation = source.transform.localRotation;
+            go.transform.localScale = source.transform.localScale;
+            foreach (Component c in source.components.Where(c => !(c is Transform) && !c.isDestroyed))
+            {
+                map[c] = go.AddComponent(c.GetType());
+            }
+            foreach (Transform child in source.transform.children)
+            {
+                CopyHierarchy(child.gameObject, go.transform, map);
+            }
+            if (parent != null)
+            {
+                go.SetActive(source.activeSelf);
+            }
+            return go;
+        }
+
+        static void CopyFields(Object from, Object to, Dictionary<Object, Object> map)
+        {
+            for (Type t = from.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    // As the engine: only serialized fields (public or [SerializeField]) of plain values and objects.
+                    bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), false);
+                    if (!serialized || f.IsInitOnly || !(f.FieldType.IsValueType || f.FieldType == typeof(string) || typeof(Object).IsAssignableFrom(f.FieldType)))
+                    {
+                        continue;
+                    }
+                    object value = f.GetValue(from);
+                    Object mapped;
+                    if (value is Object o && map.TryGetValue(o, out mapped))
+                    {
+                        value = mapped;
+                    }
+                    f.SetValue(to, value);
+                }
+            }
+        }
+    }
+}
