@@ -7,15 +7,17 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         /// <summary>
-        /// The enabled camera on an active object tagged "MainCamera", else the first enabled camera; null if none.
+        /// The enabled camera on an active object tagged "MainCamera", else named "Main Camera" (a placeholder scene's), else the first enabled camera; null if none.
         /// </summary>
         public static Camera main
         {
             get
             {
                 Camera[] cameras = FindObjectsOfType<Camera>();
-                Camera named = System.Array.Find(cameras, c => c.enabled && c.gameObject.activeInHierarchy && c.gameObject.CompareTag("MainCamera"));
-                return named ?? System.Array.Find(cameras, c => c.enabled && c.gameObject.activeInHierarchy);
+                System.Predicate<Camera> live = c => c.enabled && c.gameObject.activeInHierarchy;
+                return System.Array.Find(cameras, c => live(c) && c.gameObject.CompareTag("MainCamera"))
+                    ?? System.Array.Find(cameras, c => live(c) && c.name == "Main Camera")
+                    ?? System.Array.Find(cameras, live);
             }
         }
     }

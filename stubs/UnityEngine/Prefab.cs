@@ -37,7 +37,9 @@ namespace UnityEngine
                 int depth = (line.Length - line.TrimStart().Length) / 2;
                 string[] parts = line.Trim().Split(new[] { " : " }, 2, StringSplitOptions.None);
                 bool inactive = parts[0].StartsWith("!");
-                GameObject go = new GameObject(root == null ? name : parts[0].TrimStart('!'));
+                List<string> typeNames = parts.Length > 1 ? parts[1].Split(',').Select(t => t.Trim()).Where(t => t.Length > 0).ToList() : new List<string>();
+                bool isRect = typeNames.Remove("RectTransform");
+                GameObject go = new GameObject(root == null ? name : parts[0].TrimStart('!'), isRect ? new[] { typeof(RectTransform) } : new Type[0]);
                 EngineHost.allObjects.Remove(go);
                 go.SetActive(false);
                 if (root == null)
@@ -52,18 +54,15 @@ namespace UnityEngine
                 }
                 path.RemoveRange(Math.Min(depth, path.Count), path.Count - Math.Min(depth, path.Count));
                 path.Add(go.transform);
-                if (parts.Length > 1)
+                foreach (string typeName in typeNames)
                 {
-                    foreach (string typeName in parts[1].Split(',').Select(s => s.Trim()).Where(s => s.Length > 0))
+                    Type type = FindType(typeName);
+                    if (type == null)
                     {
-                        Type type = FindType(typeName);
-                        if (type == null)
-                        {
-                            Debug.LogWarning("prefab " + name + ": no component type " + typeName);
-                            continue;
-                        }
-                        go.AddComponent(type);
+                        Debug.LogWarning("prefab " + name + ": no component type " + typeName);
+                        continue;
                     }
+                    go.AddComponent(type);
                 }
             }
             return root;
@@ -135,8 +134,13 @@ namespace UnityEngine
 
         static GameObject CopyHierarchy(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
-            GameObject go = new GameObject(source.name);
+            RectTransform rect = source.transform as RectTransform;
+            GameObject go = new GameObject(source.name, rect != null ? new[] { typeof(RectTransform) } : new Type[0]);
             go.SetActive(false);
+            if (rect != null)
+            {
+                ((RectTransform)go.transform).sizeDelta = rect.sizeDelta;
+            }
             map[source] = go;
             map[source.transform] = go.transform;
             if (parent != null)

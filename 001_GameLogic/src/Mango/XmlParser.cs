@@ -28,19 +28,23 @@ namespace Mango
                 XmlElement xmlRoot = doc.GetElementsByTagName("root").Item(0) as XmlElement;
                 foreach (XmlNode refChild in xmlRoot.ChildNodes)
                 {
-                    // A comment or text node directly under root makes element null, and the next
-                    // line then throws. That failure also lands in the catch and fails the whole
-                    // table.
+                    // Comments and text between rows or fields are skipped.
                     XmlElement element = refChild as XmlElement;
-                    if (element.ChildNodes == null || element.ChildNodes.Count == 0)
+                    if (element == null || element.ChildNodes == null || element.ChildNodes.Count == 0)
                         continue;
 
-                    XmlElement firstElement = element.ChildNodes[0] as XmlElement;
+                    List<XmlElement> fields = new List<XmlElement>();
+                    foreach (XmlNode node in element.ChildNodes)
+                    {
+                        if (node is XmlElement)
+                            fields.Add((XmlElement)node);
+                    }
+                    XmlElement firstElement = fields.Count > 0 ? fields[0] : null;
                     // Rows whose first field is not named with a leading "id" are logged and
                     // skipped; they do not abort the table.
-                    if (!firstElement.Name.StartsWith("id"))
+                    if (firstElement == null || !firstElement.Name.StartsWith("id"))
                     {
-                        LoggerHelper.Error(string.Format("First element '{0}' not name as 'id_i', in {1}.", firstElement.Name, xml.Key), true);
+                        LoggerHelper.Error(string.Format("First element '{0}' not name as 'id_i', in {1}.", firstElement == null ? "" : firstElement.Name, xml.Key), true);
                         continue;
                     }
 
@@ -58,9 +62,9 @@ namespace Mango
                     Dictionary<string, string> unit = new Dictionary<string, string>();
                     map.Add(id, unit);
 
-                    for (int childIndex = 1; childIndex < element.ChildNodes.Count; childIndex++)
+                    for (int childIndex = 1; childIndex < fields.Count; childIndex++)
                     {
-                        XmlElement chield = element.ChildNodes[childIndex] as XmlElement;
+                        XmlElement chield = fields[childIndex];
                         string key;
                         // Names shorter than three characters can't carry a type suffix plus a
                         // base name, so they are used as they stand.
