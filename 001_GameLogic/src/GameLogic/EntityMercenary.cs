@@ -1,7 +1,4 @@
-using blqw;
 using UnityEngine;
-using Mango.Framework;
-using GameLogic.Skill;
 using Mango.GameData;
 
 namespace GameLogic
@@ -11,5 +8,16 @@ namespace GameLogic
     /// </summary>
     public class EntityMercenary : EntityFightable
     {
+        /// <summary>
+        /// A mercenary's model carries an actor, effects and a server-driven motor.
+        /// </summary>
+        protected override void SetupComponents()
+        {
+            ActorBase<EntityMercenary> act = GameObject.AddComponent<ActorBase<EntityMercenary>>();
+            act.theEntity = this;
+            actor = act;
+            sfxHandler = GameObject.AddComponent<SfxHandler>();
+            motor = GameObject.AddComponent<MotorServer>();
+        }
     }
 }

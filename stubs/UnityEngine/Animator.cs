@@ -1,0 +1,202 @@
+// Stand-in for the Unity engine (not Unity's code): the Animator family, only the members the game calls.
+// There is no animation: the Animator records its parameters and the state it was told to play, and reports them.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// An animation clip: a name and a length in seconds.
+    /// </summary>
+    public class AnimationClip : Object
+    {
+        /// <summary>
+        /// The clip's length in seconds.
+        /// </summary>
+        public float length;
+
+        public AnimationClip()
+        {
+        }
+
+        public AnimationClip(string name, float length)
+        {
+            this.name = name;
+            this.length = length;
+        }
+    }
+
+    /// <summary>
+    /// An animator controller: its clips.
+    /// </summary>
+    public class RuntimeAnimatorController : Object
+    {
+        readonly List<AnimationClip> clips = new List<AnimationClip>();
+
+        public RuntimeAnimatorController()
+        {
+        }
+
+        public RuntimeAnimatorController(string name, params AnimationClip[] clips)
+        {
+            this.name = name;
+            this.clips.AddRange(clips);
+        }
+
+        /// <summary>
+        /// The controller's clips.
+        /// </summary>
+        public AnimationClip[] animationClips
+        {
+            get { return clips.ToArray(); }
+        }
+    }
+
+    /// <summary>
+    /// The state an animator layer is in.
+    /// </summary>
+    public struct AnimatorStateInfo
+    {
+        internal string stateName;
+
+        /// <summary>
+        /// The hash of the state's full name ("Base Layer.ready").
+        /// </summary>
+        public int fullPathHash
+        {
+            get { return Animator.StringToHash(stateName ?? string.Empty); }
+        }
+
+        /// <summary>
+        /// Whether the state's full name or short name is the name given.
+        /// </summary>
+        public bool IsName(string name)
+        {
+            string s = stateName ?? string.Empty;
+            return s == name || s.EndsWith("." + name);
+        }
+    }
+
+    /// <summary>
+    /// A clip playing on an animator layer.
+    /// </summary>
+    public struct AnimatorClipInfo
+    {
+        /// <summary>
+        /// The clip.
+        /// </summary>
+        public AnimationClip clip { get; internal set; }
+
+        /// <summary>
+        /// The clip's blend weight.
+        /// </summary>
+        public float weight { get; internal set; }
+    }
+
+    /// <summary>
+    /// Records the parameters set on it and the state it was told to play.
+    /// </summary>
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<string, int> ints = new Dictionary<string, int>();
+        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+
+        /// <summary>
+        /// The playback speed.
+        /// </summary>
+        public float speed = 1f;
+
+        /// <summary>
+        /// Whether the root bone's motion moves the object.
+        /// </summary>
+        public bool applyRootMotion;
+
+        /// <summary>
+        /// The controller; without one, no state plays.
+        /// </summary>
+        public RuntimeAnimatorController runtimeAnimatorController;
+
+        /// <summary>
+        /// The state last given to Play ("Base Layer.ready"), or empty.
+        /// </summary>
+        public string currentState { get; private set; } = string.Empty;
+
+        /// <summary>
+        /// A name's hash, as the engine keys states and parameters.
+        /// </summary>
+        public static int StringToHash(string name)
+        {
+            unchecked
+            {
+                int h = 23;
+                foreach (char c in name)
+                {
+                    h = h * 31 + c;
+                }
+                return h;
+            }
+        }
+
+        public void SetInteger(string name, int value)
+        {
+            ints[name] = value;
+        }
+
+        public int GetInteger(string name)
+        {
+            int v;
+            return ints.TryGetValue(name, out v) ? v : 0;
+        }
+
+        public void SetFloat(string name, float value)
+        {
+            floats[name] = value;
+        }
+
+        public float GetFloat(string name)
+        {
+            float v;
+            return floats.TryGetValue(name, out v) ? v : 0f;
+        }
+
+        /// <summary>
+        /// Plays a state at once (no transition).
+        /// </summary>
+        public void Play(string stateName)
+        {
+            currentState = stateName;
+        }
+
+        /// <summary>
+        /// There are no blended transitions: a state change is immediate.
+        /// </summary>
+        public bool IsInTransition(int layerIndex)
+        {
+            return false;
+        }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            return new AnimatorStateInfo { stateName = currentState };
+        }
+
+        /// <summary>
+        /// The controller's clip whose name is the current state's short name, if any.
+        /// </summary>
+        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
+        {
+            if (runtimeAnimatorController == null)
+            {
+                return new AnimatorClipInfo[0];
+            }
+            string shortName = currentState.Substring(currentState.LastIndexOf('.') + 1);
+            foreach (AnimationClip clip in runtimeAnimatorController.animationClips)
+            {
+                if (clip && clip.name == shortName)
+                {
+                    return new[] { new AnimatorClipInfo { clip = clip, weight = 1f } };
+                }
+            }
+            return new AnimatorClipInfo[0];
+        }
+    }
+}
