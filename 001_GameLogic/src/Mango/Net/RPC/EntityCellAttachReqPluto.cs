@@ -30,7 +30,7 @@ namespace Mango.Net.RPC
 
         internal static Pluto Create()
         {
-            return new EntityCellAttachedPluto();
+            return new EntityCellAttachReqPluto();
         }
     }
 }

@@ -20,8 +20,7 @@ namespace Mango.Net.RPC
 
         public override byte[] Encode(object vValue)
         {
-            byte[] data = BitConverter.GetBytes((bool)vValue);
-            return data;
+            return AddLengthHead(vValue as byte[] ?? new byte[0]);
         }
 
         /// <summary>
