@@ -32,13 +32,13 @@ namespace Mango
         }
 
         /// <summary>
-        /// The framework's own events, the same keys as Mango.FrameworkEvent.
+        /// The framework's own events (the same keys as Mango.FrameworkEvent).
         /// </summary>
         public static class FrameworkEvent
         {
             public static class NetworkEvent
             {
-                public const string ReconnectKeyNotExist = global::Mango.FrameworkEvent.NetworkEvent.ReconnectKeyNotExist;
+                public const string ReconnectKeyNotExist = "FrameworkEvent.NetworkEvent.ReconnectKeyNotExist";
             }
         }
 

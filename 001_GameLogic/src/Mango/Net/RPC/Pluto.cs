@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace Mango.Net.RPC
 {
@@ -12,21 +13,26 @@ namespace Mango.Net.RPC
     {
         private const int INIT_BUFF_SIZE = 64;
 
-        private static readonly Dictionary<ushort, Func<Pluto>> m_creators = new Dictionary<ushort, Func<Pluto>>
+        /// <summary>
+        /// The class that reads each message id the client receives; each has an internal static Pluto Create().
+        /// </summary>
+        private static readonly Dictionary<MSGIDType, string> m_plutoNames = new Dictionary<MSGIDType, string>
         {
-            { (ushort)MSGIDType.CLIENT_LOGIN_RESP, LoginPluto.Create },
-            { (ushort)MSGIDType.CLIENT_NOTIFY_ATTACH_BASEAPP, BaseLoginPluto.Create },
-            { (ushort)MSGIDType.CLIENT_ENTITY_ATTACHED, EntityAttachedPluto.Create },
-            { (ushort)MSGIDType.CLIENT_AVATAR_ATTRI_SYNC, AvatarAttriSyncPluto.Create },
-            { (ushort)MSGIDType.CLIENT_RPC_RESP, RpcRespPluto.Create },
-            { (ushort)MSGIDType.CLIENT_ENTITY_CELL_ATTACHED, EntityCellAttachedPluto.Create },
-            { (ushort)MSGIDType.CLIENT_OTHER_ENTITY_ATTRI_SYNC, OtherAttriSyncPluto.Create },
-            { (ushort)MSGIDType.CLIENT_ENTITY_POS_TELEPORT, EntityPosTeleportPluto.Create },
-            { (ushort)MSGIDType.CLIENT_CHECK_RESP, CheckDefMD5Pluto.Create },
-            { (ushort)MSGIDType.CLIENT_RELOGIN_KEY_NOT_EXIT, ReConnectKeyNotExitPluto.Create },
-            { (ushort)MSGIDType.CLIENT_AOI, ClientAOIPluto.Create },
-            { (ushort)MSGIDType.CLIENT_TIME_RESP, TimeStampRespPluto.Create },
+            { MSGIDType.CLIENT_LOGIN_RESP, "LoginPluto" },
+            { MSGIDType.CLIENT_NOTIFY_ATTACH_BASEAPP, "BaseLoginPluto" },
+            { MSGIDType.CLIENT_ENTITY_ATTACHED, "EntityAttachedPluto" },
+            { MSGIDType.CLIENT_AVATAR_ATTRI_SYNC, "AvatarAttriSyncPluto" },
+            { MSGIDType.CLIENT_RPC_RESP, "RpcRespPluto" },
+            { MSGIDType.CLIENT_ENTITY_CELL_ATTACHED, "EntityCellAttachedPluto" },
+            { MSGIDType.CLIENT_OTHER_ENTITY_ATTRI_SYNC, "OtherAttriSyncPluto" },
+            { MSGIDType.CLIENT_ENTITY_POS_TELEPORT, "EntityPosTeleportPluto" },
+            { MSGIDType.CLIENT_CHECK_RESP, "CheckDefMD5Pluto" },
+            { MSGIDType.CLIENT_RELOGIN_KEY_NOT_EXIT, "ReConnectKeyNotExitPluto" },
+            { MSGIDType.CLIENT_AOI, "ClientAOIPluto" },
+            { MSGIDType.CLIENT_TIME_RESP, "TimeStampRespPluto" },
         };
+
+        private static readonly Dictionary<ushort, Func<Pluto>> m_creators = new Dictionary<ushort, Func<Pluto>>();
 
         /// <summary>
         /// The send buffer and the count of bytes pushed into it.
@@ -100,10 +106,37 @@ namespace Mango.Net.RPC
         {
             int index = 0;
             ushort id = (ushort)VUInt16.Instance.Decode(msg, ref index);
-            Func<Pluto> create;
-            Pluto pluto = m_creators.TryGetValue(id, out create) ? create() : NotImplementedPluto.Create();
+            Pluto pluto = GetCreator(id)();
             pluto.DoDecode(msg, ref index);
             return pluto;
+        }
+    
+        /// <summary>
+        /// The Create of the id's class, found once by name (NotImplementedPluto's for an id the client doesn't read).
+        /// </summary>
+        private static Func<Pluto> GetCreator(ushort id)
+        {
+            lock (m_creators)
+            {
+                Func<Pluto> create;
+                if (!m_creators.TryGetValue(id, out create))
+                {
+                    string name;
+                    if (!m_plutoNames.TryGetValue((MSGIDType)id, out name))
+                    {
+                        name = "NotImplementedPluto";
+                    }
+                    Type type = typeof(Pluto).Assembly.GetType(typeof(Pluto).Namespace + "." + name);
+                    MethodInfo method = type == null ? null : type.GetMethod("Create", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+                    if (method == null)
+                    {
+                        throw new NotSupportedException("no Pluto reads message " + id + " (" + name + ")");
+                    }
+                    create = (Func<Pluto>)Delegate.CreateDelegate(typeof(Func<Pluto>), method);
+                    m_creators[id] = create;
+                }
+                return create;
+            }
         }
     }
 }
