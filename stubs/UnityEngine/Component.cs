@@ -28,6 +28,15 @@ namespace UnityEngine
         /// <summary>
         /// The object's name.
         /// </summary>
+        /// <summary>
+        /// The object's tag.
+        /// </summary>
+        public string tag
+        {
+            get { return gameObject.tag; }
+            set { gameObject.tag = value; }
+        }
+
         public override string name
         {
             get { return gameObject.name; }

@@ -14,6 +14,25 @@ namespace UnityEngine
             this.y = y;
         }
 
+        public static Vector2 zero
+        {
+            get { return new Vector2(0f, 0f); }
+        }
+
+        /// <summary>
+        /// The unsigned angle in degrees between two vectors (0 when either is zero).
+        /// </summary>
+        public static float Angle(Vector2 from, Vector2 to)
+        {
+            double d = Math.Sqrt((double)(from.x * from.x + from.y * from.y) * (to.x * to.x + to.y * to.y));
+            if (d < 1e-15)
+            {
+                return 0f;
+            }
+            double cos = Math.Max(-1.0, Math.Min(1.0, (from.x * to.x + from.y * to.y) / d));
+            return (float)(Math.Acos(cos) * 180.0 / Math.PI);
+        }
+
         public override string ToString()
         {
             return string.Format("({0:F1}, {1:F1})", x, y);
