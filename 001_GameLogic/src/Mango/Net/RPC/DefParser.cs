@@ -90,6 +90,20 @@ namespace Mango.Net.RPC
         }
 
         /// <summary>
+        /// Parses the given definition texts (asset name without extension → text) at once, as Init does with the
+        /// loaded assets; for a reader without the engine's assets (the game-server stand-in).
+        /// </summary>
+        public void InitFromTexts(IEnumerable<KeyValuePair<string, string>> texts)
+        {
+            defTextDic.Clear();
+            foreach (var kv in texts)
+            {
+                defTextDic[kv.Key] = kv.Value;
+            }
+            InitEntityData();
+        }
+
+        /// <summary>
         /// 通过实体名获取到实体定义
         /// </summary>
         public EntityDef GetEntityByName(string name)
@@ -128,6 +142,7 @@ namespace Mango.Net.RPC
                     if (entitiesRootElement != null && entitiesRootElement.ChildNodes.Count != 0)
                     {
                         m_entitysByName.Clear();
+                        m_entitysByID.Clear();
                         defContent = string.Empty;
                         // The ID is the child's position plus one, counted over all child nodes
                         // including comments and skipped entities. Inserting or moving any node
