@@ -54,6 +54,14 @@ namespace UnityEngine
 
         public static int targetFrameRate { get; set; } = 30;
 
+        /// <summary>
+        /// A desktop player on a local network.
+        /// </summary>
+        public static NetworkReachability internetReachability
+        {
+            get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
+        }
+
         public static bool runInBackground { get; set; }
 
         public static bool isEditor

@@ -6,5 +6,24 @@ namespace UnityEngine
     /// </summary>
     public class Camera : Behaviour
     {
+        /// <summary>
+        /// The vertical field of view in degrees.
+        /// </summary>
+        public float fieldOfView { get; set; } = 60f;
+
+        /// <summary>
+        /// A world point in screen pixels (origin bottom left) through a perspective projection over the screen;
+        /// z is the distance in front of the camera.
+        /// </summary>
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            float tan = (float)System.Math.Tan(fieldOfView * System.Math.PI / 360.0);
+            float aspect = (float)Screen.width / Screen.height;
+            float depth = local.z == 0 ? 1e-6f : local.z;
+            float x = (local.x / (depth * tan * aspect) + 1f) * 0.5f * Screen.width;
+            float y = (local.y / (depth * tan) + 1f) * 0.5f * Screen.height;
+            return new Vector3(x, y, local.z);
+        }
     }
 }

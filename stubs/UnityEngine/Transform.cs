@@ -134,5 +134,14 @@ namespace UnityEngine
         /// The size of the rectangle.
         /// </summary>
         public Vector2 sizeDelta { get; set; }
+
+        /// <summary>
+        /// The position within the parent rectangle (the local x and y).
+        /// </summary>
+        public Vector2 anchoredPosition
+        {
+            get { return localPosition; }
+            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
+        }
     }
 }

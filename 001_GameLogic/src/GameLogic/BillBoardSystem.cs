@@ -2,6 +2,7 @@ using Mango;
 using UnityEngine;
 using System.Collections.Generic;
 using DG.Tweening;
+using UnityEngine.UI;
 
 namespace GameLogic
 {
@@ -13,6 +14,9 @@ namespace GameLogic
   {
     private const float HPBOARD_HEIGHT  = 20f;
     private const float CHATBOARD_HEIGHT  = 108f;
+    private const float CHARGEBOARD_HEIGHT  = 40f;
+    private const string CHARGE_BAR = "ChargeBar";
+    private Tweener chargeTweener;
 
     public static bool HpBoardEnable = true;
     public static bool ChatBoardEnable = true;
@@ -162,6 +166,36 @@ namespace GameLogic
       if(itemMap.ContainsKey(eid))
       {
         itemMap[eid].ShowHarmText(value);
+      }
+    }
+
+    /// <summary>
+    /// Shows the avatar's charge bar above its HP board, filling from empty to full over fullTime seconds, or hides it.
+    /// </summary>
+    public void ShowChargeBoardUI(EntityAvatar avatar, bool isShow, float fullTime)
+    {
+      if (!avatar || !itemMap.ContainsKey(avatar.eid))
+        return;
+
+      Transform panel = itemMap[avatar.eid].transform;
+      Transform bar = panel.FindChild(CHARGE_BAR);
+      if (!bar)
+      {
+        GameObject g = new GameObject(CHARGE_BAR, typeof(RectTransform));
+        g.AddComponent<Image>();
+        bar = g.transform;
+        bar.SetParent(panel, false);
+        bar.localPosition = new Vector3(0, CHARGEBOARD_HEIGHT, 0);
+      }
+
+      if (chargeTweener != null)
+        chargeTweener.Kill();
+      bar.gameObject.SetActive(isShow);
+      if (isShow)
+      {
+        Image img = bar.GetComponent<Image>();
+        img.fillAmount = 0;
+        chargeTweener = new Tweener(k => { if (img) img.fillAmount = k; }, fullTime).SetEase(Ease.Linear);
       }
     }
 

@@ -43,6 +43,14 @@ namespace GameLogic
         public float animatorSpeedX;
         public float targetAnimatorSpeed;
 
+        /// <summary>
+        /// While set, the motor itself drives the entity along the move direction at the normal plus the extra
+        /// speed (a charge), instead of toward a target.
+        /// </summary>
+        public bool moveByClientOther;
+        private float extraSpeed;
+        private bool sideCrash;
+
         public virtual bool canMove
         {
             get => _canMove;
@@ -85,6 +93,12 @@ namespace GameLogic
         {
             if (!canMove || !animator || !owner)
             {
+                return;
+            }
+
+            if (moveByClientOther)
+            {
+                DoClientMove();
                 return;
             }
 
@@ -179,6 +193,37 @@ namespace GameLogic
                     cachedTransform.position += (moveDir * amount);
                 }
             }
+        }
+
+        /// <summary>
+        /// One step of the motor's own move; a step that would leave the terrain is refused and counts as a side
+        /// crash.
+        /// </summary>
+        private void DoClientMove()
+        {
+            Vector3 next = cachedTransform.position + moveDir * ((normalMoveSpeed + extraSpeed) * Time.deltaTime);
+            Vector3 ground;
+            sideCrash = !Utils.GetPointInTerrain(next.x, next.z, out ground);
+            if (!sideCrash)
+            {
+                cachedTransform.position = new Vector3(next.x, cachedTransform.position.y, next.z);
+            }
+        }
+
+        /// <summary>
+        /// True when the motor's own last step was blocked.
+        /// </summary>
+        public bool IsSideCrash()
+        {
+            return moveByClientOther && sideCrash;
+        }
+
+        /// <summary>
+        /// Speed added to the normal speed while the motor moves by itself, in units per second.
+        /// </summary>
+        public void SetExtraSpeed(float speed)
+        {
+            extraSpeed = speed;
         }
 
         public virtual bool MoveTo(Vector3 dest, bool needAjustY = true)

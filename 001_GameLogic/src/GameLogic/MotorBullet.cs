@@ -8,6 +8,16 @@ namespace GameLogic
     /// </summary>
     public class MotorBullet : MonoBehaviour
     {
+        /// <summary>
+        /// A bullet's path (BulletData.motionType); 0 is the plain flight.
+        /// </summary>
+        public enum MotionType
+        {
+            MOVE_BY_CURVE = 1,
+            MOVE_BY_LINE = 2,
+            MOVE_BY_CENTER = 3,
+        }
+
         private const float ADD_MOVE_TIME = 0.15f;
 
         private EntityBullet owner;

@@ -4,7 +4,7 @@ namespace UnityEngine.UI
     /// <summary>
     /// A UI label.
     /// </summary>
-    public class Text : MonoBehaviour
+    public class Text : Graphic
     {
         public virtual string text { get; set; } = string.Empty;
     }
