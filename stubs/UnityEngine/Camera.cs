@@ -25,5 +25,18 @@ namespace UnityEngine
             float y = (local.y / (depth * tan) + 1f) * 0.5f * Screen.height;
             return new Vector3(x, y, local.z);
         }
+
+        /// <summary>
+        /// The enabled camera on an active object tagged "MainCamera", else the first enabled camera; null if none.
+        /// </summary>
+        public static Camera main
+        {
+            get
+            {
+                Camera[] cameras = FindObjectsOfType<Camera>();
+                Camera named = System.Array.Find(cameras, c => c.enabled && c.gameObject.activeInHierarchy && c.gameObject.CompareTag("MainCamera"));
+                return named ?? System.Array.Find(cameras, c => c.enabled && c.gameObject.activeInHierarchy);
+            }
+        }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (not Unity's code): types g2's files need that no other stand-in file holds yet.
-// Gizmos and GUIStyle draw nothing (there is no renderer); Texture2D keeps its pixels. The lead may move them.
+// Gizmos and GUIStyle draw nothing (there is no renderer). The lead may move them.
 namespace UnityEngine
 {
     /// <summary>
@@ -43,38 +43,5 @@ namespace UnityEngine
         public int fontSize;
         public FontStyle fontStyle;
         public GUIStyleState normal = new GUIStyleState();
-    }
-
-    /// <summary>
-    /// A texture: its size and pixels.
-    /// </summary>
-    public class Texture2D : Object
-    {
-        readonly Color[] pixels;
-
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-            pixels = new Color[width * height];
-        }
-
-        public int width { get; private set; }
-
-        public int height { get; private set; }
-
-        public Color[] GetPixels()
-        {
-            return (Color[])pixels.Clone();
-        }
-
-        public void SetPixels(Color[] colors)
-        {
-            System.Array.Copy(colors, pixels, System.Math.Min(colors.Length, pixels.Length));
-        }
-
-        public void Apply()
-        {
-        }
     }
 }
