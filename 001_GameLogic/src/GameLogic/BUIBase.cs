@@ -29,11 +29,11 @@ namespace GameLogic
 
         public BUIFSM()
         {
-            fsm.Add(Weapon.CannonGun,      new DefaultBUI());
-            fsm.Add(Weapon.FireGun,        new DefaultBUI());
-            fsm.Add(Weapon.RocketGun,      new RocketgunBUI());
-            fsm.Add(Weapon.MicrowaveGun,   new DefaultBUI());
-            fsm.Add(Weapon.GatlingGun,     new GatlingBUI());
+            fsm.Add(Weapon.Shotgun,     new DefaultBUI());
+            fsm.Add(Weapon.Flamegun,    new DefaultBUI());
+            fsm.Add(Weapon.Rocketgun,   new RocketgunBUI());
+            fsm.Add(Weapon.Powerhammer, new DefaultBUI());
+            fsm.Add(Weapon.Gatling,     new GatlingBUI());
         }
 
         /// <summary>
@@ -68,6 +68,7 @@ namespace GameLogic
     {
         protected float CHARGE_ENTER_THRESHOLD;
         protected float CHARGE_FULL_THRESHOLD;
+        protected SkillChargeData chargeData;
         protected bool isChargeValid;
         protected bool isInSkill;
         protected float dragTime;

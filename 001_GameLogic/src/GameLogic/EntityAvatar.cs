@@ -6,8 +6,6 @@ using Mango;
 using Mango.Net;
 using Mango.Net.RPC;
 using Mango.GameData;
-using Mango.Utility;
-using Mango.GameData.Commons;
 using GameLogic.BattleManagement;
 using Mango.DataStructure;
 using GameLogic.SceneManagement;
@@ -167,7 +165,7 @@ namespace GameLogic
 		private void addListener()
 		{
 			EventDispatcher.AddEventListener<AttachedInfo>(PlutoEvents.AvatarAttriSync, SynEntityAttrs);
-			EventDispatcher.AddEventListener<LuaGameDataItem>(LogicEvent.SceneEvent.NewSceneLoaded, UpdateWhenSceneLoaded);
+			EventDispatcher.AddEventListener<LuaGameDataItem>(LogicEvent.SceneEvent.AfterSceneLoaded, UpdateWhenSceneLoaded);
 			EventDispatcher.AddEventListener(FrameworkEvent.TimeEvent.GetServerTimeStamp, GetServerTimeStampReq);
 			EventDispatcher.AddEventListener(FrameworkEvent.TimeEvent.GetServerTimeEscapeReq, GetServerTimeEscapeReq);
 			EventDispatcher.AddEventListener(FrameworkEvent.TimeEvent.GetServerTimeZone, GetServerTimeZoneReq);
@@ -177,7 +175,7 @@ namespace GameLogic
 		private void removeListener()
 		{
 			EventDispatcher.RemoveEventListener<AttachedInfo>		  (PlutoEvents.AvatarAttriSync, SynEntityAttrs);
-			EventDispatcher.RemoveEventListener<LuaGameDataItem>(LogicEvent.SceneEvent.NewSceneLoaded, UpdateWhenSceneLoaded);
+			EventDispatcher.RemoveEventListener<LuaGameDataItem>(LogicEvent.SceneEvent.AfterSceneLoaded, UpdateWhenSceneLoaded);
 			EventDispatcher.RemoveEventListener  (FrameworkEvent.TimeEvent.GetServerTimeStamp,        GetServerTimeStampReq);
 			EventDispatcher.RemoveEventListener  (FrameworkEvent.TimeEvent.GetServerTimeEscapeReq,     GetServerTimeEscapeReq);
 			EventDispatcher.RemoveEventListener  (FrameworkEvent.TimeEvent.GetServerTimeZone,          GetServerTimeZoneReq);
@@ -209,7 +207,7 @@ namespace GameLogic
 				this.UpdatePosition();
 				this.UpdateAfterModelLoaded();
 				this.ShowModel();
-				EventDispatcher.TriggerEvent(LogicEvent.LoginEvent.EntityLoaded);
+				EventDispatcher.TriggerEvent(LogicEvent.LoginEvent.ENTITY_FINISH);
 				// Puts the new model at a fixed start position after setup.
 				GameObject.transform.position = new Vector3(-10, 0, 0);
 			}
@@ -641,7 +639,7 @@ namespace GameLogic
 			set
 			{
 				base.score = value;
-				EventDispatcher.TriggerEvent(LogicEvent.PropertyEvent.ScoreValueChanged);//触发进度在相应的组件进行统一注册
+				EventDispatcher.TriggerEvent(LogicEvent.PropertyEvent.ScoreChanged);//触发进度在相应的组件进行统一注册
 			}
 		}
 		public override ulong diamond
@@ -653,7 +651,7 @@ namespace GameLogic
 			set
 			{
 				base.diamond = value;
-				EventDispatcher.TriggerEvent(LogicEvent.PropertyEvent.DiamondValueChanged);//触发进度在相应的组件进行统一注册
+				EventDispatcher.TriggerEvent(LogicEvent.PropertyEvent.DiamChanged);//触发进度在相应的组件进行统一注册
 			}
 		}
 		public override ulong gold
@@ -662,7 +660,7 @@ namespace GameLogic
 			set
 			{
 				base.gold = value;
-				EventDispatcher.TriggerEvent(LogicEvent.PropertyEvent.GoldValueChanged);//触发进度在相应的组件进行统一注册
+				EventDispatcher.TriggerEvent(LogicEvent.PropertyEvent.GoldChanged);//触发进度在相应的组件进行统一注册
 			}
 		}
 

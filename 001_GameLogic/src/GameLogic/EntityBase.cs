@@ -995,7 +995,7 @@ namespace GameLogic
                     // effect plays through sfxHandler. For example, 1500 lasts 1.5 seconds. ALONE
                     // mode instead spawns a free-standing object that is destroyed after that
                     // delay.
-                    if (modelData.bornFxMode == BornFxMode.PARENT)
+                    if (modelData.bornFxMode == BornFxMode.ATTACH)
                     {
                         foreach (var item in modelData.bornFx)
                         {
@@ -1024,7 +1024,7 @@ namespace GameLogic
             {
                 if (!modelData.dieFx.IsNullOrEmpty() && sfxHandler)
                 {
-                    if (modelData.dieFxMode == DieFxMode.PARENT)
+                    if (modelData.dieFxMode == DieFxMode.ATTACH)
                     {
                         foreach (var item in modelData.dieFx)
                         {
@@ -1108,7 +1108,7 @@ namespace GameLogic
                     {
                         UnityEngine.Object.Destroy(o);
                     }
-                    Singleton<SettingSystem>.Instance.SetGameObjectQuality(o);
+                    Singleton<SettingSystem>.Instance.SetGameObjectQuality(o, true);
                 });
             }
         }

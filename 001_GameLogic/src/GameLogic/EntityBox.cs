@@ -133,7 +133,7 @@ namespace GameLogic
         protected override void UpdateAfterModelLoaded()
         {
             // Root motion is switched off here.
-            ApplyRootMotion(false);
+            if (animator) animator.applyRootMotion = false;
             BillBoardSystem billBoardSystem = Singleton<BillBoardSystem>.Instance;
             billBoardSystem.ShowBillboard(this);
             HandleBornFx();

@@ -271,7 +271,7 @@ namespace GameLogic
 		protected void OnBeforeDisappear()
 		{
 			// 【低】性能模式关闭他人子弹消失特效
-			if( Singleton<SettingSystem>.Instance.CurQualityEffect == EffectQuality.LOW &&
+			if( Singleton<SettingSystem>.Instance.CurQualityEffect == GameQualityEffect.Low &&
 			    masterEID != GameWorld.Instance.thePlayer.eid)
 			{
 				return;

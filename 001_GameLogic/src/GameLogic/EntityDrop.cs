@@ -182,7 +182,7 @@ namespace GameLogic
             if (this.curState != DropState.init) { return; }
 
             // 没有小球飘向与源角色时  发送拾取请求到服务端
-            PlayerAvatar player = GameWorld.Instance.thePlayer;
+            EntityAvatar player = GameWorld.Instance.thePlayer;
             if (player.IsDead) { return; }//死亡时不做拾取发送
             float sqrMag = Utils.XZSqrMagnitude(this.Transform, GameWorld.Instance.theTransform);
             // A request is sent when the player is within 2 units on the XZ plane; squared

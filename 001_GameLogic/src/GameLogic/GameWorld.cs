@@ -338,7 +338,7 @@ namespace GameLogic
                 case EntityType.Beast:
                     entity = new EntityBeast();
                     break;
-                case EntityType.Throw:
+                case EntityType.Bomb:
                     entity = new EntityBomb();
                     break;
                 default:

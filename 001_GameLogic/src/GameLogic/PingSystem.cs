@@ -39,7 +39,7 @@ namespace GameLogic
             // 超时未收到回包，ping值按500处理
             if (current - lastPingResp > PING_MAX_TIME + checkInterval)
             {
-                Mango.EventDispatcher.TriggerEvent<float>("LogicEvent.PingEvent.RefreshFPS", 500f);
+                Mango.EventDispatcher.TriggerEvent<int>("LogicEvent.PingEvent.RefreshFPS", 500);
             }
         }
 

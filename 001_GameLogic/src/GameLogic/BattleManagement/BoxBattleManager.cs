@@ -1,9 +1,6 @@
 using Mango;
 using UnityEngine;
-using Mango.XMLParser;
-using GameLogic.BattleServer;
 using GameLogic.BattlePhysical;
-using GameLogic.BattlePhysical.SkillDetector;
 using GameLogic.BattlePhysical.DamageCheck;
 
 namespace GameLogic.BattleManagement

@@ -105,7 +105,7 @@ namespace GameLogic.BattlePhysical {
             chargeFxGo.SetActive(isShow);
 
             if (owner is EntityAvatar) {
-                (owner as EntityAvatar).showShadow(!isShow);
+                (owner as EntityAvatar).ShowShadow(!isShow);
             }
         }
     }

@@ -18,14 +18,14 @@ namespace GameLogic.BattlePhysical
 
         public void InitCharge(EntityPlayer entity) {
             // An unknown weapon leaves currentBehavior unchanged, which is null on the first call.
-            switch ((Weapon)entity.currentWeaponID) {
-                case Weapon.Archer:
+            switch ((Vocation)entity.currentWeaponID) {
+                case Vocation.Archer:
                     currentBehavior = new ArcherChargeBehavior();
                     break;
-                case Weapon.Warrior:
+                case Vocation.Warrior:
                     currentBehavior = new WarriorChargeBehavior();
                     break;
-                case Weapon.Mage:
+                case Vocation.Mage:
                     currentBehavior = new MageChargeBehavior();
                     break;
             }

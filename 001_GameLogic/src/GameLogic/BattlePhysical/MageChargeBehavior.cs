@@ -160,7 +160,7 @@ namespace GameLogic.BattlePhysical {
             chargeRangeFxGo.SetActive(isShow);
 
             if (owner is EntityAvatar) {
-                (owner as EntityAvatar).showShadow(!isShow);
+                (owner as EntityAvatar).ShowShadow(!isShow);
             }
 
         }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Mango;
+using Mango.GameData;
 
 namespace GameLogic.BattlePhysical
 {
