@@ -71,6 +71,19 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// All live active objects (for typeof(GameObject)) or enabled components of a type, as Unity returns them.
+        /// </summary>
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            if (type == typeof(GameObject))
+            {
+                return EngineHost.allObjects.Where(go => go != null && go.activeInHierarchy).ToArray();
+            }
+            return EngineHost.allObjects.Where(go => go != null && go.activeInHierarchy).SelectMany(go => go.components)
+                .Where(c => c != null && type.IsInstanceOfType(c)).ToArray();
+        }
+
+        /// <summary>
         /// The first live component of type T.
         /// </summary>
         public static T FindObjectOfType<T>() where T : Object
