@@ -25,5 +25,20 @@ namespace UnityEngine
             float y = (local.y / (depth * tan) + 1f) * 0.5f * Screen.height;
             return new Vector3(x, y, local.z);
         }
+
+        /// <summary>
+        /// The enabled camera on an active object tagged "MainCamera", else named "Main Camera" (a placeholder scene's), else the first enabled camera; null if none.
+        /// </summary>
+        public static Camera main
+        {
+            get
+            {
+                Camera[] cameras = FindObjectsOfType<Camera>();
+                System.Predicate<Camera> live = c => c.enabled && c.gameObject.activeInHierarchy;
+                return System.Array.Find(cameras, c => live(c) && c.gameObject.CompareTag("MainCamera"))
+                    ?? System.Array.Find(cameras, c => live(c) && c.name == "Main Camera")
+                    ?? System.Array.Find(cameras, live);
+            }
+        }
     }
 }
