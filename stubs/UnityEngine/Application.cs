@@ -11,6 +11,8 @@ namespace UnityEngine
         OSXEditor = 0,
         OSXPlayer = 1,
         WindowsPlayer = 2,
+        OSXWebPlayer = 3,
+        WindowsWebPlayer = 5,
         WindowsEditor = 7,
         IPhonePlayer = 8,
         Android = 11,
@@ -106,6 +108,11 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
+        public static string deviceName
+        {
+            get { return Environment.MachineName; }
+        }
+
         public static string deviceModel
         {
             get { return "Stand-in player"; }
@@ -231,6 +238,8 @@ namespace UnityEngine
         D = 100,
         S = 115,
         W = 119,
+        X = 120,
+        Z = 122,
         F1 = 282,
     }
 

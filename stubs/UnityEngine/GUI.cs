@@ -41,5 +41,13 @@ namespace UnityEngine
         public static void Box(Rect position, string text)
         {
         }
+
+        /// <summary>
+        /// A button (not drawn, so never clicked).
+        /// </summary>
+        public static bool Button(Rect position, string text)
+        {
+            return false;
+        }
     }
 }

@@ -76,6 +76,18 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// All live objects of the type: active GameObjects, or components.
+        /// </summary>
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            if (type == typeof(GameObject))
+            {
+                return EngineHost.allObjects.Where(go => go != null && go.activeInHierarchy).ToArray();
+            }
+            return EngineHost.allObjects.Where(go => go != null).SelectMany(go => go.components).Where(c => c != null && type.IsInstanceOfType(c)).ToArray();
+        }
+
+        /// <summary>
         /// The first live component of type T.
         /// </summary>
         public static T FindObjectOfType<T>() where T : Object

@@ -136,6 +136,14 @@ namespace UnityEngine
         public Vector2 sizeDelta { get; set; }
 
         /// <summary>
+        /// The rectangle in its own space, centred on the pivot.
+        /// </summary>
+        public Rect rect
+        {
+            get { return new Rect(-sizeDelta.x * 0.5f, -sizeDelta.y * 0.5f, sizeDelta.x, sizeDelta.y); }
+        }
+
+        /// <summary>
         /// The position within the parent rectangle (the local x and y).
         /// </summary>
         public Vector2 anchoredPosition
