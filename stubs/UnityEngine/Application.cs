@@ -11,6 +11,8 @@ namespace UnityEngine
         OSXEditor = 0,
         OSXPlayer = 1,
         WindowsPlayer = 2,
+        OSXWebPlayer = 3,
+        WindowsWebPlayer = 5,
         WindowsEditor = 7,
         IPhonePlayer = 8,
         Android = 11,
@@ -53,6 +55,14 @@ namespace UnityEngine
         public static string persistentDataPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "persistent");
 
         public static int targetFrameRate { get; set; } = 30;
+
+        /// <summary>
+        /// A desktop player on a local network.
+        /// </summary>
+        public static NetworkReachability internetReachability
+        {
+            get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
+        }
 
         public static bool runInBackground { get; set; }
 
@@ -98,6 +108,11 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
+        public static string deviceName
+        {
+            get { return Environment.MachineName; }
+        }
+
         public static string deviceModel
         {
             get { return "Stand-in player"; }
@@ -223,6 +238,8 @@ namespace UnityEngine
         D = 100,
         S = 115,
         W = 119,
+        X = 120,
+        Z = 122,
         F1 = 282,
     }
 

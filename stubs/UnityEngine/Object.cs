@@ -8,7 +8,7 @@ namespace UnityEngine
     /// <summary>
     /// Base of every engine object. A destroyed object compares equal to null, as in the engine.
     /// </summary>
-    public class Object
+    public partial class Object
     {
         internal bool isDestroyed;
 
@@ -56,10 +56,15 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Keeps the object when a scene is unloaded (the stand-in never unloads a scene's objects).
+        /// Keeps the object when a scene is unloaded (only objects made by a scene load are unloaded).
         /// </summary>
         public static void DontDestroyOnLoad(Object target)
         {
+            GameObject go = target is Component c ? c.gameObject : target as GameObject;
+            if (go != null)
+            {
+                go.keptOnLoad = true;
+            }
         }
 
         /// <summary>
@@ -68,6 +73,19 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             return EngineHost.allObjects.Where(go => go != null).SelectMany(go => go.components).OfType<T>().Where(c => c != null).ToArray();
+        }
+
+        /// <summary>
+        /// All live active objects (for typeof(GameObject)) or enabled components of a type, as Unity returns them.
+        /// </summary>
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            if (type == typeof(GameObject))
+            {
+                return EngineHost.allObjects.Where(go => go != null && go.activeInHierarchy).ToArray();
+            }
+            return EngineHost.allObjects.Where(go => go != null && go.activeInHierarchy).SelectMany(go => go.components)
+                .Where(c => c != null && type.IsInstanceOfType(c)).ToArray();
         }
 
         /// <summary>

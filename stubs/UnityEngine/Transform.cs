@@ -134,5 +134,22 @@ namespace UnityEngine
         /// The size of the rectangle.
         /// </summary>
         public Vector2 sizeDelta { get; set; }
+
+        /// <summary>
+        /// The rectangle in local space, centred on the pivot.
+        /// </summary>
+        public Rect rect
+        {
+            get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); }
+        }
+
+        /// <summary>
+        /// The position within the parent rectangle (the local x and y).
+        /// </summary>
+        public Vector2 anchoredPosition
+        {
+            get { return localPosition; }
+            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
+        }
     }
 }
