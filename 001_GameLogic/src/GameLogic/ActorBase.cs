@@ -102,13 +102,6 @@ namespace GameLogic
             EntityBase entity = GetEntity();
             if (entity)
             {
-                // The action parked by SetAction during a transition is played once it ends.
-                if (lastAction != 0 && !entity.IsInTransition())
-                {
-                    int act = lastAction;
-                    lastAction = 0;
-                    entity.SetAction(act, lastActionSpeed);
-                }
                 if (lastSetActionTime > 0f)
                 {
                     lastSetActionTime -= Time.deltaTime;
@@ -117,6 +110,13 @@ namespace GameLogic
                         lastSetActionTime = 0f;
                         ResetActionToIdle(entity);
                     }
+                }
+                // The action parked by SetAction during a transition is played once it ends.
+                if (lastAction != 0 && !entity.IsInTransition())
+                {
+                    int act = lastAction;
+                    lastAction = 0;
+                    entity.SetAction(act, lastActionSpeed);
                 }
             }
             ActChange();

@@ -130,7 +130,7 @@ namespace GameLogic.BattleManagement
                 return;
             }
             // The hit reaction needs the hitting skill's victim action.
-            if (GameData<SkillData>.GetData(hitArg.configId) != null && target.Transform)
+            if (GameData<SkillData>.dataMap != null && GameData<SkillData>.GetData(hitArg.configId) != null && target.Transform)
             {
                 target.ChangeMotionState("hit", hitArg);
             }
