@@ -212,6 +212,22 @@ namespace Tests
             Assert.Equal(7, m.lastSetAction);
         }
 
+        [Fact]
+        public void ActorReportsAClipChangeToItsHandler()
+        {
+            NewWorld();
+            EntityMonster m = Monster(10, 0f, 5f);
+            m.animator.runtimeAnimatorController = new RuntimeAnimatorController("monster", new AnimationClip("ready", 1f), new AnimationClip("hit", 0.5f));
+            List<string> changes = new List<string>();
+            m.actor.ActChangeHandle = (pre, cur) => changes.Add(pre + ">" + cur);
+            m.SetActionImmediate("Base Layer.ready");
+            EngineHost.RunFrame();
+            m.SetActionImmediate("Base Layer.hit");
+            EngineHost.RunFrame();
+            EngineHost.RunFrame();
+            Assert.Equal(new[] { ">ready", "ready>hit" }, changes);
+        }
+
         #endregion
     }
 }

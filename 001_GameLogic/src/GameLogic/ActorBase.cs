@@ -149,12 +149,12 @@ namespace GameLogic
             {
                 return;
             }
-            string actName = entity.animator.currentState;
             AnimatorClipInfo[] clips = entity.animator.GetCurrentAnimatorClipInfo(0);
-            if (clips.Length != 0 && clips[0].clip)
+            if (clips.Length == 0 || !clips[0].clip)
             {
-                actName = clips[0].clip.name;
+                return;
             }
+            string actName = clips[0].clip.name;
             if (actName == curActName)
             {
                 return;
@@ -265,7 +265,7 @@ namespace GameLogic
             {
                 return;
             }
-            WeaponData weaponData = GameData<WeaponData>.GetData(entity.curWeaponID);
+            WeaponData weaponData = GameData<WeaponData>.dataMap != null ? GameData<WeaponData>.GetData(entity.curWeaponID) : null;
             Equip(weaponData != null ? weaponData.equipID : 0);
         }
 
@@ -280,7 +280,7 @@ namespace GameLogic
             }
             RemoveWeapon();
             equippedId = equipId;
-            ModelData model = equipId != 0 ? GameData<ModelData>.GetData(equipId) : null;
+            ModelData model = equipId != 0 && GameData<ModelData>.dataMap != null ? GameData<ModelData>.GetData(equipId) : null;
             if (model == null || string.IsNullOrEmpty(model.prefabName))
             {
                 return;
