@@ -11,6 +11,8 @@ namespace UnityEngine
         OSXEditor = 0,
         OSXPlayer = 1,
         WindowsPlayer = 2,
+        OSXWebPlayer = 3,
+        WindowsWebPlayer = 5,
         WindowsEditor = 7,
         IPhonePlayer = 8,
         Android = 11,
@@ -109,6 +111,11 @@ namespace UnityEngine
         public static string deviceModel
         {
             get { return "Stand-in player"; }
+        }
+
+        public static string deviceName
+        {
+            get { return Environment.MachineName; }
         }
 
         public static DeviceType deviceType
@@ -231,6 +238,8 @@ namespace UnityEngine
         D = 100,
         S = 115,
         W = 119,
+        X = 120,
+        Z = 122,
         F1 = 282,
     }
 

@@ -31,6 +31,14 @@ namespace UnityEngine
     /// </summary>
     public static class GUI
     {
+        /// <summary>
+        /// A button; never drawn, so never clicked.
+        /// </summary>
+        public static bool Button(Rect position, string text)
+        {
+            return false;
+        }
+
         public static Color backgroundColor { get; set; } = Color.white;
 
         public static Color contentColor { get; set; } = Color.white;
