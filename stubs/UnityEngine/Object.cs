@@ -76,7 +76,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// All live objects of the type: active GameObjects, or components.
+        /// All live active objects (for typeof(GameObject)) or enabled components of a type, as Unity returns them.
         /// </summary>
         public static Object[] FindObjectsOfType(Type type)
         {
@@ -84,7 +84,8 @@ namespace UnityEngine
             {
                 return EngineHost.allObjects.Where(go => go != null && go.activeInHierarchy).ToArray();
             }
-            return EngineHost.allObjects.Where(go => go != null).SelectMany(go => go.components).Where(c => c != null && type.IsInstanceOfType(c)).ToArray();
+            return EngineHost.allObjects.Where(go => go != null && go.activeInHierarchy).SelectMany(go => go.components)
+                .Where(c => c != null && type.IsInstanceOfType(c)).ToArray();
         }
 
         /// <summary>

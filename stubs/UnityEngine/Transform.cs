@@ -136,11 +136,11 @@ namespace UnityEngine
         public Vector2 sizeDelta { get; set; }
 
         /// <summary>
-        /// The rectangle in its own space, centred on the pivot.
+        /// The rectangle in local space, centred on the pivot.
         /// </summary>
         public Rect rect
         {
-            get { return new Rect(-sizeDelta.x * 0.5f, -sizeDelta.y * 0.5f, sizeDelta.x, sizeDelta.y); }
+            get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); }
         }
 
         /// <summary>
