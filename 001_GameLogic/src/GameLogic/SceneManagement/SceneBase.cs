@@ -4,10 +4,10 @@ using UnityEngine;
 namespace GameLogic.SceneManagement
 {
     /// <summary>
-    /// The loaded map: its MapData row and its timer, which runs the map's delayed actions
-    /// (GameWorld.Invoke). It lives from the scene's load until GameWorld unloads it.
+    /// The loaded map, a script on the scene's "SceneBase" object (Lua sees it as a Unity object):
+    /// its MapData row and its timer, which runs the map's delayed actions (GameWorld.Invoke).
     /// </summary>
-    public class SceneBase
+    public class SceneBase : MonoBehaviour
     {
         private static Camera mainCamera;
 
@@ -21,10 +21,21 @@ namespace GameLogic.SceneManagement
         /// </summary>
         public TimerManager mapTimer;
 
-        public SceneBase(LuaGameDataItem _mapData)
+        /// <summary>
+        /// Makes the scene object of a map that has loaded.
+        /// </summary>
+        public static SceneBase Create(LuaGameDataItem _mapData)
         {
-            mapData = _mapData;
-            mapTimer = TimerManager.Create();
+            SceneBase scene = new GameObject("SceneBase").AddComponent<SceneBase>();
+            scene.mapData = _mapData;
+            scene.mapTimer = TimerManager.Create();
+            return scene;
+        }
+
+        void OnDestroy()
+        {
+            TimerManager.Destroy(mapTimer);
+            mapTimer = null;
         }
 
         /// <summary>

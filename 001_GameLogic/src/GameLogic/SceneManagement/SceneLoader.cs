@@ -9,6 +9,8 @@ namespace GameLogic.SceneManagement
     /// </summary>
     public class SceneLoader : ILoadSceneHelper
     {
+        private SceneBase lastScene;
+
         /// <summary>
         /// The MapData "sceneName" of the map; the map id when the table has no row for it.
         /// </summary>
@@ -22,7 +24,13 @@ namespace GameLogic.SceneManagement
         public void OnLoadSceneFinished(uint sceneId)
         {
             LuaGameDataItem mapData = LuaGameDataControler.Instance.GetDataItem("MapData", (int)sceneId);
-            GameWorld.Instance.curScene = new SceneBase(mapData);
+            // The last map's scene object goes with its scene.
+            if (lastScene != null)
+            {
+                UnityEngine.Object.Destroy(lastScene.gameObject);
+            }
+            lastScene = SceneBase.Create(mapData);
+            GameWorld.Instance.curScene = lastScene;
             GameWorld.isLoadingScene = false;
             SceneBase.RefreshMainCamera();
             LoggerHelper.Info("scene loaded: " + sceneId, false);
