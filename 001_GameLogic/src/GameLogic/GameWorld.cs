@@ -305,6 +305,25 @@ namespace GameLogic
             cachedAOIBulletUpdateInfos.Clear();
         }
 
+        /// <summary>
+        /// The server's AOI entity type (Mango.Net.RPC.CLIENT_AOI_ETYPE, numbered apart from EntityType) as the
+        /// client's EntityType; Unknown for any other value.
+        /// </summary>
+        private static EntityType ToEntityType(ushort aoiType)
+        {
+            switch ((CLIENT_AOI_ETYPE)aoiType)
+            {
+                case CLIENT_AOI_ETYPE.ENTITY_TYPE_PLAYER: return EntityType.OtherPlayer;
+                case CLIENT_AOI_ETYPE.ENTITY_TYPE_MONSTER: return EntityType.Monster;
+                case CLIENT_AOI_ETYPE.ENTITY_TYPE_BULLET: return EntityType.NormalBullet;
+                case CLIENT_AOI_ETYPE.ENTITY_TYPE_TRAP: return EntityType.Trap;
+                case CLIENT_AOI_ETYPE.ENTITY_TYPE_BEAST: return EntityType.Beast;
+                case CLIENT_AOI_ETYPE.ENTITY_TYPE_DROP: return EntityType.Drop;
+                case CLIENT_AOI_ETYPE.ENTITY_TYPE_BOMB: return EntityType.Bomb;
+                default: return EntityType.Unknown;
+            }
+        }
+
         private void DoAoiNewEntity(AOIUpdateInfo info)
         {
             EntityBase entity = GetEntity(info.eid);
@@ -314,9 +333,9 @@ namespace GameLogic
                 return;
             }
 
-            // etype is cast to EntityType without a range check; any value not listed below is
+            // etype is the server's AOI type, mapped to EntityType; any value not listed below is
             // logged and ignored.
-            EntityType type = (EntityType)info.etype;
+            EntityType type = ToEntityType(info.etype);
 
             switch (type)
             {
