@@ -5,7 +5,7 @@ namespace GameLogic
 {
     /// <summary>
     /// The scene camera's follower: after each frame it sits behind its target at the distance and angles of the
-    /// main_camera data (row 1), looking at it.
+    /// main_camera data (row 1), looking at it, with that row's field of view.
     /// </summary>
     public class MainCamera : MonoBehaviour
     {
@@ -32,6 +32,11 @@ namespace GameLogic
                 distance = data.mainCameraDistance;
                 rotateX = data.mainCameraRotateX;
                 rotateY = data.mainCameraRotateY;
+                Camera cam = GetComponent<Camera>();
+                if (cam && data.mainCameraFov > 0)
+                {
+                    cam.fieldOfView = data.mainCameraFov;
+                }
             }
         }
 
