@@ -173,6 +173,7 @@ namespace Tests
             Assert.Equal("***", LanguageData.GetContent(999));
             Assert.Equal("map_1002", LuaGameDataControler.Instance.GetValue<string>("MapData", 1002, "sceneName"));
             Assert.Equal(1011, LuaGameDataControler.Instance.GetDataItem("WeaponData", 1).GetValue<int>("skills"));
+            Assert.Equal("map_1002", Singleton<LuaSystem>.Instance.CallMethod("MapData", "GetValue", 1002, "sceneName")[0]);
         }
 
         [Fact]

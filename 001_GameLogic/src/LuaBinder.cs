@@ -16,6 +16,11 @@ public static class LuaBinder
         GameLogic_LogicEvent_SceneEventWrap.Register(L);
         GameLogic_LogicEvent_SettingEventWrap.Register(L);
         GameLogic_LuaActionWrap.Register(L);
+        GameLogic_LuaGameDataControlerWrap.Register(L);
+        GameLogic_LuaGameDataWrap.Register(L);
+        GameLogic_LuaGameDataItemWrap.Register(L);
+        Dict_Int_DataItemWrap.Register(L);
+        Kvp_Int_DataItemWrap.Register(L);
         Kvp_Int_IntWrap.Register(L);
         Mango_GameData_VocationWrap.Register(L);
         Mango_LoggerHelperWrap.Register(L);
