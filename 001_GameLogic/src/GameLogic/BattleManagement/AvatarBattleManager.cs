@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Mango.DataStructure;
 using UnityEngine;
 using LuaTable = Mango.LuaTable;
@@ -17,23 +16,18 @@ namespace GameLogic.BattleManagement
         }
 
         /// <summary>
-        /// Sends UseSkillReq(skillID, face, x, z, {targetCenter = {x, z}, targets = {eid...}})
-        /// for a cast of the player's own, positions in hundredths, then plays the cast.
+        /// Sends UseSkillReq(skillID, face, x, z, {eid...}) for a cast of the player's own, the
+        /// position in hundredths and the targets the client chose (empty when none), then plays
+        /// the cast.
         /// </summary>
         public override void CastSkill(int skillID, CastSkillArg arg)
         {
             if (theOwner && arg != null && !arg.fromRpc)
             {
                 Vector3 pos = theOwner.Transform ? theOwner.Transform.position : theOwner.position;
-                LuaTable lt = new LuaTable();
-                if (arg.castCenter != null)
+                LuaTable targets = new LuaTable();
+                if (arg.targets != null)
                 {
-                    Vector3 c = arg.castCenter.GetVec3();
-                    lt.Add("targetCenter", ToList((int)(c.x * 100), (int)(c.z * 100)));
-                }
-                if (arg.targets != null && arg.targets.Count > 0)
-                {
-                    LuaTable targets = new LuaTable();
                     int i = 1;
                     foreach (EntityBase t in arg.targets)
                     {
@@ -42,9 +36,8 @@ namespace GameLogic.BattleManagement
                             targets.Add(i++, t.eid);
                         }
                     }
-                    lt.Add("targets", targets);
                 }
-                theOwner.RpcCall("UseSkillReq", (uint)skillID, theOwner.face, (int)(pos.x * 100), (int)(pos.z * 100), lt);
+                theOwner.RpcCall("UseSkillReq", (uint)skillID, theOwner.face, (int)(pos.x * 100), (int)(pos.z * 100), targets);
             }
             base.CastSkill(skillID, arg);
         }
