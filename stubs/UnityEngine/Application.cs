@@ -108,14 +108,14 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        public static string deviceName
-        {
-            get { return Environment.MachineName; }
-        }
-
         public static string deviceModel
         {
             get { return "Stand-in player"; }
+        }
+
+        public static string deviceName
+        {
+            get { return Environment.MachineName; }
         }
 
         public static DeviceType deviceType

@@ -31,6 +31,14 @@ namespace UnityEngine
     /// </summary>
     public static class GUI
     {
+        /// <summary>
+        /// A button; never drawn, so never clicked.
+        /// </summary>
+        public static bool Button(Rect position, string text)
+        {
+            return false;
+        }
+
         public static Color backgroundColor { get; set; } = Color.white;
 
         public static Color contentColor { get; set; } = Color.white;
@@ -40,14 +48,6 @@ namespace UnityEngine
         /// </summary>
         public static void Box(Rect position, string text)
         {
-        }
-
-        /// <summary>
-        /// A button (not drawn, so never clicked).
-        /// </summary>
-        public static bool Button(Rect position, string text)
-        {
-            return false;
         }
     }
 }
