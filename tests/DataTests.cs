@@ -20,19 +20,36 @@ namespace Tests
         {
         }
 
-        static bool loaded;
+        static bool started;
 
         /// <summary>
-        /// Starts the game's data side once, as LaunchSystem does: the asset loader with the scene loader, the Lua
-        /// state (a LuaDefine that requires the shipped data class definitions), then both table loaders.
+        /// Starts the game's data side as LaunchSystem does (once: the asset loader with the scene loader, the Lua
+        /// state with a LuaDefine that requires the shipped data class definitions), then loads both table kinds
+        /// afresh, since other tests put their own rows in the same static tables, and forgets the parameter and
+        /// text caches built from them.
         /// </summary>
         static void Load()
         {
-            if (loaded)
+            if (!started)
             {
-                return;
+                started = true;
+                Start();
             }
-            loaded = true;
+            bool tables = false, luaTables = false;
+            GameDataControler.Instance.Init(null, () => tables = true);
+            LuaGameDataControler.Instance.Init(new GameObject("DataTests").AddComponent<Host>(), null, () => luaTables = true);
+            TestEngine.RunUntil(() => tables && luaTables);
+            foreach (Type t in new[] { typeof(GlobalParamsData), typeof(LanguageData) })
+            {
+                foreach (string cache in new[] { "_dataMap", "_cachedRawData" })
+                {
+                    t.GetField(cache, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+                }
+            }
+        }
+
+        static void Start()
+        {
             Assert.NotNull(TestEngine.launcher);
             string saved = Application.persistentDataPath;
             string persistent = Path.Combine(TestEngine.root, "data-persistent");
@@ -55,10 +72,6 @@ namespace Tests
             {
                 Application.persistentDataPath = saved;
             }
-            bool tables = false, luaTables = false;
-            GameDataControler.Instance.Init(null, () => tables = true);
-            LuaGameDataControler.Instance.Init(new GameObject("DataTests").AddComponent<Host>(), null, () => luaTables = true);
-            TestEngine.RunUntil(() => tables && luaTables);
         }
 
         static string Repo()
