@@ -210,6 +210,28 @@ namespace Tests
         }
 
         [Fact]
+        public void AssetBundleLoaderReadsTheSameShippedFiles()
+        {
+            Load();
+            LoadAssetBundle bundles = new GameObject("bundles").AddComponent<LoadAssetBundle>();
+            bundles.Init();
+            TextAsset[] xml = null;
+            GameObject fx = null;
+            bool? sceneLoaded = null;
+
+            bundles.LoadAllAssets<TextAsset>("assets$resources$data$xml.uab", assets => xml = assets);
+            bundles.Load<GameObject>("fx_hit.prefab", go => fx = go);
+            bundles.LoadScene("map_1001", ok => sceneLoaded = ok);
+            TestEngine.RunUntil(() => xml != null && fx != null && sceneLoaded != null);
+
+            Assert.Contains(xml, asset => asset.name == "skill" && asset.text.Contains("<id_i>1011</id_i>"));
+            Assert.Equal("fx_hit", fx.name);
+            Assert.True(sceneLoaded);
+            Assert.Equal("map_1001", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            UnityEngine.Object.Destroy(bundles.gameObject);
+        }
+
+        [Fact]
         public void SceneLoadEndsInTheSceneLoadedEvent()
         {
             Load();
