@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Reflection;
 using GameLogic;
 using GameLogic.BattleManagement;
 using GameLogic.BattlePhysical;
@@ -13,15 +15,44 @@ namespace Tests
     /// The rules the fighting rests on: the damage areas, the hit queue, the motion state machine
     /// and a hit's effect on its target.
     /// </summary>
-    public class GameplayTests
+    public class GameplayTests : IDisposable
     {
         const int SKILL = 1001;
         const int VICTIM_ACTION = 5;
+
+        readonly LuaGameData savedGlobalParams = LuaGameDataControler.Instance.GetData("GlobalParamsData");
+        readonly Dictionary<int, SkillData> savedSkills = GameData<SkillData>.dataMap;
+        readonly Dictionary<int, PlayerUpgradeData> savedUpgrades = GameData<PlayerUpgradeData>.dataMap;
+        readonly EntityAvatar savedPlayer = GameWorld.Instance.thePlayer;
+
+        /// <summary>
+        /// Puts the world and the loaded tables back, and empties GlobalParamsData's cache of the
+        /// test's.
+        /// </summary>
+        public void Dispose()
+        {
+            GameWorld.Entities.Clear();
+            GameWorld.cachedHitQueue.Clear();
+            GameWorld.Instance.thePlayer = savedPlayer;
+            GameData<SkillData>.dataMap = savedSkills;
+            GameData<PlayerUpgradeData>.dataMap = savedUpgrades;
+            LuaGameDataControler.Instance.dataMap.Remove("GlobalParamsData");
+            if (savedGlobalParams != null)
+            {
+                LuaGameDataControler.Instance.dataMap["GlobalParamsData"] = savedGlobalParams;
+            }
+            foreach (string cache in new[] { "_dataMap", "_cachedRawData" })
+            {
+                typeof(GlobalParamsData).GetField(cache, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            }
+        }
 
         /// <summary>
         /// A fresh world: the local player (eid 1, faction 1) at the origin facing +z, no other
         /// entities, a skill with a hit action, and the battle-state duration.
         /// </summary>
+        static EntityAvatar player;
+
         static EntityAvatar NewWorld()
         {
             GameWorld.Entities.Clear();
@@ -34,7 +65,7 @@ namespace Tests
             skill.SetData(new KeyValuePair<int, Dictionary<string, string>>(SKILL, new Dictionary<string, string> { { "victimAction", VICTIM_ACTION.ToString() } }));
             GameData<SkillData>.dataMap = new Dictionary<int, SkillData> { { SKILL, skill } };
             GameData<PlayerUpgradeData>.dataMap = new Dictionary<int, PlayerUpgradeData>();
-            EntityAvatar player = GameWorld.Instance.thePlayer ?? new EntityAvatar();
+            player = player ?? new EntityAvatar();
             player.eid = 1;
             player.factionID = 1;
             GameWorld.Instance.thePlayer = player;
