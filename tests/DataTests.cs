@@ -20,19 +20,36 @@ namespace Tests
         {
         }
 
-        static bool loaded;
+        static bool started;
 
         /// <summary>
-        /// Starts the game's data side once, as LaunchSystem does: the asset loader with the scene loader, the Lua
-        /// state (a LuaDefine that requires the shipped data class definitions), then both table loaders.
+        /// Starts the game's data side as LaunchSystem does (once: the asset loader with the scene loader, the Lua
+        /// state with a LuaDefine that requires the shipped data class definitions), then loads both table kinds
+        /// afresh, since other tests put their own rows in the same static tables, and forgets the parameter and
+        /// text caches built from them.
         /// </summary>
         static void Load()
         {
-            if (loaded)
+            if (!started)
             {
-                return;
+                started = true;
+                Start();
             }
-            loaded = true;
+            bool tables = false, luaTables = false;
+            GameDataControler.Instance.Init(null, () => tables = true);
+            LuaGameDataControler.Instance.Init(new GameObject("DataTests").AddComponent<Host>(), null, () => luaTables = true);
+            TestEngine.RunUntil(() => tables && luaTables);
+            foreach (Type t in new[] { typeof(GlobalParamsData), typeof(LanguageData) })
+            {
+                foreach (string cache in new[] { "_dataMap", "_cachedRawData" })
+                {
+                    t.GetField(cache, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+                }
+            }
+        }
+
+        static void Start()
+        {
             Assert.NotNull(TestEngine.launcher);
             string saved = Application.persistentDataPath;
             string persistent = Path.Combine(TestEngine.root, "data-persistent");
@@ -55,10 +72,6 @@ namespace Tests
             {
                 Application.persistentDataPath = saved;
             }
-            bool tables = false, luaTables = false;
-            GameDataControler.Instance.Init(null, () => tables = true);
-            LuaGameDataControler.Instance.Init(new GameObject("DataTests").AddComponent<Host>(), null, () => luaTables = true);
-            TestEngine.RunUntil(() => tables && luaTables);
         }
 
         static string Repo()
@@ -173,6 +186,7 @@ namespace Tests
             Assert.Equal("***", LanguageData.GetContent(999));
             Assert.Equal("map_1002", LuaGameDataControler.Instance.GetValue<string>("MapData", 1002, "sceneName"));
             Assert.Equal(1011, LuaGameDataControler.Instance.GetDataItem("WeaponData", 1).GetValue<int>("skills"));
+            Assert.Equal("map_1002", Singleton<LuaSystem>.Instance.CallMethod("MapData", "GetValue", 1002, "sceneName")[0]);
         }
 
         [Fact]
@@ -193,6 +207,28 @@ namespace Tests
             Assert.NotNull(second.transform.FindChild("bip_master/Bip_locomotion/Bip001 Spine/Bip001 Spine1/Bip001 Neck/Bip001 Head"));
             Assert.NotSame(first, UnityEngine.Object.Instantiate(first));
             Assert.Equal(first.transform.childCount, UnityEngine.Object.Instantiate(first).transform.childCount);
+        }
+
+        [Fact]
+        public void AssetBundleLoaderReadsTheSameShippedFiles()
+        {
+            Load();
+            LoadAssetBundle bundles = new GameObject("bundles").AddComponent<LoadAssetBundle>();
+            bundles.Init();
+            TextAsset[] xml = null;
+            GameObject fx = null;
+            bool? sceneLoaded = null;
+
+            bundles.LoadAllAssets<TextAsset>("assets$resources$data$xml.uab", assets => xml = assets);
+            bundles.Load<GameObject>("fx_hit.prefab", go => fx = go);
+            bundles.LoadScene("map_1001", ok => sceneLoaded = ok);
+            TestEngine.RunUntil(() => xml != null && fx != null && sceneLoaded != null);
+
+            Assert.Contains(xml, asset => asset.name == "skill" && asset.text.Contains("<id_i>1011</id_i>"));
+            Assert.Equal("fx_hit", fx.name);
+            Assert.True(sceneLoaded);
+            Assert.Equal("map_1001", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            UnityEngine.Object.Destroy(bundles.gameObject);
         }
 
         [Fact]
