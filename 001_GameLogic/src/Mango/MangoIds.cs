@@ -12,3 +12,14 @@ namespace Mango
         SEND_TIME_STAMP = 4,
     }
 }
+
+namespace Mango.Constants
+{
+    /// <summary>
+    /// Which targets a skill may not hit; ITT_ALL lets it hit every target.
+    /// </summary>
+    public enum InvalidTargetType
+    {
+        ITT_ALL = 0,
+    }
+}
