@@ -198,6 +198,23 @@ namespace Tests
             UnityEngine.Object.Destroy(t.gameObject);
         }
 
+        [Fact]
+        public void TweenPlayedBackwardsReturnsToItsStartWithoutCompleting()
+        {
+            Transform t = new GameObject("TweenBack").transform;
+            int completed = 0;
+            Tweener tw = TweenUtils.SetAutoKill(TweenUtils.DOLocalMoveX(t, 0f, 10f, 0.1f), false);
+            TweenUtils.SetComplete(tw, () => completed++);
+            TestEngine.RunUntil(() => completed == 1);
+
+            TweenUtils.Play(tw, false);
+            TestEngine.RunUntil(() => !TweenUtils.IsPlaying(tw));
+
+            Assert.Equal(0f, t.localPosition.x);
+            Assert.Equal(1, completed);
+            UnityEngine.Object.Destroy(t.gameObject);
+        }
+
         [Theory]
         [InlineData(Ease.Linear, 0.25f, 0.25f)]
         [InlineData(Ease.InQuad, 0.5f, 0.25f)]

@@ -34,7 +34,7 @@ namespace DG.Tweening
     public class Tweener
     {
         readonly Action<float> apply;
-        float elapsed;
+        internal float elapsed;
         int loopsDone;
 
         /// <summary>
@@ -75,13 +75,20 @@ namespace DG.Tweening
             {
                 return;
             }
-            elapsed += dt;
-            bool loopEnded = elapsed >= duration;
-            float t = duration <= 0 ? 1 : Mathf.Clamp01(elapsed / duration);
-            bool reversed = isBackwards ^ (loopType == LoopType.Yoyo && loopsDone % 2 == 1);
-            apply(Evaluate(ease, reversed ? 1 - t : t));
-            if (!loopEnded)
+            elapsed = isBackwards ? elapsed - dt : elapsed + dt;
+            bool ended = isBackwards ? elapsed <= 0 : elapsed >= duration;
+            elapsed = Mathf.Clamp(elapsed, 0, duration);
+            float t = duration <= 0 ? (isBackwards ? 0 : 1) : elapsed / duration;
+            bool yoyoBack = loopType == LoopType.Yoyo && loopsDone % 2 == 1;
+            apply(Evaluate(ease, yoyoBack ? 1 - t : t));
+            if (!ended)
             {
+                return;
+            }
+            if (isBackwards)
+            {
+                // Rewound to the start: it stops there, without completing.
+                isPlaying = false;
                 return;
             }
             loopsDone++;
@@ -193,21 +200,21 @@ namespace DG.Tweening
     public static class TweenExtensions
     {
         /// <summary>
-        /// Plays forwards from where it is.
+        /// Plays forwards from where it is; nothing when it is at its end.
         /// </summary>
         public static void PlayForward(this Tweener t)
         {
             t.isBackwards = false;
-            t.isPlaying = !t.isKilled;
+            t.isPlaying = !t.isKilled && t.elapsed < t.duration;
         }
 
         /// <summary>
-        /// Plays backwards from where it is.
+        /// Plays backwards from where it is to its start; nothing when it is at its start.
         /// </summary>
         public static void PlayBackwards(this Tweener t)
         {
             t.isBackwards = true;
-            t.isPlaying = !t.isKilled;
+            t.isPlaying = !t.isKilled && t.elapsed > 0;
         }
 
         /// <summary>
