@@ -171,7 +171,7 @@ namespace Tests
             Assert.Equal(1500, GlobalParamsData.GetInt("fireball_speed"));
             Assert.Equal("1.5", GlobalParamsData.GetString("float_text_max_scale"));
             Assert.Equal(new Dictionary<int, int> { { 1, 9010 } }, GlobalParamsData.GetDictionary("shield_fx"));
-            Assert.Equal(new List<int> { 100, 300, 600 }, GlobalParamsData.GetList("float_text_timestamp"));
+            Assert.Equal(new List<int> { 100, 300, 600, 900 }, GlobalParamsData.GetList("float_text_timestamp"));
             Assert.Equal(new KeyValuePair<int, int>(1, 9010), Assert.Single(GlobalParamsData.GetKeyValuePariList("shield_fx")));
             Assert.Equal(0, GlobalParamsData.GetInt("no_such_key"));
         }
