@@ -123,7 +123,9 @@ namespace GameLogic
                 return;
             }
 
-            CheckSticker();
+            // While the motor drives itself (a charge), the stick does not steer.
+            if (!moveByClientOther)
+                CheckSticker();
 
             //角色可移动的情况下
             if (canMove)
@@ -191,8 +193,8 @@ namespace GameLogic
             DoSmoothMotion();
             // normalMoveSpeed is already scaled to units per second, so the move amount is speed
             // times direction times the frame time.
-            var mod = normalMoveSpeed * moveDir * Time.deltaTime;
-            characterController.Move(mod);
+            var mod = (normalMoveSpeed + extraSpeed) * moveDir * Time.deltaTime;
+            sideCrash = (characterController.Move(mod) & CollisionFlags.Sides) != 0;
         }
     }
 }

@@ -48,8 +48,8 @@ namespace GameLogic
         /// speed (a charge), instead of toward a target.
         /// </summary>
         public bool moveByClientOther;
-        private float extraSpeed;
-        private bool sideCrash;
+        protected float extraSpeed;
+        protected bool sideCrash;
 
         public virtual bool canMove
         {
