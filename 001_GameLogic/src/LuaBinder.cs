@@ -27,6 +27,12 @@ public static class LuaBinder
         Mango_LuaTableWrap.Register(L);
         Mango_MangoTimeWrap.Register(L);
         Mango_Net_RPC_PlutoEventsWrap.Register(L);
+        Mango_Net_RPC_ServerAttriWrap.Register(L);
+        Mango_Net_RPC_AttachedInfoWrap.Register(L);
+        Mango_Net_RPC_BaseAttachedInfoWrap.Register(L);
+        Mango_Net_RPC_DefParserWrap.Register(L);
+        Mango_Net_RPC_EntityDefWrap.Register(L);
+        Mango_Net_ServerProxyWrap.Register(L);
         Mango_SystemDefineWrap.Register(L);
         NoticeXmlWrap.Register(L);
     }
