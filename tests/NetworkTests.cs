@@ -196,6 +196,9 @@ namespace Tests
             Assert.Equal(new[] { 202u }, frame.removeEidList);
             Assert.Equal("n", frame.myselfUpdateInfo.GetValueOrDefault<string>("nickName"));
 
+            var teleport = (CellAttachedInfo)Pluto.Decode(new Message(MSGIDType.CLIENT_ENTITY_POS_TELEPORT).Add(VUInt32.Instance, 201)
+                .Add(VInt32.Instance, 300).Add(VInt32.Instance, 400).Add(VUInt8.Instance, 7).ToArray()).Arguments[0];
+            Assert.Equal((201u, 3f, 4f, (ushort)7), (teleport.eid, teleport.position.x, teleport.position.z, teleport.face));
             Assert.Equal(new object[] { (byte)1, 99u }, Handle(new Message(MSGIDType.CLIENT_TIME_RESP).Add(VUInt8.Instance, 1).Add(VUInt32.Instance, 99).ToArray(), Events.PlutoEvents.Timestamp.Resp));
             Assert.Equal(Events.DefCheckResult.ENUM_LOGIN_CHECK_ENTITY_DEF_NOMATCH, Handle(new Message(MSGIDType.CLIENT_CHECK_RESP).Add(VUInt8.Instance, 1).ToArray(), Events.PlutoEvents.CheckDef)[0]);
             Assert.Empty(Handle(new Message(MSGIDType.CLIENT_RELOGIN_KEY_NOT_EXIT).ToArray(), Events.FrameworkEvent.NetworkEvent.ReconnectKeyNotExist));
