@@ -125,6 +125,28 @@ namespace Tests
         }
 
         [Fact]
+        public void ServerProxy_ReportsAConnectionTheServerDrops()
+        {
+            var server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            bool lost = false;
+            Action onLost = () => lost = true;
+            EventDispatcher.AddEventListener(FrameworkEvent.NetworkEvent.KeepAliveTimeout, onLost);
+            try
+            {
+                Assert.True(ServerProxy.Instance.Connect("127.0.0.1", ((IPEndPoint)server.LocalEndpoint).Port, ServerProxy.DEFAULT_TIMEOUT));
+                server.AcceptTcpClient().Close();
+                TestEngine.RunUntil(() => { ServerProxy.Instance.Update(); return lost; });
+                Assert.False(ServerProxy.Instance.Connected);
+            }
+            finally
+            {
+                EventDispatcher.RemoveEventListener(FrameworkEvent.NetworkEvent.KeepAliveTimeout, onLost);
+                server.Stop();
+            }
+        }
+
+        [Fact]
         public void ClientPlutos_EncodeTheFieldsTheServerReads()
         {
             GameServer.Program.LoadDefs(defsFolder);

@@ -10,7 +10,8 @@ namespace Mango.Net
     /// <summary>
     /// The client's one connection to the game server. Each message (a Pluto's bytes) travels as one frame: a u32
     /// byte count (little-endian), then the message. A receive thread queues the frames; Update decodes and handles
-    /// them on the main thread, so their events fire there.
+    /// them on the main thread, so their events fire there. A connection the server drops raises
+    /// FrameworkEvent.NetworkEvent.KeepAliveTimeout there too.
     /// </summary>
     public class ServerProxy
     {
@@ -47,6 +48,7 @@ namespace Mango.Net
         private NetworkStream stream;
         private Thread receiveThread;
         private volatile bool connected;
+        private volatile bool lost;
 
         public static ServerProxy Instance
         {
@@ -68,6 +70,7 @@ namespace Mango.Net
         public bool Connect(string ip, int port, int timeout)
         {
             Disconnect();
+            lost = false;
             var tcp = new TcpClient();
             try
             {
@@ -118,7 +121,8 @@ namespace Mango.Net
         }
 
         /// <summary>
-        /// Decodes and handles the messages received since the last call (call once a frame on the main thread).
+        /// Decodes and handles the messages received since the last call (call once a frame on the main thread), then
+        /// reports a lost connection.
         /// </summary>
         public void Update()
         {
@@ -133,6 +137,11 @@ namespace Mango.Net
                 {
                     LoggerHelper.Except(ex, "handling message " + (msg.Length >= 2 ? BitConverter.ToUInt16(msg, 0).ToString() : "?"));
                 }
+            }
+            if (lost)
+            {
+                lost = false;
+                EventDispatcher.TriggerEvent(FrameworkEvent.NetworkEvent.KeepAliveTimeout);
             }
         }
 
@@ -250,6 +259,7 @@ namespace Mango.Net
             catch (Exception ex)
             {
                 LoggerHelper.Error("send failed: " + ex.Message);
+                lost = connected;
                 connected = false;
                 return false;
             }
@@ -284,6 +294,7 @@ namespace Mango.Net
             }
             if (client == tcp)
             {
+                lost = connected;
                 connected = false;
             }
         }
