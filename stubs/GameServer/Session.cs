@@ -40,7 +40,7 @@ namespace GameServer
         };
         private string loginKey;
         private string reconnectKey;
-        private ulong frameId;
+        private long frameId;
 
         public Session(TcpClient client, int port)
         {
@@ -203,9 +203,13 @@ namespace GameServer
                     SendRpc("HarmResp", PLAYER_EID, args[0], harms, new LuaTable());
                     if (eids.Contains(MONSTER_EID))
                     {
-                        monster["hp"] = (uint)Math.Max(0, Convert.ToInt32(monster["hp"]) - DAMAGE);
+                        var hp = new Dictionary<string, object>();
+                        lock (monster)
+                        {
+                            monster["hp"] = hp["hp"] = (uint)Math.Max(0, Convert.ToInt32(monster["hp"]) - DAMAGE);
+                        }
                         Send(new Message(MSGIDType.CLIENT_OTHER_ENTITY_ATTRI_SYNC).Add(VUInt32.Instance, MONSTER_EID)
-                            .Add(VUInt8.Instance, monsterDef.ID).AddProps(monsterDef, Pick(monster, "hp"), false, false));
+                            .Add(VUInt8.Instance, monsterDef.ID).AddProps(monsterDef, hp, false, false));
                     }
                     break;
             }
@@ -233,8 +237,11 @@ namespace GameServer
             {
                 timers.Add(new Timer(_ =>
                 {
-                    monster["x"] = Convert.ToInt32(monster["x"]) - 50;
-                    SendFrame(Entry(3, MONSTER_EID, monsterDef, Pick(monster, "x", "y")));
+                    lock (monster)
+                    {
+                        monster["x"] = Convert.ToInt32(monster["x"]) - 50;
+                        SendFrame(Entry(3, MONSTER_EID, monsterDef, Pick(monster, "x", "y")));
+                    }
                 }, null, 1000, 1000));
                 timers.Add(new Timer(_ => SendFrame(Remove(OTHER_EID)), null, 3000, Timeout.Infinite));
             }
@@ -255,7 +262,7 @@ namespace GameServer
         /// </summary>
         private void SendFrame(params Message[] entries)
         {
-            var frame = new List<byte>(new Message(MSGIDType.CLIENT_AOI).Add(VUInt64.Instance, ++frameId).ToArray());
+            var frame = new List<byte>(new Message(MSGIDType.CLIENT_AOI).Add(VUInt64.Instance, Interlocked.Increment(ref frameId)).ToArray());
             foreach (var entry in entries)
             {
                 byte[] bytes = entry.ToArray();
