@@ -16,12 +16,23 @@ public static class LuaBinder
         GameLogic_LogicEvent_SceneEventWrap.Register(L);
         GameLogic_LogicEvent_SettingEventWrap.Register(L);
         GameLogic_LuaActionWrap.Register(L);
+        GameLogic_LuaGameDataControlerWrap.Register(L);
+        GameLogic_LuaGameDataWrap.Register(L);
+        GameLogic_LuaGameDataItemWrap.Register(L);
+        Dict_Int_DataItemWrap.Register(L);
+        Kvp_Int_DataItemWrap.Register(L);
         Kvp_Int_IntWrap.Register(L);
         Mango_GameData_VocationWrap.Register(L);
         Mango_LoggerHelperWrap.Register(L);
         Mango_LuaTableWrap.Register(L);
         Mango_MangoTimeWrap.Register(L);
         Mango_Net_RPC_PlutoEventsWrap.Register(L);
+        Mango_Net_RPC_ServerAttriWrap.Register(L);
+        Mango_Net_RPC_AttachedInfoWrap.Register(L);
+        Mango_Net_RPC_BaseAttachedInfoWrap.Register(L);
+        Mango_Net_RPC_DefParserWrap.Register(L);
+        Mango_Net_RPC_EntityDefWrap.Register(L);
+        Mango_Net_ServerProxyWrap.Register(L);
         Mango_SystemDefineWrap.Register(L);
         NoticeXmlWrap.Register(L);
     }
