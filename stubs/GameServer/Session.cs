@@ -32,11 +32,12 @@ namespace GameServer
         private readonly Dictionary<string, object> monster = new Dictionary<string, object>
         {
             { "face", 180 }, { "x", 500 }, { "y", 500 }, { "configID", 1 }, { "hp", 100 }, { "maxHp", 100 }, { "speed", 300 },
+            { "head", 3 }, { "hair", 4 }, { "dress", 5 },
         };
         private readonly Dictionary<string, object> other = new Dictionary<string, object>
         {
             { "face", 90 }, { "x", -300 }, { "y", 200 }, { "configID", 1 }, { "hp", 1000 }, { "maxHp", 1000 }, { "speed", 500 },
-            { "nickName", "Other" }, { "weapon", 1 },
+            { "nickName", "Other" }, { "weapon", 1 }, { "head", 3 }, { "hair", 4 }, { "dress", 1 },
         };
         private string loginKey;
         private string reconnectKey;
@@ -158,7 +159,8 @@ namespace GameServer
         {
             player.Clear();
             foreach (var kv in new Dictionary<string, object> { { "face", 0 }, { "x", 0 }, { "y", 0 }, { "configID", 1 }, { "hp", 1000 },
-                { "maxHp", 1000 }, { "speed", 500 }, { "nickName", passport }, { "level", 1 }, { "exp", 0 }, { "weapon", 1 } })
+                { "maxHp", 1000 }, { "speed", 500 }, { "nickName", passport }, { "level", 1 }, { "exp", 0 }, { "weapon", 1 },
+                { "head", 3 }, { "hair", 4 }, { "dress", 1 }, { "sceneID", 1001 } })
             {
                 player[kv.Key] = kv.Value;
             }

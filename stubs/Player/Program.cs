@@ -21,6 +21,7 @@ namespace Player
     public static class Program
     {
         static readonly Dictionary<Text, string> shownTexts = new Dictionary<Text, string>();
+        static int launchSeenFrame;
 
         /// <summary>
         /// Usage: Player [--persistent DIR] [--lua FILE]; the Lua file runs once the game has launched.
@@ -92,18 +93,27 @@ namespace Player
         static bool RunLuaFile(GameObject launcher, string luaFile)
         {
             Component launchSystem = launcher.GetComponents<Component>().FirstOrDefault(c => c.GetType().FullName == "GameLogic.LaunchSystem");
-            if (launchSystem == null || Time.frameCount < 2)
+            if (launchSystem == null || launchSeenFrame == 0)
             {
+                launchSeenFrame = launchSystem == null ? 0 : Time.frameCount;
                 return false;
             }
             Type luaSystem = launchSystem.GetType().Assembly.GetType("GameLogic.LuaSystem");
             object instance = luaSystem.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy).GetValue(null);
-            luaSystem.GetMethod("CallMethod").Invoke(instance, new object[] { "_G", "dofile", new object[] { luaFile } });
+            try
+            {
+                luaSystem.GetMethod("CallMethod").Invoke(instance, new object[] { "_G", "dofile", new object[] { luaFile } });
+            }
+            catch (TargetInvocationException e)
+            {
+                UnityEngine.Debug.LogException(e.InnerException);
+            }
             return true;
         }
 
         /// <summary>
-        /// The start scene: the launcher's object, LaunchUI and TipBoxUI with the children they look up (boxes hidden).
+        /// The start scene: the launcher's object, LaunchUI and TipBoxUI with the children they look up (boxes hidden),
+        /// and the game's UI root.
         /// Returns the object that holds UpdateModule.
         /// </summary>
         public static GameObject BuildStartScene()
@@ -129,6 +139,11 @@ namespace Player
             singleBox.SetActive(false);
             confirmBox.SetActive(false);
             tipBoxUI.AddComponent<TipBoxUI>();
+
+            // The game's UI root, which the game finds by name (billboards and effects go on its stages).
+            GameObject uiFrame = new GameObject("UIFrame", typeof(RectTransform));
+            ((RectTransform)uiFrame.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
+            AddChild(uiFrame, "BottommostStage");
 
             return new GameObject("UpdateModule");
         }
