@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine (not Unity's code): types g2's files need that no other stand-in file holds yet.
-// Gizmos and GUIStyle draw nothing (there is no renderer). The lead may move them.
+// Stand-in for the Unity engine (not Unity's code): Gizmos and GUIStyle, which draw nothing (there is no renderer).
 namespace UnityEngine
 {
     /// <summary>
