@@ -111,4 +111,27 @@ public class LuaRuntimeTests
             mgr.Destroy();
         }
     }
+
+    [Fact]
+    public void LuaSystemInitRunsLaunchFromLuaZip()
+    {
+        Tests.TestEngine.RunUntil(() => true);
+        string cache = Path.Combine(UnityEngine.Application.persistentDataPath, "AssetBundles");
+        Directory.CreateDirectory(cache);
+        File.Copy(Path.Combine(AppContext.BaseDirectory, "StreamingAssets", "Lua.zip"), Path.Combine(cache, "Lua.zip"), true);
+        Mango.AssetLoader.Init(new GameLogic.SceneManagement.SceneLoader());
+        Mango.Net.RPC.DefParser.Instance.InitFromTexts(new Dictionary<string, string>());
+        try
+        {
+            GameLogic.LuaSystem.Instance.Init();
+
+            Assert.Equal("global_params", GameLogic.LuaSystem.Instance.GetProperty("GlobalParamsData", "fileName"));
+            // Launch loads the entity definitions that the login needs.
+            Tests.TestEngine.RunUntil(() => Mango.Net.RPC.DefParser.Instance.GetEntityByName("Player") != null);
+        }
+        finally
+        {
+            GameLogic.LuaSystem.Instance.Release();
+        }
+    }
 }
