@@ -126,8 +126,9 @@ public class LuaRuntimeTests
             GameLogic.LuaSystem.Instance.Init();
 
             Assert.Equal("global_params", GameLogic.LuaSystem.Instance.GetProperty("GlobalParamsData", "fileName"));
-            // Launch loads the entity definitions that the login needs.
-            Tests.TestEngine.RunUntil(() => Mango.Net.RPC.DefParser.Instance.GetEntityByName("Player") != null);
+            // Launch loads the entity definitions that the login needs; its callback comes a frame later.
+            int frames = 0;
+            Tests.TestEngine.RunUntil(() => Mango.Net.RPC.DefParser.Instance.GetEntityByName("Player") != null && ++frames > 2);
         }
         finally
         {
