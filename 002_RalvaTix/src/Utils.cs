@@ -75,5 +75,30 @@ namespace RalvaTix
             }
             return list;
         }
+
+        /// <summary>
+        /// 读取配置: each element of StreamingAssets/settings.xml into the public static field of the same name
+        /// </summary>
+        public static void LoadSettings(Type settingsType)
+        {
+            string settingsFile = Application.streamingAssetsPath + "/settings.xml";
+            string text = LoadFileText(settingsFile);
+            if (string.IsNullOrEmpty(text))
+            {
+                LoggerHelper.Error("未找到配置文件:" + settingsFile, true);
+                return;
+            }
+
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(text);
+            foreach (XmlNode node in doc.DocumentElement.ChildNodes)
+            {
+                FieldInfo field = settingsType.GetField(node.Name, BindingFlags.Public | BindingFlags.Static);
+                if (field != null)
+                {
+                    field.SetValue(null, Convert.ChangeType(node.InnerText.Trim(), field.FieldType));
+                }
+            }
+        }
     }
 }

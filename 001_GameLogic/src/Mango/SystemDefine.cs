@@ -1,8 +1,3 @@
-using System;
-using System.Reflection;
-using System.Xml;
-using UnityEngine;
-
 namespace Mango
 {
     /// <summary>
@@ -56,28 +51,11 @@ namespace Mango
         public static bool isPrintRpcLogInEditor = false;
 
         /// <summary>
-        /// Reads each element of the settings file into the field of the same name.
+        /// Reads the settings file.
         /// </summary>
         public static void Init()
         {
-            string settingsFile = Application.streamingAssetsPath + "/settings.xml";
-            string text = Utils.LoadFileText(settingsFile);
-            if (string.IsNullOrEmpty(text))
-            {
-                LoggerHelper.Error("未找到配置文件:" + settingsFile, true);
-                return;
-            }
-
-            XmlDocument doc = new XmlDocument();
-            doc.LoadXml(text);
-            foreach (XmlNode node in doc.DocumentElement.ChildNodes)
-            {
-                FieldInfo field = typeof(SystemDefine).GetField(node.Name, BindingFlags.Public | BindingFlags.Static);
-                if (field != null)
-                {
-                    field.SetValue(null, Convert.ChangeType(node.InnerText.Trim(), field.FieldType));
-                }
-            }
+            RalvaTix.Utils.LoadSettings(typeof(SystemDefine));
         }
     }
 }
