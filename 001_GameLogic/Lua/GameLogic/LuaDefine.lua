@@ -116,6 +116,11 @@ function LuaSystemBridge.Update()
         network.started = true
         Login()
     end
+    -- the avatar's position reaches the server (SyncPos throttles itself)
+    local thePlayer = GameLogic.GameWorld.Instance.thePlayer
+    if thePlayer ~= nil then
+        thePlayer:SyncPos()
+    end
 end
 
 function LuaSystemBridge.LateUpdate()
