@@ -14,8 +14,7 @@ print("seconds (MangoTime):     " .. tostring(Mango.MangoTime.Instance:GetSecond
 LuaEventDispatcher.AddListener("LogicEvent.SceneEvent.NewSceneLoaded", function()
     print("map 1001 (LuaGameData):  " .. tostring(MapData.GetValue(1001, "sceneName")))
     print("player (GameWorld):      " .. GameLogic.GameWorld.Instance.thePlayer.nickName)
-    -- the joystick state that MotorAvatar reads through LuaSystemBridge.GetJoystickParams
-    -- as the UI's joystick does on drag: the state, and the avatar walks (LuaSystemBridge.Update syncs its position)
+    -- as the UI's joystick does on drag: the state that MotorAvatar reads (GetJoystickParams), and the avatar walks
     LuaSystemBridge.joystick = { moving = true, dragging = true, x = 1, y = 0 }
     GameLogic.GameWorld.Instance.thePlayer:Move()
     print("joystick set: moving right")
