@@ -160,7 +160,7 @@ namespace GameServer
             player.Clear();
             foreach (var kv in new Dictionary<string, object> { { "face", 0 }, { "x", 0 }, { "y", 0 }, { "configID", 1 }, { "hp", 1000 },
                 { "maxHp", 1000 }, { "speed", 500 }, { "nickName", passport }, { "level", 1 }, { "exp", 0 }, { "weapon", 1 },
-                { "head", 3 }, { "hair", 4 }, { "dress", 1 }, { "sceneID", 1001 } })
+                { "head", 3 }, { "hair", 4 }, { "dress", 1 }, { "sceneID", 1001 }, { "MinorWeapon01", 101 } })
             {
                 player[kv.Key] = kv.Value;
             }
