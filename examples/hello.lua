@@ -11,11 +11,28 @@ print("server (SystemDefine):   " .. Mango.SystemDefine.serverIpAndPort)
 print("countdown (MangoTime):   " .. Mango.MangoTime.IntToCountdownString(3725))
 print("seconds (MangoTime):     " .. tostring(Mango.MangoTime.Instance:GetSecond()))
 -- once the first scene has loaded (the data is in and the player has logged in)
+local inScene = false
 LuaEventDispatcher.AddListener("LogicEvent.SceneEvent.NewSceneLoaded", function()
+    inScene = true
     print("map 1001 (LuaGameData):  " .. tostring(MapData.GetValue(1001, "sceneName")))
     print("player (GameWorld):      " .. GameLogic.GameWorld.Instance.thePlayer.nickName)
-    -- as the UI's joystick does on drag: the state that MotorAvatar reads (GetJoystickParams), and the avatar walks
+    -- the joystick state that MotorAvatar reads through LuaSystemBridge.GetJoystickParams (held: the avatar walks)
     LuaSystemBridge.joystick = { moving = true, dragging = true, x = 1, y = 0 }
-    GameLogic.GameWorld.Instance.thePlayer:Move()
     print("joystick set: moving right")
+end)
+-- the skill panel, as the UI's buttons do, on each ping reply: the attack button is pressed and released (the
+-- main weapon fires), and on every tenth the first minor weapon's stick (MotorAvatar.BtnID.MinorWeapon1 = 3)
+local replies = 0
+LuaEventDispatcher.AddListener("LogicEvent.PingEvent.RefreshFPS", function()
+    if not inScene then
+        return
+    end
+    replies = replies + 1
+    GameLogic.CSharpBridge.UI_CastSkillPanel_Button_Down()
+    GameLogic.CSharpBridge.UI_CastSkillPanel_Button_Press()
+    GameLogic.CSharpBridge.UI_CastSkillPanel_Button_Up()
+    if replies % 10 == 1 then
+        GameLogic.CSharpBridge.UI_CastSkillPanel_MinorStick_Down(3)
+        GameLogic.CSharpBridge.UI_CastSkillPanel_MinorStick_Up(3, false)
+    end
 end)

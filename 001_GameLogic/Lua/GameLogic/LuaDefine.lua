@@ -104,6 +104,10 @@ function LuaSystemBridge.AddListeners()
     end)
     LuaEventDispatcher.AddListener("LogicEvent.PingEvent.RefreshFPS", function(ping)
         LuaSystemBridge.ping = ping
+        network.pings = (network.pings or 0) + 1
+        if network.pings % 10 == 1 then
+            View("Ping", ping .. " ms")
+        end
     end)
 end
 
@@ -116,9 +120,13 @@ function LuaSystemBridge.Update()
         network.started = true
         Login()
     end
-    -- the avatar's position reaches the server (SyncPos throttles itself)
     local thePlayer = GameLogic.GameWorld.Instance.thePlayer
     if thePlayer ~= nil then
+        -- while the joystick is held the avatar walks (back from a skill it is idle); its position reaches the
+        -- server (SyncPos throttles itself)
+        if LuaSystemBridge.joystick.moving and thePlayer.CurrentMotionState == "idle" then
+            thePlayer:Move()
+        end
         thePlayer:SyncPos()
     end
 end
