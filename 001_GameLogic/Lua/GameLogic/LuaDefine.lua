@@ -122,10 +122,12 @@ function LuaSystemBridge.Update()
     end
     local thePlayer = GameLogic.GameWorld.Instance.thePlayer
     if thePlayer ~= nil then
-        -- while the joystick is held the avatar walks (back from a skill it is idle); its position reaches the
-        -- server (SyncPos throttles itself)
+        -- while the joystick is held the avatar walks (back from a skill it is idle), let go it stops; its position
+        -- reaches the server (SyncPos throttles itself)
         if LuaSystemBridge.joystick.moving and thePlayer.CurrentMotionState == "idle" then
             thePlayer:Move()
+        elseif not LuaSystemBridge.joystick.moving and thePlayer.CurrentMotionState == "walking" then
+            thePlayer:Idle()
         end
         thePlayer:SyncPos()
     end
