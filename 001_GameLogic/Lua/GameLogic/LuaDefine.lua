@@ -104,6 +104,10 @@ function LuaSystemBridge.AddListeners()
     end)
     LuaEventDispatcher.AddListener("LogicEvent.PingEvent.RefreshFPS", function(ping)
         LuaSystemBridge.ping = ping
+        network.pings = (network.pings or 0) + 1
+        if network.pings % 10 == 1 then
+            View("Ping", ping .. " ms")
+        end
     end)
 end
 
@@ -115,6 +119,17 @@ function LuaSystemBridge.Update()
     if not network.started and network.defsLoaded and IsGameDataLoaded() then
         network.started = true
         Login()
+    end
+    local thePlayer = GameLogic.GameWorld.Instance.thePlayer
+    if thePlayer ~= nil then
+        -- while the joystick is held the avatar walks (back from a skill it is idle), let go it stops; its position
+        -- reaches the server (SyncPos throttles itself)
+        if LuaSystemBridge.joystick.moving and thePlayer.CurrentMotionState == "idle" then
+            thePlayer:Move()
+        elseif not LuaSystemBridge.joystick.moving and thePlayer.CurrentMotionState == "walking" then
+            thePlayer:Idle()
+        end
+        thePlayer:SyncPos()
     end
 end
 
