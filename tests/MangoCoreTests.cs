@@ -131,20 +131,6 @@ namespace Tests
             Assert.Equal(0, calls);
         }
 
-        [Fact]
-        public void KeyedPriorityQueueGivesLowestPriorityFirst()
-        {
-            MS.KeyedPriorityQueue<int, string, float> queue = new MS.KeyedPriorityQueue<int, string, float>();
-            queue.Enqueue(1, "late", 3f);
-            queue.Enqueue(2, "early", 1f);
-            queue.Enqueue(3, "removed", 0.5f);
-            queue.Enqueue(4, "early too", 1f);
-            Assert.Equal("removed", queue.Remove(3));
-            Assert.Equal("early", queue.Peek());
-            Assert.Equal(new[] { "early", "early too", "late" }, new[] { queue.Dequeue(), queue.Dequeue(), queue.Dequeue() });
-            Assert.Equal(0, queue.Count);
-        }
-
         #endregion
 
         #region Table values

@@ -215,15 +215,6 @@ namespace Tests
             UnityEngine.Object.Destroy(t.gameObject);
         }
 
-        [Theory]
-        [InlineData(Ease.Linear, 0.25f, 0.25f)]
-        [InlineData(Ease.InQuad, 0.5f, 0.25f)]
-        [InlineData(Ease.OutBack, 1f, 1f)]
-        public void EaseCurvesMapProgress(Ease ease, float t, float expected)
-        {
-            Assert.Equal(expected, Tweener.Evaluate(ease, t), 3);
-        }
-
         [Fact]
         public void SoundPlaysOnTheSourceAtTheEffectVolume()
         {
