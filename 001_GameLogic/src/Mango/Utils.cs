@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
@@ -193,7 +192,7 @@ namespace Mango
         /// </summary>
         public static string GetPersistentDataPath()
         {
-            return Application.persistentDataPath.TrimEnd('/', '\\');
+            return RalvaTix.Utils.GetPersistentDataPath();
         }
 
         /// <summary>
@@ -201,11 +200,7 @@ namespace Mango
         /// </summary>
         public static string LoadFileText(string path)
         {
-            if (!File.Exists(path))
-            {
-                return string.Empty;
-            }
-            return File.ReadAllText(path).TrimStart('\uFEFF');
+            return RalvaTix.Utils.LoadFileText(path);
         }
 
         /// <summary>
