@@ -102,6 +102,9 @@ function LuaSystemBridge.AddListeners()
     LuaEventDispatcher.AddListener("PlutoEvents.CellAttached", function(info)
         GameLogic.GameWorld.Instance.thePlayer:SetEntityCellInfo(info)
     end)
+    LuaEventDispatcher.AddListener("LogicEvent.SceneEvent.NewSceneLoaded", function()
+        LuaSystemBridge.HideLoadingView()
+    end)
     LuaEventDispatcher.AddListener("LogicEvent.PingEvent.RefreshFPS", function(ping)
         LuaSystemBridge.ping = ping
         network.pings = (network.pings or 0) + 1
@@ -167,6 +170,7 @@ function LuaSystemBridge.ShowMainView(action)
 end
 
 function LuaSystemBridge.ShowChatBoard(data, parent)
+    View("ChatBoard", tostring(parent))
 end
 
 function LuaSystemBridge.HideBillboard(entity, billboardType)
