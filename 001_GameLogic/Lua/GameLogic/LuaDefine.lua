@@ -98,6 +98,8 @@ function LuaSystemBridge.AddListeners()
     LuaEventDispatcher.AddListener("PlutoEvents.EntityAttached", function(info)
         GameLogic.GameWorld.Instance:AttachPlayer(info)
         GameLogic.GameWorld.Instance.thePlayer:OnEnterWorld()
+        -- the avatar now listens for the time requests: ask the server for its time, escape time, open time and zone
+        Mango.MangoTime.Instance:InitTimeFromServer()
     end)
     LuaEventDispatcher.AddListener("PlutoEvents.CellAttached", function(info)
         GameLogic.GameWorld.Instance.thePlayer:SetEntityCellInfo(info)
