@@ -75,16 +75,32 @@ local function IsGameDataLoaded()
     return true
 end
 
--- Connects to the server that the settings name, checks the entity definitions and logs in.
-local function Login()
+-- Connects to the server that the settings name; false when it fails.
+local function Connect(viewName)
     local ip, port = string.match(Mango.SystemDefine.serverIpAndPort, "^(.-):(%d+)$")
+    View(viewName, "connecting to " .. ip .. ":" .. port)
+    return Mango.Net.ServerProxy.Instance:Connect(ip, tonumber(port), Mango.Net.ServerProxy.DEFAULT_TIMEOUT)
+end
+
+-- Connects, checks the entity definitions and logs in.
+local function Login()
     local proxy = Mango.Net.ServerProxy.Instance
-    View("Login", "connecting to " .. ip .. ":" .. port)
-    if proxy:Connect(ip, tonumber(port), Mango.Net.ServerProxy.DEFAULT_TIMEOUT) then
+    if Connect("Login") then
         proxy:CheckDefMD5(Mango.Net.RPC.DefParser.Instance.DefMd5)
         proxy:Login("player", "password", "")
     else
         LuaSystemBridge.ShowTipBox("connection failed", "Tip", "OK", nil)
+    end
+end
+
+-- The connection is lost: connects again to the same server and sends the reconnect key (the relogin); while the
+-- server can't be reached, tries again a second later.
+local function Reconnect()
+    network.reconnectTime = nil
+    if Connect("Reconnect") then
+        GameLogic.GameWorld.Instance:BeginReconnect()
+    else
+        network.reconnectTime = os.time() + 1
     end
 end
 
@@ -104,6 +120,7 @@ function LuaSystemBridge.AddListeners()
     LuaEventDispatcher.AddListener("PlutoEvents.CellAttached", function(info)
         GameLogic.GameWorld.Instance.thePlayer:SetEntityCellInfo(info)
     end)
+    LuaEventDispatcher.AddListener("FrameworkEvent.NetworkEvent.KeepAliveTimeout", Reconnect)
     LuaEventDispatcher.AddListener("LogicEvent.SceneEvent.NewSceneLoaded", function()
         LuaSystemBridge.HideLoadingView()
     end)
@@ -124,6 +141,9 @@ function LuaSystemBridge.Update()
     if not network.started and network.defsLoaded and IsGameDataLoaded() then
         network.started = true
         Login()
+    end
+    if network.reconnectTime ~= nil and os.time() >= network.reconnectTime then
+        Reconnect()
     end
     local thePlayer = GameLogic.GameWorld.Instance.thePlayer
     if thePlayer ~= nil then
