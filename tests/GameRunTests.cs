@@ -30,7 +30,7 @@ namespace Tests
         {
             readonly string savedStreaming = Application.streamingAssetsPath;
             readonly string savedPersistent = Application.persistentDataPath;
-            readonly TcpListener server;
+            readonly Server server;
             readonly GameObject host = new GameObject("GameRun");
             readonly FieldInfo[] defines = typeof(SystemDefine).GetFields().Where(f => !f.IsLiteral).ToArray();
             readonly object[] savedDefines;
@@ -58,7 +58,7 @@ namespace Tests
                 Directory.CreateDirectory(dir + "/StreamingAssets");
                 Directory.CreateDirectory(dir + "/persistent/AssetBundles");
                 File.WriteAllText(dir + "/StreamingAssets/settings.xml", Regex.Replace(File.ReadAllText(savedStreaming + "/settings.xml"),
-                    "<serverIpAndPort>.*</serverIpAndPort>", "<serverIpAndPort>127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "</serverIpAndPort>"));
+                    "<serverIpAndPort>.*</serverIpAndPort>", "<serverIpAndPort>127.0.0.1:" + server.Port + "</serverIpAndPort>"));
                 File.Copy(savedStreaming + "/Lua.zip", dir + "/persistent/AssetBundles/Lua.zip");
                 Application.streamingAssetsPath = dir + "/StreamingAssets";
                 Application.persistentDataPath = dir + "/persistent";

@@ -71,7 +71,7 @@ namespace Tests
         public void ServerProxy_LogsInToTheStandIn_ThenGetsRpcRepliesAndAoiFrames()
         {
             var listener = GameServer.Program.Start(defsFolder, 0);
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            int port = listener.Port;
             var proxy = ServerProxy.Instance;
             var frames = new List<AOIFrame>();
             object checkResult = null, ping = null;

@@ -159,7 +159,7 @@ namespace Tests
             EventDispatcher.AddEventListener(LogicEvent.PingEvent.RefreshPing, onPing);
             try
             {
-                Assert.True(proxy.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, ServerProxy.DEFAULT_TIMEOUT));
+                Assert.True(proxy.Connect("127.0.0.1", listener.Port, ServerProxy.DEFAULT_TIMEOUT));
                 proxy.CheckDefMD5(DefParser.Instance.DefMd5);
                 proxy.Login("pinger", "secret", "");
                 TestEngine.RunUntil(() =>

@@ -2,8 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Xml;
 using Mango.Net.RPC;
@@ -11,8 +9,9 @@ using Mango.Net.RPC;
 namespace GameServer
 {
     /// <summary>
-    /// Listens on 127.0.0.1 at the port of settings.xml's serverIpAndPort and serves each connection with a Session.
-    /// Usage: GameServer [settings.xml] [entity_defs folder] (defaults beside the executable).
+    /// Listens on 127.0.0.1 at the port of settings.xml's serverIpAndPort (a Server) and runs each line of its standard
+    /// input as a console command (Server.Command). Usage: GameServer [settings.xml] [entity_defs folder] (defaults
+    /// beside the executable).
     /// </summary>
     public static class Program
     {
@@ -25,8 +24,17 @@ namespace GameServer
             doc.Load(settings);
             string address = doc.DocumentElement["serverIpAndPort"].InnerText.Trim();
             int port = int.Parse(address.Substring(address.LastIndexOf(':') + 1));
-            var listener = Start(defs, port);
-            Console.WriteLine("game server stand-in on 127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+            var server = Start(defs, port);
+            Console.WriteLine("game server stand-in on 127.0.0.1:" + server.Port);
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                string printed = server.Command(line);
+                if (printed.Length > 0)
+                {
+                    Console.WriteLine(printed);
+                }
+            }
             Thread.Sleep(Timeout.Infinite);
             return 0;
         }
@@ -45,31 +53,12 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Loads the definitions and starts listening on 127.0.0.1:port (0: any free port) on a background thread.
+        /// Loads the definitions and starts a server on 127.0.0.1:port (0: any free port).
         /// </summary>
-        public static TcpListener Start(string defsFolder, int port)
+        public static Server Start(string defsFolder, int port)
         {
             LoadDefs(defsFolder);
-            var listener = new TcpListener(IPAddress.Loopback, port);
-            listener.Start();
-            new Thread(() =>
-            {
-                while (true)
-                {
-                    TcpClient client;
-                    try
-                    {
-                        client = listener.AcceptTcpClient();
-                    }
-                    catch (Exception)
-                    {
-                        return;
-                    }
-                    var session = new Session(client, port == 0 ? ((IPEndPoint)listener.LocalEndpoint).Port : port);
-                    new Thread(session.Run) { IsBackground = true }.Start();
-                }
-            }) { IsBackground = true }.Start();
-            return listener;
+            return new Server(port);
         }
     }
 }

@@ -3,16 +3,15 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
-using System.Threading;
 using Mango;
 using Mango.Net.RPC;
 
 namespace GameServer
 {
     /// <summary>
-    /// One connection: frames of [u32 length][message] both ways. Login → BaseLogin → EntityAttached, CellAttached and
-    /// AvatarAttriSync; StartFrame brings a monster and another player into the AOI, moves the monster, and removes the
-    /// other player 3 s later; the RPCs get their replies.
+    /// One connection: frames of [u32 length][message] both ways. Login → BaseLogin (or a relogin with a reconnect key
+    /// of the server's) → EntityAttached, CellAttached and AvatarAttriSync; StartFrame brings the server's AOI in; the
+    /// RPCs get their replies.
     /// </summary>
     public class Session
     {
@@ -23,30 +22,18 @@ namespace GameServer
 
         private readonly TcpClient client;
         private readonly NetworkStream stream;
-        private readonly int port;
+        private readonly Server server;
         private readonly object sendLock = new object();
-        private readonly List<Timer> timers = new List<Timer>();
-        private readonly EntityDef playerDef = DefParser.Instance.GetEntityByName("Player");
-        private readonly EntityDef monsterDef = DefParser.Instance.GetEntityByName("Monster");
-        private readonly Dictionary<string, object> player = new Dictionary<string, object>();
-        private readonly Dictionary<string, object> monster = new Dictionary<string, object>
-        {
-            { "face", 180 }, { "x", 500 }, { "y", 500 }, { "configID", 1 }, { "hp", 100 }, { "maxHp", 100 }, { "speed", 300 },
-            { "head", 3 }, { "hair", 4 }, { "dress", 5 },
-        };
-        private readonly Dictionary<string, object> other = new Dictionary<string, object>
-        {
-            { "face", 90 }, { "x", -300 }, { "y", 200 }, { "configID", 1 }, { "hp", 1000 }, { "maxHp", 1000 }, { "speed", 500 },
-            { "nickName", "Other" }, { "weapon", 1 }, { "head", 3 }, { "hair", 4 }, { "dress", 1 },
-        };
+        private readonly EntityDef playerDef;
+        private readonly Dictionary<string, object> player;
         private string loginKey;
-        private string reconnectKey;
-        private long frameId;
 
-        public Session(TcpClient client, int port)
+        public Session(TcpClient client, Server server)
         {
             this.client = client;
-            this.port = port;
+            this.server = server;
+            playerDef = server.playerDef;
+            player = server.player;
             stream = client.GetStream();
         }
 
@@ -72,10 +59,15 @@ namespace GameServer
             {
                 Console.WriteLine("session ended: " + ex.Message);
             }
-            lock (timers)
-            {
-                timers.ForEach(t => t.Dispose());
-            }
+            server.Ended(this);
+            client.Close();
+        }
+
+        /// <summary>
+        /// Closes the connection (the client sees it dropped).
+        /// </summary>
+        public void Close()
+        {
             client.Close();
         }
 
@@ -98,7 +90,7 @@ namespace GameServer
                     {
                         loginKey = "login-" + passport;
                         NewPlayer(passport);
-                        Send(new Message(MSGIDType.CLIENT_NOTIFY_ATTACH_BASEAPP).Add(VString.Instance, "127.0.0.1").Add(VUInt16.Instance, port).Add(VString.Instance, loginKey));
+                        Send(new Message(MSGIDType.CLIENT_NOTIFY_ATTACH_BASEAPP).Add(VString.Instance, "127.0.0.1").Add(VUInt16.Instance, server.Port).Add(VString.Instance, loginKey));
                     }
                     break;
                 case MSGIDType.BASEAPP_CLIENT_LOGIN:
@@ -119,7 +111,12 @@ namespace GameServer
                     break;
                 case MSGIDType.BASEAPP_CLIENT_RELOGIN:
                     string key = (string)VString.Instance.Decode(msg, ref i);
-                    if (key == reconnectKey)
+                    bool known;
+                    lock (server.sync)
+                    {
+                        known = server.reconnectKeys.Contains(key);
+                    }
+                    if (known)
                     {
                         Attach();
                     }
@@ -132,17 +129,21 @@ namespace GameServer
                     SendCellAttached();
                     break;
                 case MSGIDType.BASEAPP_CLIENT_MOVE_REQ:
-                    player["face"] = VUInt16.Instance.Decode(msg, ref i);
-                    player["x"] = VInt32.Instance.Decode(msg, ref i);
-                    player["y"] = VInt32.Instance.Decode(msg, ref i);
-                    SendFrame(Entry(3, PLAYER_EID, playerDef, Pick(player, "face", "x", "y")));
+                    lock (server.sync)
+                    {
+                        player["face"] = VUInt16.Instance.Decode(msg, ref i);
+                        player["x"] = VInt32.Instance.Decode(msg, ref i);
+                        player["y"] = VInt32.Instance.Decode(msg, ref i);
+                        server.SendFrame(server.Entry(3, PLAYER_EID, playerDef, Server.Pick(player, "face", "x", "y")));
+                    }
                     break;
                 case MSGIDType.BASEAPP_CLIENT_START_FRAME:
-                    StartFrame();
+                    server.StartFrame();
                     break;
                 case MSGIDType.BASEAPP_CLIENT_TIME_REQ:
+                    // Its type byte is the time stamp request's own (TimeStampReqPluto), not a MangoTimeMsgID code.
                     byte type = (byte)VUInt8.Instance.Decode(msg, ref i);
-                    Send(new Message(MSGIDType.CLIENT_TIME_RESP).Add(VUInt8.Instance, type).Add(VUInt32.Instance, Now()));
+                    Send(new Message(MSGIDType.CLIENT_TIME_RESP).Add(VUInt8.Instance, type).Add(VUInt32.Instance, Server.Now()));
                     break;
                 case MSGIDType.BASEAPP_CLIENT_RPCALL:
                 case MSGIDType.BASEAPP_CLIENT_RPC2CELL_VIA_BASE:
@@ -157,12 +158,15 @@ namespace GameServer
 
         private void NewPlayer(string passport)
         {
-            player.Clear();
-            foreach (var kv in new Dictionary<string, object> { { "face", 0 }, { "x", 0 }, { "y", 0 }, { "configID", 1 }, { "hp", 1000 },
-                { "maxHp", 1000 }, { "speed", 500 }, { "nickName", passport }, { "level", 1 }, { "exp", 0 }, { "weapon", 1 },
-                { "head", 3 }, { "hair", 4 }, { "dress", 1 }, { "sceneID", 1001 }, { "MinorWeapon01", 101 } })
+            lock (server.sync)
             {
-                player[kv.Key] = kv.Value;
+                player.Clear();
+                foreach (var kv in new Dictionary<string, object> { { "face", 0 }, { "x", 0 }, { "y", 0 }, { "configID", 1 }, { "hp", 1000 },
+                    { "maxHp", 1000 }, { "speed", 500 }, { "nickName", passport }, { "level", 1 }, { "exp", 0 }, { "weapon", 1 },
+                    { "head", 3 }, { "hair", 4 }, { "dress", 1 }, { "sceneID", 1001 }, { "MinorWeapon01", 101 } })
+                {
+                    player[kv.Key] = kv.Value;
+                }
             }
         }
 
@@ -175,13 +179,14 @@ namespace GameServer
                     SendRpc("PingResp", args[0]);
                     break;
                 case "GetServerTimeReq":
-                    SendRpc("GetServerTimeResp", (byte)(ushort)args[0], Now());
+                    SendRpc("GetServerTimeResp", (byte)(ushort)args[0], server.ServerTime((MangoTimeMsgID)(ushort)args[0]));
                     break;
                 case "StartFight":
                     SendRpc("StartFightResp");
                     break;
                 case "UseSkillReq":
-                    // The targets table's values are eids (the monster when empty); each takes DAMAGE.
+                    // The targets table's values are eids (the monster when empty); each takes DAMAGE. (UseSkillResp and
+                    // UseMinorWeaponResp tell the other clients of a cast; the caster's own refuses them, EntityAvatar.)
                     var harms = new LuaTable();
                     var targets = args[4] as LuaTable;
                     var eids = new List<uint>();
@@ -203,15 +208,44 @@ namespace GameServer
                         harms.Add((int)eid, values);
                     }
                     SendRpc("HarmResp", PLAYER_EID, args[0], harms, new LuaTable());
-                    if (eids.Contains(MONSTER_EID))
+                    lock (server.sync)
                     {
-                        var hp = new Dictionary<string, object>();
-                        lock (monster)
+                        if (eids.Contains(MONSTER_EID) && server.entities.ContainsKey(MONSTER_EID))
                         {
-                            monster["hp"] = hp["hp"] = (uint)Math.Max(0, Convert.ToInt32(monster["hp"]) - DAMAGE);
+                            // The monster's hp goes down by DAMAGE; at 0 it is dead (its death flag set).
+                            var monster = server.entities[MONSTER_EID];
+                            var changed = new Dictionary<string, object>();
+                            monster.Value["hp"] = changed["hp"] = (uint)Math.Max(0, Convert.ToInt32(monster.Value["hp"]) - DAMAGE);
+                            if ((uint)changed["hp"] == 0)
+                            {
+                                monster.Value["deathFlag"] = changed["deathFlag"] = (byte)1;
+                            }
+                            Send(new Message(MSGIDType.CLIENT_OTHER_ENTITY_ATTRI_SYNC).Add(VUInt32.Instance, MONSTER_EID)
+                                .Add(VUInt8.Instance, monster.Key.ID).AddProps(monster.Key, changed, false, false));
                         }
-                        Send(new Message(MSGIDType.CLIENT_OTHER_ENTITY_ATTRI_SYNC).Add(VUInt32.Instance, MONSTER_EID)
-                            .Add(VUInt8.Instance, monsterDef.ID).AddProps(monsterDef, hp, false, false));
+                    }
+                    break;
+                case "StopSkillActionReq":
+                    SendRpc("StopSkillActionResp", PLAYER_EID, args[0], args[1], args[2], args[3], args[4]);
+                    break;
+                case "RoomReq":
+                    // PlayerPickDrop (funcId 1): the drop goes to the avatar and leaves the AOI a second later, after
+                    // its flight to the picker.
+                    var drop = args[1] as LuaTable;
+                    if ((int)args[0] == 1 && drop != null && drop.ContainsKey("dropEID"))
+                    {
+                        uint dropEid = Convert.ToUInt32(drop["dropEID"]);
+                        lock (server.sync)
+                        {
+                            if (server.entities.ContainsKey(dropEid) && server.entities[dropEid].Key.Name == "Drop")
+                            {
+                                var picked = new LuaTable();
+                                picked.Add("dropEID", dropEid);
+                                picked.Add("pickEID", PLAYER_EID);
+                                SendRpc("RoomResp", 1, picked);
+                                server.Remove(dropEid, 1000);
+                            }
+                        }
                     }
                     break;
             }
@@ -219,58 +253,25 @@ namespace GameServer
 
         private void Attach()
         {
-            reconnectKey = Guid.NewGuid().ToString("N");
-            Send(new Message(MSGIDType.CLIENT_ENTITY_ATTACHED).Add(VString.Instance, reconnectKey).Add(VUInt16.Instance, playerDef.ID)
-                .Add(VUInt32.Instance, PLAYER_EID).Add(VUInt64.Instance, 1).AddProps(playerDef, player, false, false));
-            SendCellAttached();
-            Send(new Message(MSGIDType.CLIENT_AVATAR_ATTRI_SYNC).AddProps(playerDef, Pick(player, "level", "exp"), false, false));
+            string reconnectKey = Guid.NewGuid().ToString("N");
+            lock (server.sync)
+            {
+                server.reconnectKeys.Add(reconnectKey);
+                server.session = this;
+                Send(new Message(MSGIDType.CLIENT_ENTITY_ATTACHED).Add(VString.Instance, reconnectKey).Add(VUInt16.Instance, playerDef.ID)
+                    .Add(VUInt32.Instance, PLAYER_EID).Add(VUInt64.Instance, 1).AddProps(playerDef, player, false, false));
+                SendCellAttached();
+                Send(new Message(MSGIDType.CLIENT_AVATAR_ATTRI_SYNC).AddProps(playerDef, Server.Pick(player, "level", "exp"), false, false));
+            }
         }
 
         private void SendCellAttached()
         {
-            Send(new Message(MSGIDType.CLIENT_ENTITY_CELL_ATTACHED).Add(VUInt32.Instance, PLAYER_EID).Add(VUInt16.Instance, player["face"])
-                .Add(VInt32.Instance, player["x"]).Add(VInt32.Instance, player["y"]).AddProps(playerDef, Pick(player, "hp", "maxHp", "speed"), false, false));
-        }
-
-        private void StartFrame()
-        {
-            SendFrame(Entry(1, MONSTER_EID, monsterDef, monster), Entry(1, OTHER_EID, playerDef, other));
-            lock (timers)
+            lock (server.sync)
             {
-                timers.Add(new Timer(_ =>
-                {
-                    lock (monster)
-                    {
-                        monster["x"] = Convert.ToInt32(monster["x"]) - 50;
-                        SendFrame(Entry(3, MONSTER_EID, monsterDef, Pick(monster, "x", "y")));
-                    }
-                }, null, 1000, 1000));
-                timers.Add(new Timer(_ => SendFrame(Remove(OTHER_EID)), null, 3000, Timeout.Infinite));
+                Send(new Message(MSGIDType.CLIENT_ENTITY_CELL_ATTACHED).Add(VUInt32.Instance, PLAYER_EID).Add(VUInt16.Instance, player["face"])
+                    .Add(VInt32.Instance, player["x"]).Add(VInt32.Instance, player["y"]).AddProps(playerDef, Server.Pick(player, "hp", "maxHp", "speed"), false, false));
             }
-        }
-
-        private Message Entry(byte op, uint eid, EntityDef def, Dictionary<string, object> values)
-        {
-            return new Message(0).Add(VUInt8.Instance, op).Add(VUInt32.Instance, eid).Add(VUInt8.Instance, def.ID).AddProps(def, values, true, true);
-        }
-
-        private Message Remove(uint eid)
-        {
-            return new Message(0).Add(VUInt8.Instance, 2).Add(VUInt32.Instance, eid);
-        }
-
-        /// <summary>
-        /// One AOI frame of the entries (each built behind a dummy 2-byte id, dropped here).
-        /// </summary>
-        private void SendFrame(params Message[] entries)
-        {
-            var frame = new List<byte>(new Message(MSGIDType.CLIENT_AOI).Add(VUInt64.Instance, Interlocked.Increment(ref frameId)).ToArray());
-            foreach (var entry in entries)
-            {
-                byte[] bytes = entry.ToArray();
-                frame.AddRange(new ArraySegment<byte>(bytes, 2, bytes.Length - 2));
-            }
-            Send(frame.ToArray());
         }
 
         private void SendRpc(string func, params object[] args)
@@ -278,27 +279,15 @@ namespace GameServer
             Send(new RpcRespPluto().Encode(playerDef.TryGetClientMethod(func), args));
         }
 
-        private static Dictionary<string, object> Pick(Dictionary<string, object> values, params string[] names)
-        {
-            var picked = new Dictionary<string, object>();
-            foreach (string name in names)
-            {
-                picked[name] = values[name];
-            }
-            return picked;
-        }
-
-        private static uint Now()
-        {
-            return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-        }
-
         private void Send(Message msg)
         {
             Send(msg.ToArray());
         }
 
-        private void Send(byte[] msg)
+        /// <summary>
+        /// Writes one message as a frame; a closed connection is ignored.
+        /// </summary>
+        public void Send(byte[] msg)
         {
             byte[] frame = new byte[msg.Length + 4];
             Buffer.BlockCopy(BitConverter.GetBytes(msg.Length), 0, frame, 0, 4);
