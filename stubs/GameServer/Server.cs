@@ -121,7 +121,7 @@ namespace GameServer
 
         /// <summary>
         /// StartFrame: every entity of the AOI comes in as it stands. The first time, the timers start: the monster
-        /// moves each second and the other player leaves after 3 s.
+        /// moves each second while alive and the other player leaves after 3 s.
         /// </summary>
         internal void StartFrame()
         {
@@ -142,9 +142,10 @@ namespace GameServer
                 {
                     lock (sync)
                     {
-                        if (entities.ContainsKey(Session.MONSTER_EID))
+                        // The monster walks while it is in the AOI and alive.
+                        KeyValuePair<EntityDef, Dictionary<string, object>> monster;
+                        if (entities.TryGetValue(Session.MONSTER_EID, out monster) && !Equals(monster.Value.GetValueOrDefault("deathFlag"), (byte)1))
                         {
-                            var monster = entities[Session.MONSTER_EID];
                             monster.Value["x"] = Convert.ToInt32(monster.Value["x"]) - 50;
                             SendFrame(Entry(3, Session.MONSTER_EID, monster.Key, Pick(monster.Value, "x", "y")));
                         }
