@@ -144,7 +144,7 @@ namespace GameServer
                     {
                         // The monster walks while it is in the AOI and alive.
                         KeyValuePair<EntityDef, Dictionary<string, object>> monster;
-                        if (entities.TryGetValue(Session.MONSTER_EID, out monster) && !Equals(monster.Value.GetValueOrDefault("deathFlag"), (byte)1))
+                        if (entities.TryGetValue(Session.MONSTER_EID, out monster) && (Convert.ToUInt64(monster.Value.GetValueOrDefault("stateFlag")) & 1) == 0)
                         {
                             monster.Value["x"] = Convert.ToInt32(monster.Value["x"]) - 50;
                             SendFrame(Entry(3, Session.MONSTER_EID, monster.Key, Pick(monster.Value, "x", "y")));
@@ -304,6 +304,11 @@ namespace GameServer
                     return name + " takes " + args.Length + " arguments";
                 }
                 args[i] = Parse(method.ArgsType[i], arg);
+            }
+            if (name == "ChargeResp" && Equals(args[0], (byte)0))
+            {
+                // No billing here: a charge is only ever answered unpaid.
+                return "ChargeResp: no billing, a charge answers unpaid (err above 0)";
             }
             SendRpc(name, args);
             return "sent " + name;

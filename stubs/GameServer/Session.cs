@@ -212,13 +212,13 @@ namespace GameServer
                     {
                         if (eids.Contains(MONSTER_EID) && server.entities.ContainsKey(MONSTER_EID))
                         {
-                            // The monster's hp goes down by DAMAGE; at 0 it is dead (its death flag set).
+                            // The monster's hp goes down by DAMAGE; at 0 it is dead (its state flag's death bit set).
                             var monster = server.entities[MONSTER_EID];
                             var changed = new Dictionary<string, object>();
                             monster.Value["hp"] = changed["hp"] = (uint)Math.Max(0, Convert.ToInt32(monster.Value["hp"]) - DAMAGE);
                             if ((uint)changed["hp"] == 0)
                             {
-                                monster.Value["deathFlag"] = changed["deathFlag"] = (byte)1;
+                                monster.Value["stateFlag"] = changed["stateFlag"] = 1UL;
                             }
                             Send(new Message(MSGIDType.CLIENT_OTHER_ENTITY_ATTRI_SYNC).Add(VUInt32.Instance, MONSTER_EID)
                                 .Add(VUInt8.Instance, monster.Key.ID).AddProps(monster.Key, changed, false, false));

@@ -17,19 +17,20 @@ namespace GameLogic
         private float bornFlyElapsed;
         private Vector3 bornFrom;
         private Vector3 bornTo;
+        private EntityBase bornHost;
+        private bool bornPlaced;
         private EntityBase flyTarget;
 
         /// <summary>
-        /// Flies in an arc from the entity that dropped it to where it lies, then it can be picked up.
+        /// Flies in an arc from the entity that dropped it to where it lies (where the model stands when the flight
+        /// starts, at the next frame), then it can be picked up.
         /// </summary>
         public void BornFly()
         {
-            bornTo = transform.position;
-            EntityBase host = theEntity ? GameWorld.Instance.GetEntity(theEntity.hostEID) : null;
-            bornFrom = host && host.Transform ? host.Transform.position : bornTo;
+            bornHost = theEntity ? GameWorld.Instance.GetEntity(theEntity.hostEID) : null;
             bornFlyElapsed = 0f;
+            bornPlaced = false;
             isBornFlying = true;
-            transform.position = bornFrom;
             if (theEntity)
             {
                 theEntity.SetModelActive(true);
@@ -50,6 +51,12 @@ namespace GameLogic
             base.Update();
             if (isBornFlying)
             {
+                if (!bornPlaced)
+                {
+                    bornPlaced = true;
+                    bornTo = transform.position;
+                    bornFrom = bornHost && bornHost.Transform ? bornHost.Transform.position : bornTo;
+                }
                 bornFlyElapsed += Time.deltaTime;
                 float t = Mathf.Clamp01(bornFlyElapsed / BORN_FLY_TIME);
                 Vector3 pos = Vector3.Lerp(bornFrom, bornTo, t);

@@ -57,6 +57,7 @@ namespace GameLogic
 
                 UpdateAfterModelLoaded();
                 ShowModel();
+                CheckDeadWhenCreateModel();
             }
         }
 
