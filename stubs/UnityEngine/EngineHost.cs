@@ -49,7 +49,7 @@ namespace UnityEngine
             }
             foreach (Coroutine c in coroutines.ToArray())
             {
-                if (!c.isDone && c.owner.isActiveAndEnabled && c.IsReady())
+                if (!c.isDone && !c.owner.isDestroyed && c.owner.isActiveAndEnabled && c.IsReady())
                 {
                     c.Step();
                 }
