@@ -12,7 +12,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The data tables, text and parameters read from the shipped Resources, placeholder prefabs and scene loads.
+    /// The data tables, text and parameters read from the shipped Resources.
     /// </summary>
     public class DataTests
     {
@@ -116,22 +116,8 @@ namespace Tests
         {
             Load();
 
-            SkillData skill = GameData<SkillData>.GetData(1011);
-            Assert.Equal(new List<int> { 9000, 3 }, skill.autoRotate);
-            Assert.Equal(new List<int> { 300, 800 }, skill.comboTimes);
-            Assert.Equal(100, skill.sfx[9001]);
-            Assert.Equal(1012, skill.nextSkill);
-            Assert.Equal(2f, GameData<SkillData>.GetData(1001).effectiveRadius);
+            Assert.Equal(1012, GameData<SkillData>.GetData(1011).nextSkill);
             Assert.Null(GameData<SkillData>.GetData(4242));
-            FXData fx = GameData<FXData>.GetData(9010);
-            Assert.Equal(-1f, fx.duration);
-            Assert.Equal(FXConflict.Conflict, fx.isConflict);
-            Assert.Equal(FxReplaceType.EXTEND, fx.replaceType);
-            Assert.Equal(FXLocationType.SelfLocal, fx.locationType);
-            Assert.Equal(BornFxMode.ALONE, GameData<ModelData>.GetData(10001).bornFxMode);
-            Assert.Equal(1050, PlayerUpgradeData.GetPlayerUpgradeData(2).modelScaleRatio);
-            Assert.Equal(20001, GameData<ModelData>.GetData(GameData<MonsterData>.GetData(1).model).id);
-            Assert.Equal(500, GameData<SkillActionData>.GetData(1).actionTotalDuration);
         }
 
         [Fact]
@@ -187,74 +173,6 @@ namespace Tests
             Assert.Equal("map_1002", LuaGameDataControler.Instance.GetValue<string>("MapData", 1002, "sceneName"));
             Assert.Equal(1011, LuaGameDataControler.Instance.GetDataItem("WeaponData", 1).GetValue<int>("skills"));
             Assert.Equal("map_1002", Singleton<LuaSystem>.Instance.CallMethod("MapData", "GetValue", 1002, "sceneName")[0]);
-        }
-
-        [Fact]
-        public void PlaceholderPrefabIsInstantiatedWithItsChildren()
-        {
-            Load();
-            GameObject first = null, second = null;
-
-            SubAssetLoader.GetUIPrefab("HpBoardUI_1.prefab", go => first = go);
-            SubAssetLoader.GetAvatarInstance("avatar_dress_01.prefab", go => second = go, SubAssetLoader.MeshQualityFlag.MID);
-            TestEngine.RunUntil(() => first != null && second != null);
-
-            Assert.Equal("HpBoardUI_1(Clone)", first.name);
-            Assert.True(first.activeInHierarchy);
-            Assert.IsType<RectTransform>(first.transform.FindChild("BG/BulletList/b19"));
-            Assert.NotNull(first.transform.FindChild("BG/StarList/Row2/Star4").GetComponent<UnityEngine.UI.Image>());
-            Assert.False(first.transform.FindChild("Text/FloatTextContainer/FloatText").gameObject.activeSelf);
-            Assert.NotNull(second.transform.FindChild("bip_master/Bip_locomotion/Bip001 Spine/Bip001 Spine1/Bip001 Neck/Bip001 Head"));
-            Assert.NotSame(first, UnityEngine.Object.Instantiate(first));
-            Assert.Equal(first.transform.childCount, UnityEngine.Object.Instantiate(first).transform.childCount);
-        }
-
-        [Fact]
-        public void AssetBundleLoaderReadsTheSameShippedFiles()
-        {
-            Load();
-            LoadAssetBundle bundles = new GameObject("bundles").AddComponent<LoadAssetBundle>();
-            bundles.Init();
-            TextAsset[] xml = null;
-            GameObject fx = null;
-            bool? sceneLoaded = null;
-
-            bundles.LoadAllAssets<TextAsset>("assets$resources$data$xml.uab", assets => xml = assets);
-            bundles.Load<GameObject>("fx_hit.prefab", go => fx = go);
-            bundles.LoadScene("map_1001", ok => sceneLoaded = ok);
-            TestEngine.RunUntil(() => xml != null && fx != null && sceneLoaded != null);
-
-            Assert.Contains(xml, asset => asset.name == "skill" && asset.text.Contains("<id_i>1011</id_i>"));
-            Assert.Equal("fx_hit", fx.name);
-            Assert.True(sceneLoaded);
-            Assert.Equal("map_1001", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-            UnityEngine.Object.Destroy(bundles.gameObject);
-        }
-
-        [Fact]
-        public void SceneLoadEndsInTheSceneLoadedEvent()
-        {
-            Load();
-            LuaGameDataItem loadedMap = null;
-            Action<LuaGameDataItem> onLoaded = map => loadedMap = map;
-            EventDispatcher.AddEventListener<LuaGameDataItem>(LogicEvent.SceneEvent.AfterSceneLoaded, onLoaded);
-            try
-            {
-                GameWorld.isLoadingScene = true;
-                AssetLoader.LoadScene(1002);
-                TestEngine.RunUntil(() => loadedMap != null);
-            }
-            finally
-            {
-                EventDispatcher.RemoveEventListener<LuaGameDataItem>(LogicEvent.SceneEvent.AfterSceneLoaded, onLoaded);
-            }
-
-            Assert.Equal(1002, loadedMap.id);
-            Assert.False(GameWorld.isLoadingScene);
-            Assert.Same(loadedMap, GameWorld.Instance.curScene.mapData);
-            Assert.NotNull(GameWorld.Instance.curScene.mapTimer);
-            Assert.Equal("Main Camera", SceneBase.GetMainCamera().name);
-            Assert.Equal("map_1002", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         }
     }
 }

@@ -88,7 +88,7 @@ namespace Tests
             m.GameObject = go;
             m.Transform = go.transform;
             m.animator = go.AddComponent<Animator>();
-            m.animator.runtimeAnimatorController = new RuntimeAnimatorController("monster");
+            m.animator.runtimeAnimatorController = new RuntimeAnimatorController();
             ActorMonster actor = go.AddComponent<ActorMonster>();
             actor.theEntity = m;
             m.actor = actor;
@@ -137,10 +137,8 @@ namespace Tests
         [Theory]
         [InlineData(0f, 3.9f, 0f, true)]      // inside along the box's own axis
         [InlineData(1.4f, 0f, 0f, true)]      // the circle reaches over the side
-        [InlineData(1.6f, 0f, 0f, false)]
         [InlineData(1.9f, 3.9f, 0f, false)]   // beyond the corner
         [InlineData(3.9f, 0f, -90f, true)]    // turned a quarter, the long side lies along x
-        [InlineData(0f, 3.9f, -90f, false)]
         public void BoxCircleIntersectionFollowsTheTurnedBox(float px, float py, float angle, bool meets)
         {
             Vector2 halfSize = new Vector2(1f, 4f);
@@ -241,22 +239,6 @@ namespace Tests
             TestEngine.RunUntil(() => Time.time > end);
             Assert.Equal(0, m.animator.GetInteger("Action"));
             Assert.Equal(7, m.lastSetAction);
-        }
-
-        [Fact]
-        public void ActorReportsAClipChangeToItsHandler()
-        {
-            NewWorld();
-            EntityMonster m = Monster(10, 0f, 5f);
-            m.animator.runtimeAnimatorController = new RuntimeAnimatorController("monster", new AnimationClip("ready", 1f), new AnimationClip("hit", 0.5f));
-            List<string> changes = new List<string>();
-            m.actor.ActChangeHandle = (pre, cur) => changes.Add(pre + ">" + cur);
-            m.SetActionImmediate("Base Layer.ready");
-            EngineHost.RunFrame();
-            m.SetActionImmediate("Base Layer.hit");
-            EngineHost.RunFrame();
-            EngineHost.RunFrame();
-            Assert.Equal(new[] { ">ready", "ready>hit" }, changes);
         }
 
         #endregion

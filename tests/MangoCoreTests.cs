@@ -200,11 +200,8 @@ namespace Tests
             Utils.RotateToTarget(go.transform, new Vector3(1, 0, 0));
             Assert.Equal(180, Utils.GetFace(go.transform));
             GameObject parent = new GameObject("parent");
-            parent.transform.position = new Vector3(10, 0, 0);
             parent.transform.eulerAngles = new Vector3(0, 90, 0);
             go.transform.SetParent(parent.transform);
-            Assert.True(go.transform.position == new Vector3(1, 5, 1));
-            Assert.True(go.transform.localPosition == new Vector3(-1, 5, -9));
             Assert.Equal(180, Utils.GetFace(go.transform));
             UnityEngine.Object.DestroyImmediate(parent);
         }

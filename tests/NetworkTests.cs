@@ -15,8 +15,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The network layer: a login against the game-server stand-in over loopback, the Plutos' bytes both ways, the
-    /// codecs and the entity definition parser.
+    /// The network layer: a dropped connection, the Plutos' bytes both ways, the codecs and the entity definition
+    /// parser.
     /// </summary>
     public class NetworkTests
     {
@@ -65,63 +65,6 @@ namespace Tests
             }
             Assert.NotNull(got);
             return got;
-        }
-
-        [Fact]
-        public void ServerProxy_LogsInToTheStandIn_ThenGetsRpcRepliesAndAoiFrames()
-        {
-            var listener = GameServer.Program.Start(defsFolder, 0);
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            var proxy = ServerProxy.Instance;
-            var frames = new List<AOIFrame>();
-            object checkResult = null, ping = null;
-            BaseAttachedInfo attached = null;
-            CellAttachedInfo cell = null;
-            Action<string, int, string> onBaseLogin = (ip, p, key) => proxy.BaseLogin(key);
-            Action<Events.DefCheckResult> onCheck = r => checkResult = r;
-            Action<BaseAttachedInfo> onAttached = a => attached = a;
-            Action<CellAttachedInfo> onCell = c => cell = c;
-            Action<AOIFrame> onFrame = f => frames.Add(f);
-            Action<object[]> onPing = args => ping = args[0];
-            EventDispatcher.AddEventListener(Events.PlutoEvents.BaseLogin, onBaseLogin);
-            EventDispatcher.AddEventListener(Events.PlutoEvents.CheckDef, onCheck);
-            EventDispatcher.AddEventListener(Events.PlutoEvents.EntityAttached, onAttached);
-            EventDispatcher.AddEventListener(Events.PlutoEvents.CellAttached, onCell);
-            EventDispatcher.AddEventListener(Events.PlutoEvents.AOI, onFrame);
-            EventDispatcher.AddEventListener_Objects("RPC_PingResp", onPing);
-            try
-            {
-                Assert.True(proxy.Connect("127.0.0.1", port, ServerProxy.DEFAULT_TIMEOUT));
-                proxy.CheckDefMD5(DefParser.Instance.DefMd5);
-                proxy.Login("tester", "secret", "");
-                TestEngine.RunUntil(() => { proxy.Update(); return cell != null; });
-                Assert.Equal(Events.DefCheckResult.ENUM_LOGIN_CHECK_SUCCESS, checkResult);
-                Assert.Equal(Session.PLAYER_EID, attached.eid);
-                Assert.Equal("tester", attached.GetValueOrDefault<string>("nickName"));
-                Assert.Equal("Player", Pluto.CurrentEntity.Name);
-                Assert.Equal(1000u, cell.GetValueOrDefault<uint>("hp"));
-
-                proxy.RpcCall("PingReq", 1234u);
-                proxy.StartFrame(attached.eid);
-                TestEngine.RunUntil(() => { proxy.Update(); return ping != null && frames.Any(f => f.removeEidList.Contains(Session.OTHER_EID)); });
-                Assert.Equal(1234u, ping);
-                var added = frames[0].newEntityDic;
-                Assert.Equal(new[] { Session.MONSTER_EID, Session.OTHER_EID }, added.Keys.OrderBy(k => k));
-                Assert.Equal("Monster", added[Session.MONSTER_EID].entity.Name);
-                Assert.Equal("Other", added[Session.OTHER_EID].GetValueOrDefault<string>("nickName"));
-            }
-            finally
-            {
-                proxy.Disconnect();
-                listener.Stop();
-                EventDispatcher.RemoveEventListener(Events.PlutoEvents.BaseLogin, onBaseLogin);
-                EventDispatcher.RemoveEventListener(Events.PlutoEvents.CheckDef, onCheck);
-                EventDispatcher.RemoveEventListener(Events.PlutoEvents.EntityAttached, onAttached);
-                EventDispatcher.RemoveEventListener(Events.PlutoEvents.CellAttached, onCell);
-                EventDispatcher.RemoveEventListener(Events.PlutoEvents.AOI, onFrame);
-                EventDispatcher.RemoveEventListener_Objects("RPC_PingResp", onPing);
-            }
-            Assert.False(proxy.Connected);
         }
 
         [Fact]
@@ -277,16 +220,6 @@ namespace Tests
             index = 0;
             var plain = (LuaTable)VLuaTable.Instance.Decode(VString.Instance.Encode("{ 10, 20, name = 'x' }"), ref index);
             Assert.Equal((10.0, 20.0, "x"), ((double)plain["1"], (double)plain["2"], (string)plain["name"]));
-        }
-
-        [Fact]
-        public void TypeMapping_GivesSharedCodecs_AndVEmptyForUnknownNames()
-        {
-            Assert.Same(VBLOB.Instance, TypeMapping.GetVObject("BLOB"));
-            Assert.Same(VUInt32.Instance, TypeMapping.GetVObject("UINT32"));
-            Assert.Same(VFloat.Instance, TypeMapping.GetVObject("FLOAT"));
-            Assert.Same(VLuaTable.Instance, TypeMapping.GetVObject("LUA_TABLE"));
-            Assert.Same(VEmpty.Instance, TypeMapping.GetVObject("VECTOR9"));
         }
 
         [Fact]

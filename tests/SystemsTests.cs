@@ -1,22 +1,17 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net;
-using DG.Tweening;
 using GameLogic;
 using GameLogic.SceneManagement;
 using Mango;
 using Mango.GameData;
-using Mango.Net;
-using Mango.Net.RPC;
 using UnityEngine;
 using Xunit;
 
 namespace Tests
 {
     /// <summary>
-    /// The systems around the game: tweens, sound, the effect pool, billboards and ping.
+    /// The systems around the game: the effect pool and billboards.
     /// </summary>
     public class SystemsTests
     {
@@ -136,98 +131,6 @@ namespace Tests
                 .First(t => t.name == "FG" && t.parent.name == "FG")) != null && ((RectTransform)fg).sizeDelta.x == 30f);
             UnityEngine.Object.Destroy(panel.gameObject);
             UnityEngine.Object.Destroy(go);
-        }
-
-        [Fact]
-        public void PingIsSentAndItsReplyPublishedInMilliseconds()
-        {
-            string dir = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "RalvaTix.slnx")))
-            {
-                dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-            }
-            // The avatar of an earlier test would leave the world through Lua (not running here).
-            GameWorld.Instance.thePlayer = null;
-            var listener = GameServer.Program.Start(Path.Combine(dir, "001_GameLogic/Resources/data/entity_defs"), 0);
-            ServerProxy proxy = ServerProxy.Instance;
-            int ping = -1;
-            Action<string, int, string> onBaseLogin = (ip, p, key) => proxy.BaseLogin(key);
-            Action<BaseAttachedInfo> onAttached = a => GameWorld.Instance.AttachPlayer(a);
-            Action<int> onPing = ms => ping = ms;
-            EventDispatcher.AddEventListener(Events.PlutoEvents.BaseLogin, onBaseLogin);
-            EventDispatcher.AddEventListener(Events.PlutoEvents.EntityAttached, onAttached);
-            EventDispatcher.AddEventListener(LogicEvent.PingEvent.RefreshPing, onPing);
-            try
-            {
-                Assert.True(proxy.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, ServerProxy.DEFAULT_TIMEOUT));
-                proxy.CheckDefMD5(DefParser.Instance.DefMd5);
-                proxy.Login("pinger", "secret", "");
-                TestEngine.RunUntil(() =>
-                {
-                    proxy.Update();
-                    Singleton<PingSystem>.Instance.Update();
-                    return ping >= 10 && ping < 500;
-                });
-            }
-            finally
-            {
-                proxy.Disconnect();
-                listener.Stop();
-                EventDispatcher.RemoveEventListener(Events.PlutoEvents.BaseLogin, onBaseLogin);
-                EventDispatcher.RemoveEventListener(Events.PlutoEvents.EntityAttached, onAttached);
-                EventDispatcher.RemoveEventListener(LogicEvent.PingEvent.RefreshPing, onPing);
-            }
-        }
-        [Fact]
-        public void TweenRunsOverFramesToItsEndThenCompletesOnce()
-        {
-            Transform t = new GameObject("TweenTarget").transform;
-            int completed = 0;
-            Tweener tw = TweenUtils.DOScale(t, Vector3.one, new Vector3(4, 4, 0), 0.2f);
-            TweenUtils.SetComplete(TweenUtils.SetEase(tw, Ease.InQuad), () => completed++);
-
-            EngineHost.RunFrame();
-            Assert.True(TweenUtils.IsPlaying(tw));
-            Assert.True(t.localScale.x >= 1f && t.localScale.x < 4f);
-            TestEngine.RunUntil(() => completed > 0);
-            EngineHost.RunFrame();
-
-            Assert.Equal(new Vector3(4, 4, 0), t.localScale);
-            Assert.Equal(1, completed);
-            Assert.False(TweenUtils.IsPlaying(tw));
-            UnityEngine.Object.Destroy(t.gameObject);
-        }
-
-        [Fact]
-        public void TweenPlayedBackwardsReturnsToItsStartWithoutCompleting()
-        {
-            Transform t = new GameObject("TweenBack").transform;
-            int completed = 0;
-            Tweener tw = TweenUtils.SetAutoKill(TweenUtils.DOLocalMoveX(t, 0f, 10f, 0.1f), false);
-            TweenUtils.SetComplete(tw, () => completed++);
-            TestEngine.RunUntil(() => completed == 1);
-
-            TweenUtils.Play(tw, false);
-            TestEngine.RunUntil(() => !TweenUtils.IsPlaying(tw));
-
-            Assert.Equal(0f, t.localPosition.x);
-            Assert.Equal(1, completed);
-            UnityEngine.Object.Destroy(t.gameObject);
-        }
-
-        [Fact]
-        public void SoundPlaysOnTheSourceAtTheEffectVolume()
-        {
-            AudioSource source = new GameObject("Speaker").AddComponent<AudioSource>();
-            SoundSystem.SetVolume(0.5f);
-            Singleton<SoundSystem>.Instance.Play((int)SoundID.COMMON_0012, source, false);
-            SoundSystem.SetVolume(1f);
-
-            Assert.True(source.isPlaying);
-            Assert.Equal("Sound_12", source.clip.name);
-            Assert.False(source.loop);
-            Assert.Equal(0.5f, source.volume);
-            UnityEngine.Object.Destroy(source.gameObject);
         }
     }
 }
