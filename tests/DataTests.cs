@@ -37,8 +37,10 @@ namespace Tests
             }
             bool tables = false, luaTables = false;
             GameDataControler.Instance.Init(null, () => tables = true);
-            LuaGameDataControler.Instance.Init(new GameObject("DataTests").AddComponent<Host>(), null, () => luaTables = true);
+            GameObject host = new GameObject("DataTests");
+            LuaGameDataControler.Instance.Init(host.AddComponent<Host>(), null, () => luaTables = true);
             TestEngine.RunUntil(() => tables && luaTables);
+            UnityEngine.Object.Destroy(host);
             foreach (Type t in new[] { typeof(GlobalParamsData), typeof(LanguageData) })
             {
                 foreach (string cache in new[] { "_dataMap", "_cachedRawData" })
@@ -50,13 +52,12 @@ namespace Tests
 
         static void Start()
         {
-            Assert.NotNull(TestEngine.launcher);
             string saved = Application.persistentDataPath;
             string persistent = Path.Combine(TestEngine.root, "data-persistent");
             Directory.CreateDirectory(Path.Combine(persistent, "AssetBundles"));
             using (ZipArchive zip = ZipFile.Open(Path.Combine(persistent, "AssetBundles", "Lua.zip"), ZipArchiveMode.Create))
             {
-                zip.CreateEntryFromFile(Path.Combine(Repo(), "001_GameLogic/Lua/GameLogic/LuaGameDataDefine.lua"), "GameLogic/LuaGameDataDefine.lua");
+                zip.CreateEntryFromFile(Path.Combine(TestEngine.repo, "001_GameLogic/Lua/GameLogic/LuaGameDataDefine.lua"), "GameLogic/LuaGameDataDefine.lua");
                 using (StreamWriter writer = new StreamWriter(zip.CreateEntry("GameLogic/LuaDefine.lua").Open()))
                 {
                     writer.Write("require \"GameLogic.LuaGameDataDefine\"\nfunction Launch() end\n");
@@ -72,16 +73,6 @@ namespace Tests
             {
                 Application.persistentDataPath = saved;
             }
-        }
-
-        static string Repo()
-        {
-            string repo = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(repo, "RalvaTix.slnx")))
-            {
-                repo = Path.GetDirectoryName(repo.TrimEnd('/'));
-            }
-            return repo;
         }
 
         static Dictionary<int, Dictionary<string, string>> Parse(string xml)

@@ -1,10 +1,6 @@
 using System;
-using System.IO;
+using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Text.RegularExpressions;
 using GameLogic;
 using GameServer;
 using Mango;
@@ -22,19 +18,10 @@ namespace Tests
     public class GameRunTests : IClassFixture<GameRunTests.Game>
     {
         /// <summary>
-        /// The server stand-in on a free port and the game pointed at it (settings and Lua.zip in temporary folders),
-        /// run until the player is attached and the monster has entered; disposing quits as Escape does and puts the
-        /// paths and settings back.
+        /// The game on its own server with hello.lua, watching for what the server stand-in sends back.
         /// </summary>
-        public class Game : IDisposable
+        public class Game : GameFixture
         {
-            readonly string savedStreaming = Application.streamingAssetsPath;
-            readonly string savedPersistent = Application.persistentDataPath;
-            readonly TcpListener server;
-            readonly GameObject host = new GameObject("GameRun");
-            readonly FieldInfo[] defines = typeof(SystemDefine).GetFields().Where(f => !f.IsLiteral).ToArray();
-            readonly object[] savedDefines;
-
             /// <summary>
             /// Whether a damage number of the server stand-in's has been on show.
             /// </summary>
@@ -45,34 +32,19 @@ namespace Tests
             /// </summary>
             public Vector3 serverPos;
 
-            public Game()
-            {
-                savedDefines = defines.Select(f => f.GetValue(null)).ToArray();
-                string repo = AppContext.BaseDirectory;
-                while (!File.Exists(Path.Combine(repo, "RalvaTix.slnx")))
-                {
-                    repo = Path.GetDirectoryName(repo.TrimEnd('/'));
-                }
-                server = GameServer.Program.Start(Path.Combine(repo, "001_GameLogic/Resources/data/entity_defs"), 0);
-                string dir = Path.Combine(TestEngine.root, "run");
-                Directory.CreateDirectory(dir + "/StreamingAssets");
-                Directory.CreateDirectory(dir + "/persistent/AssetBundles");
-                File.WriteAllText(dir + "/StreamingAssets/settings.xml", Regex.Replace(File.ReadAllText(savedStreaming + "/settings.xml"),
-                    "<serverIpAndPort>.*</serverIpAndPort>", "<serverIpAndPort>127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "</serverIpAndPort>"));
-                File.Copy(savedStreaming + "/Lua.zip", dir + "/persistent/AssetBundles/Lua.zip");
-                Application.streamingAssetsPath = dir + "/StreamingAssets";
-                Application.persistentDataPath = dir + "/persistent";
-                EventDispatcher.AddEventListener<AOIFrame>(Events.PlutoEvents.AOI, OnFrame);
+            /// <summary>
+            /// The monster's hp in the frame it died (the server's later values may lag behind).
+            /// </summary>
+            public uint? hpAtDeath;
 
+            public Game() : base("examples/hello.lua")
+            {
+                EventDispatcher.AddEventListener<AOIFrame>(Events.PlutoEvents.AOI, OnFrame);
                 host.AddComponent<Watcher>().game = this;
-                host.AddComponent<LaunchSystem>();
-                EngineHost.RunFrame();
-                LuaSystem.Instance.CallMethod("_G", "dofile", Path.Combine(repo, "examples/hello.lua"));
-                TestEngine.RunUntil(() => GameWorld.Instance.thePlayer != null && GameWorld.Entities.ContainsKey(Session.MONSTER_EID));
             }
 
             /// <summary>
-            /// Looks for the damage numbers each frame (they show for under a second).
+            /// Looks for the damage numbers (they show for under a second) and the monster's death each frame.
             /// </summary>
             class Watcher : MonoBehaviour
             {
@@ -80,6 +52,11 @@ namespace Tests
 
                 void LateUpdate()
                 {
+                    EntityBase monster = GameWorld.Entities.GetValueOrDefault(Session.MONSTER_EID);
+                    if (game.hpAtDeath == null && monster?.CurrentMotionState == "dead")
+                    {
+                        game.hpAtDeath = monster.hp;
+                    }
                     game.numberShown |= FindObjectsOfType<Text>().Any(t => t.name == "FloatText(Clone)" && t.text == Session.DAMAGE.ToString());
                 }
             }
@@ -92,21 +69,10 @@ namespace Tests
                 }
             }
 
-            public void Dispose()
+            public override void Dispose()
             {
                 EventDispatcher.RemoveEventListener<AOIFrame>(Events.PlutoEvents.AOI, OnFrame);
-                BillBoardSystem.Instance.ReleaseAllBillboard();
-                typeof(LaunchSystem).GetMethod("OnApplicationQuit", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(host.GetComponent<LaunchSystem>(), null);
-                UnityEngine.Object.Destroy(host);
-                EngineHost.RunFrame();
-                server.Stop();
-                GameWorld.Entities.Clear();
-                Application.streamingAssetsPath = savedStreaming;
-                Application.persistentDataPath = savedPersistent;
-                for (int i = 0; i < defines.Length; i++)
-                {
-                    defines[i].SetValue(null, savedDefines[i]);
-                }
+                base.Dispose();
             }
         }
 
@@ -128,9 +94,8 @@ namespace Tests
         [Fact]
         public void MainWeaponHitsTakeTheMonstersHpWithDamageNumbersUntilItDies()
         {
-            EntityBase monster = GameWorld.Entities[Session.MONSTER_EID];
-            TestEngine.RunUntil(() => monster.CurrentMotionState == "dead");
-            Assert.Equal(0u, monster.hp);
+            TestEngine.RunUntil(() => game.hpAtDeath != null);
+            Assert.Equal(0u, game.hpAtDeath);
             Assert.True(game.numberShown);
         }
 

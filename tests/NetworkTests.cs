@@ -20,17 +20,7 @@ namespace Tests
     /// </summary>
     public class NetworkTests
     {
-        static readonly string defsFolder = FindDefs();
-
-        static string FindDefs()
-        {
-            string dir = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "RalvaTix.slnx")))
-            {
-                dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-            }
-            return Path.Combine(dir, "001_GameLogic/Resources/data/entity_defs");
-        }
+        static readonly string defsFolder = Path.Combine(TestEngine.repo, "001_GameLogic/Resources/data/entity_defs");
 
         /// <summary>
         /// Reads a message as the other side does: the u16 id, then one value per codec; the whole message is used.
