@@ -36,12 +36,17 @@ namespace Tests
             return key + "|" + Md5(data) + "|" + data.Length;
         }
 
-        static void RunDiff(string cache, string localMd5, string remoteMd5)
+        /// <summary>
+        /// Starts the md5 diff's download on an object of its own, which the test destroys.
+        /// </summary>
+        static GameObject RunDiff(string cache, string localMd5, string remoteMd5)
         {
             CfgXml.Resource = baseUrl + "res/";
             WebDownloader.Init();
             Singleton<Md5Diff>.Instance.Init(localMd5, remoteMd5, cache);
-            new GameObject("diff").AddComponent<Runner>().StartCoroutine(Singleton<Md5Diff>.Instance.OnDownloadAndCache());
+            GameObject runner = new GameObject("diff");
+            runner.AddComponent<Runner>().StartCoroutine(Singleton<Md5Diff>.Instance.OnDownloadAndCache());
+            return runner;
         }
 
         [Fact]
@@ -58,6 +63,12 @@ namespace Tests
             Assert.Equal(File.ReadAllLines(remote + "/res/md5.txt"), File.ReadAllLines(cache + "md5.txt"));
             Assert.Equal("当前版本:1.0.0.1(已是最新版本)", Shown("LaunchUI/VersionInfo"));
             Assert.True(File.Exists(cache + "Lua.zip") && File.Exists(cache + "Assembly-CSharp.dll"));
+
+            // The hand-off: LaunchSystem from the cached assembly, taken off again before its first frame.
+            Component game = launcher.GetComponents<Component>().Single(c => c.GetType().FullName == "GameLogic.LaunchSystem");
+            Assert.NotSame(typeof(GameLogic.LaunchSystem).Assembly, game.GetType().Assembly);
+            Object.DestroyImmediate(game);
+            Object.DestroyImmediate(launcher.GetComponent<UpdateModule>());
         }
 
         [Fact]
@@ -79,7 +90,7 @@ namespace Tests
             string local = "keep|aaa|1\nchange|old|3\ngone|ccc|3\nbroken|x\n";
             string remoteMd5 = "keep|aaa|1\n" + Publish("change", "new change") + "\n" + Publish("new", "new file") + "\n" + Publish("../outside", "escape") + "\n";
 
-            RunDiff(cache, local, remoteMd5);
+            GameObject runner = RunDiff(cache, local, remoteMd5);
             Assert.Contains("2个文件", Shown(ConfirmBox + "/Content"));
             Click(ConfirmBox + "/ConfirmBtn");
             RunUntil(() => !File.Exists(cache + "gone"));
@@ -88,6 +99,7 @@ namespace Tests
             Assert.Equal("new file", File.ReadAllText(cache + "new"));
             Assert.False(File.Exists(root + "/outside"));
             Assert.Equal(remoteMd5.Split('\n').Take(3).OrderBy(l => l), File.ReadAllLines(cache + "md5.txt").OrderBy(l => l));
+            Object.Destroy(runner);
         }
 
         [Fact]
@@ -96,15 +108,23 @@ namespace Tests
             string cache = Path.Combine(root, "retry") + "/";
             Directory.CreateDirectory(cache);
             SystemDefine.maxDownloadRetryCount = 0;
-            RunDiff(cache, "", Publish("late", "arrives later", false) + "\n");
-            Click(ConfirmBox + "/ConfirmBtn");
+            GameObject runner = RunDiff(cache, "", Publish("late", "arrives later", false) + "\n");
+            try
+            {
+                Click(ConfirmBox + "/ConfirmBtn");
 
-            RunUntil(() => Shown(ConfirmBox + "/Content") == "下载远程资源文件失败\nlate");
-            Assert.Equal("重试", Shown(ConfirmBox + "/ConfirmBtn/Text"));
-            Publish("late", "arrives later");
-            Click(ConfirmBox + "/ConfirmBtn");
-            RunUntil(() => File.Exists(cache + "late"));
-            Assert.Equal("arrives later", File.ReadAllText(cache + "late"));
+                RunUntil(() => Shown(ConfirmBox + "/Content") == "下载远程资源文件失败\nlate");
+                Assert.Equal("重试", Shown(ConfirmBox + "/ConfirmBtn/Text"));
+                Publish("late", "arrives later");
+                Click(ConfirmBox + "/ConfirmBtn");
+                RunUntil(() => File.Exists(cache + "late"));
+                Assert.Equal("arrives later", File.ReadAllText(cache + "late"));
+            }
+            finally
+            {
+                SystemDefine.Init();
+                Object.Destroy(runner);
+            }
         }
 
         [Fact]
