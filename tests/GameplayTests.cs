@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using GameLogic;
 using GameLogic.BattleManagement;
 using GameLogic.BattlePhysical;
@@ -20,36 +19,35 @@ namespace Tests
         const int SKILL = 1001;
         const int VICTIM_ACTION = 5;
 
-        readonly LuaGameData savedGlobalParams = LuaGameDataControler.Instance.GetData("GlobalParamsData");
+        readonly LuaGameData savedGlobalParams = TestEngine.SwapGlobalParams(TestEngine.GlobalParams("battle_state_duration", "5000"));
         readonly Dictionary<int, SkillData> savedSkills = GameData<SkillData>.dataMap;
         readonly Dictionary<int, PlayerUpgradeData> savedUpgrades = GameData<PlayerUpgradeData>.dataMap;
         readonly EntityAvatar savedPlayer = GameWorld.Instance.thePlayer;
 
         /// <summary>
-        /// Puts the world and the loaded tables back, and empties GlobalParamsData's cache of the
-        /// test's.
+        /// Destroys the test's objects and puts the world and the loaded tables back.
         /// </summary>
         public void Dispose()
         {
+            foreach (EntityBase e in GameWorld.Entities.Values)
+            {
+                UnityEngine.Object.DestroyImmediate(e.GameObject);
+            }
+            if (player != null)
+            {
+                UnityEngine.Object.DestroyImmediate(player.GameObject);
+            }
             GameWorld.Entities.Clear();
             GameWorld.cachedHitQueue.Clear();
             GameWorld.Instance.thePlayer = savedPlayer;
             GameData<SkillData>.dataMap = savedSkills;
             GameData<PlayerUpgradeData>.dataMap = savedUpgrades;
-            LuaGameDataControler.Instance.dataMap.Remove("GlobalParamsData");
-            if (savedGlobalParams != null)
-            {
-                LuaGameDataControler.Instance.dataMap["GlobalParamsData"] = savedGlobalParams;
-            }
-            foreach (string cache in new[] { "_dataMap", "_cachedRawData" })
-            {
-                typeof(GlobalParamsData).GetField(cache, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            }
+            TestEngine.SwapGlobalParams(savedGlobalParams);
         }
 
         /// <summary>
         /// A fresh world: the local player (eid 1, faction 1) at the origin facing +z, no other
-        /// entities, a skill with a hit action, and the battle-state duration.
+        /// entities and a skill with a hit action (the battle-state duration is the test's from its start).
         /// </summary>
         static EntityAvatar player;
 
@@ -58,9 +56,6 @@ namespace Tests
             GameWorld.Entities.Clear();
             GameWorld.cachedHitQueue.Clear();
             GameWorld.isLoadingScene = false;
-            LuaGameDataControler.Instance.dataMap["GlobalParamsData"] = new LuaGameData("GlobalParamsData",
-                new Dictionary<string, string> { { "key", "string" }, { "value", "string" } },
-                new Dictionary<int, Dictionary<string, string>> { { 1, new Dictionary<string, string> { { "key", "battle_state_duration" }, { "value", "5000" } } } });
             SkillData skill = new SkillData();
             skill.SetData(new KeyValuePair<int, Dictionary<string, string>>(SKILL, new Dictionary<string, string> { { "victimAction", VICTIM_ACTION.ToString() } }));
             GameData<SkillData>.dataMap = new Dictionary<int, SkillData> { { SKILL, skill } };

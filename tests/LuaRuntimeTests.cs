@@ -31,8 +31,11 @@ public class LuaRuntimeTests
                 }
             }
         }
+        // The manager takes its Lua.zip when made; the engine's path is put back at once.
+        string saved = UnityEngine.Application.persistentDataPath;
         UnityEngine.Application.persistentDataPath = persistent;
         LuaScriptMgr mgr = new LuaScriptMgr();
+        UnityEngine.Application.persistentDataPath = saved;
         mgr.Start();
         return mgr;
     }

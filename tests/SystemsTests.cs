@@ -85,28 +85,13 @@ namespace Tests
         public void BillboardDrawsOneSeparatorPerHpUnitAndShrinksWithHp()
         {
             Start();
-            LuaGameDataControler.Instance.dataMap["GlobalParamsData"] = new LuaGameData("GlobalParamsData",
-                new Dictionary<string, string> { { "key", "string" }, { "value", "string" } },
-                new Dictionary<int, Dictionary<string, string>>
-                {
-                    { 1, new Dictionary<string, string> { { "key", "battle_state_duration" }, { "value", "5000" } } },
-                    { 2, new Dictionary<string, string> { { "key", "hpUnit" }, { "value", "200" } } },
-                    { 3, new Dictionary<string, string> { { "key", "float_text_max_scale" }, { "value", "1.5" } } },
-                    { 4, new Dictionary<string, string> { { "key", "float_text_timestamp" }, { "value", "100,300,600,900" } } },
-                });
-            // GlobalParamsData keeps the first table it read; this test's rows replace it.
-            foreach (string cache in new[] { "_dataMap", "_cachedRawData" })
-            {
-                typeof(GlobalParamsData).GetField(cache, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-            }
-            if (!GameObject.Find("UIFrame/BottommostStage"))
-            {
-                new GameObject("BottommostStage", typeof(RectTransform)).transform.SetParent(new GameObject("UIFrame", typeof(RectTransform)).transform);
-            }
+            LuaGameData savedParams = TestEngine.SwapGlobalParams(TestEngine.GlobalParams("battle_state_duration", "5000", "hpUnit", "200",
+                "float_text_max_scale", "1.5", "float_text_timestamp", "100,300,600,900"));
+            EntityAvatar savedPlayer = GameWorld.Instance.thePlayer;
+            GameWorld.Instance.thePlayer = new EntityAvatar();
             ModelData model = new ModelData();
             model.SetData(new KeyValuePair<int, Dictionary<string, string>>(1, new Dictionary<string, string> { { "floatTextAreaSize", "80,100" } }));
             BoardMonster monster = new BoardMonster(model) { eid = 9100, hp = 1000, maxHp = 1000 };
-            GameWorld.Instance.thePlayer = GameWorld.Instance.thePlayer ?? new EntityAvatar();
             GameObject go = new GameObject("boardMonster");
             monster.GameObject = go;
             monster.Transform = go.transform;
@@ -118,19 +103,24 @@ namespace Tests
             // The HP board as BillBoardSystem.ShowBillboard adds it (its chat board goes to Lua, not running here).
             BillboardPanel panel = new GameObject("panel", typeof(RectTransform)).AddComponent<BillboardPanel>();
             panel.transform.SetParent(GameObject.Find("UIFrame/BottommostStage").transform);
-            panel.SetOwner(monster);
-            panel.AddBillBoardItem(new BillBoardData { type = BillBoardType.HpBoard1, owner = monster, prefab = BillboardItem.ITEM_PREFAB, prefix = "Hp", scale = 1f, h = 20f });
-            Func<IEnumerable<Transform>> lines = () => GameObject.Find("UIFrame/BottommostStage").transform.GetComponentsInChildren<Transform>()
-                .Where(t => t.gameObject.activeInHierarchy && t.parent.name == "LineList");
-            TestEngine.RunUntil(() => lines().Count() == 4);
-            Assert.Equal(new[] { 15f, 30f, 45f, 60f }, lines().Select(t => ((RectTransform)t).anchoredPosition.x).OrderBy(x => x));
+            try
+            {
+                panel.SetOwner(monster);
+                panel.AddBillBoardItem(new BillBoardData { type = BillBoardType.HpBoard1, owner = monster, prefab = BillboardItem.ITEM_PREFAB, prefix = "Hp", scale = 1f, h = 20f });
+                Func<IEnumerable<Transform>> lines = () => panel.GetComponentsInChildren<Transform>().Where(t => t.gameObject.activeInHierarchy && t.parent.name == "LineList");
+                TestEngine.RunUntil(() => lines().Count() == 4);
+                Assert.Equal(new[] { 15f, 30f, 45f, 60f }, lines().Select(t => ((RectTransform)t).anchoredPosition.x).OrderBy(x => x));
 
-            monster.hp = 400;
-            Transform fg = null;
-            TestEngine.RunUntil(() => (fg = GameObject.Find("UIFrame/BottommostStage").transform.GetComponentsInChildren<Transform>()
-                .First(t => t.name == "FG" && t.parent.name == "FG")) != null && ((RectTransform)fg).sizeDelta.x == 30f);
-            UnityEngine.Object.Destroy(panel.gameObject);
-            UnityEngine.Object.Destroy(go);
+                monster.hp = 400;
+                TestEngine.RunUntil(() => ((RectTransform)panel.GetComponentsInChildren<Transform>().First(t => t.name == "FG" && t.parent.name == "FG")).sizeDelta.x == 30f);
+            }
+            finally
+            {
+                UnityEngine.Object.DestroyImmediate(panel.gameObject);
+                UnityEngine.Object.DestroyImmediate(go);
+                GameWorld.Instance.thePlayer = savedPlayer;
+                TestEngine.SwapGlobalParams(savedParams);
+            }
         }
     }
 }
