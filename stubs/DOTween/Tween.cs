@@ -133,7 +133,7 @@ namespace DG.Tweening
         /// <summary>
         /// The eased value of progress t (0 to 1).
         /// </summary>
-        public static float Evaluate(Ease ease, float t)
+        static float Evaluate(Ease ease, float t)
         {
             switch (ease)
             {

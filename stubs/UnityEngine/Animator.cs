@@ -13,41 +13,19 @@ namespace UnityEngine
         /// The clip's length in seconds.
         /// </summary>
         public float length;
-
-        public AnimationClip()
-        {
-        }
-
-        public AnimationClip(string name, float length)
-        {
-            this.name = name;
-            this.length = length;
-        }
     }
 
     /// <summary>
-    /// An animator controller: its clips.
+    /// An animator controller: no clips (there is no animation).
     /// </summary>
     public class RuntimeAnimatorController : Object
     {
-        readonly List<AnimationClip> clips = new List<AnimationClip>();
-
-        public RuntimeAnimatorController()
-        {
-        }
-
-        public RuntimeAnimatorController(string name, params AnimationClip[] clips)
-        {
-            this.name = name;
-            this.clips.AddRange(clips);
-        }
-
         /// <summary>
-        /// The controller's clips.
+        /// The controller's clips: none.
         /// </summary>
         public AnimationClip[] animationClips
         {
-            get { return clips.ToArray(); }
+            get { return new AnimationClip[0]; }
         }
     }
 

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (not Unity's code): audio members the project calls. Nothing is heard; a source
-// records what it plays and for how long.
+// keeps its clip and settings.
 namespace UnityEngine
 {
     /// <summary>
@@ -36,9 +36,6 @@ namespace UnityEngine
     /// </summary>
     public class AudioSource : Behaviour
     {
-        float startTime;
-        bool started;
-
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
         public float volume { get; set; } = 1f;
@@ -48,20 +45,10 @@ namespace UnityEngine
         public AudioRolloffMode rolloffMode { get; set; }
 
         /// <summary>
-        /// True from Play until Stop, or until the clip's length has passed when it does not loop.
-        /// </summary>
-        public bool isPlaying
-        {
-            get { return started && clip != null && (loop || Time.time < startTime + clip.length); }
-        }
-
-        /// <summary>
-        /// Plays the clip from its start.
+        /// Plays the clip: nothing is heard.
         /// </summary>
         public void Play()
         {
-            started = true;
-            startTime = Time.time;
         }
 
         /// <summary>
@@ -69,7 +56,6 @@ namespace UnityEngine
         /// </summary>
         public void Stop()
         {
-            started = false;
         }
     }
 }

@@ -7,28 +7,11 @@ using System.Linq;
 namespace UnityEngine.SceneManagement
 {
     /// <summary>
-    /// A loaded scene.
-    /// </summary>
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
-    /// <summary>
     /// Loads scenes.
     /// </summary>
     public static class SceneManager
     {
         static readonly List<GameObject> sceneObjects = new List<GameObject>();
-        static Scene activeScene;
-
-        /// <summary>
-        /// The scene loaded last.
-        /// </summary>
-        public static Scene GetActiveScene()
-        {
-            return activeScene;
-        }
 
         /// <summary>
         /// Replaces the scene by the named one; the operation is done when the next frame runs.
@@ -62,7 +45,6 @@ namespace UnityEngine.SceneManagement
                     sceneObjects.Add(go);
                 }
             }
-            activeScene = new Scene { name = sceneName };
         }
     }
 

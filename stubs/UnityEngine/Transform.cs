@@ -51,14 +51,6 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The number of children.
-        /// </summary>
-        public int childCount
-        {
-            get { return children.Count; }
-        }
-
-        /// <summary>
         /// The child at the index.
         /// </summary>
         public Transform GetChild(int index)
