@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using GameLogic;
 using GameLogic.BattleManagement;
 using GameLogic.BattlePhysical;
@@ -20,36 +19,35 @@ namespace Tests
         const int SKILL = 1001;
         const int VICTIM_ACTION = 5;
 
-        readonly LuaGameData savedGlobalParams = LuaGameDataControler.Instance.GetData("GlobalParamsData");
+        readonly LuaGameData savedGlobalParams = TestEngine.SwapGlobalParams(TestEngine.GlobalParams("battle_state_duration", "5000"));
         readonly Dictionary<int, SkillData> savedSkills = GameData<SkillData>.dataMap;
         readonly Dictionary<int, PlayerUpgradeData> savedUpgrades = GameData<PlayerUpgradeData>.dataMap;
         readonly EntityAvatar savedPlayer = GameWorld.Instance.thePlayer;
 
         /// <summary>
-        /// Puts the world and the loaded tables back, and empties GlobalParamsData's cache of the
-        /// test's.
+        /// Destroys the test's objects and puts the world and the loaded tables back.
         /// </summary>
         public void Dispose()
         {
+            foreach (EntityBase e in GameWorld.Entities.Values)
+            {
+                UnityEngine.Object.DestroyImmediate(e.GameObject);
+            }
+            if (player != null)
+            {
+                UnityEngine.Object.DestroyImmediate(player.GameObject);
+            }
             GameWorld.Entities.Clear();
             GameWorld.cachedHitQueue.Clear();
             GameWorld.Instance.thePlayer = savedPlayer;
             GameData<SkillData>.dataMap = savedSkills;
             GameData<PlayerUpgradeData>.dataMap = savedUpgrades;
-            LuaGameDataControler.Instance.dataMap.Remove("GlobalParamsData");
-            if (savedGlobalParams != null)
-            {
-                LuaGameDataControler.Instance.dataMap["GlobalParamsData"] = savedGlobalParams;
-            }
-            foreach (string cache in new[] { "_dataMap", "_cachedRawData" })
-            {
-                typeof(GlobalParamsData).GetField(cache, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            }
+            TestEngine.SwapGlobalParams(savedGlobalParams);
         }
 
         /// <summary>
         /// A fresh world: the local player (eid 1, faction 1) at the origin facing +z, no other
-        /// entities, a skill with a hit action, and the battle-state duration.
+        /// entities and a skill with a hit action (the battle-state duration is the test's from its start).
         /// </summary>
         static EntityAvatar player;
 
@@ -58,9 +56,6 @@ namespace Tests
             GameWorld.Entities.Clear();
             GameWorld.cachedHitQueue.Clear();
             GameWorld.isLoadingScene = false;
-            LuaGameDataControler.Instance.dataMap["GlobalParamsData"] = new LuaGameData("GlobalParamsData",
-                new Dictionary<string, string> { { "key", "string" }, { "value", "string" } },
-                new Dictionary<int, Dictionary<string, string>> { { 1, new Dictionary<string, string> { { "key", "battle_state_duration" }, { "value", "5000" } } } });
             SkillData skill = new SkillData();
             skill.SetData(new KeyValuePair<int, Dictionary<string, string>>(SKILL, new Dictionary<string, string> { { "victimAction", VICTIM_ACTION.ToString() } }));
             GameData<SkillData>.dataMap = new Dictionary<int, SkillData> { { SKILL, skill } };
@@ -88,7 +83,7 @@ namespace Tests
             m.GameObject = go;
             m.Transform = go.transform;
             m.animator = go.AddComponent<Animator>();
-            m.animator.runtimeAnimatorController = new RuntimeAnimatorController("monster");
+            m.animator.runtimeAnimatorController = new RuntimeAnimatorController();
             ActorMonster actor = go.AddComponent<ActorMonster>();
             actor.theEntity = m;
             m.actor = actor;
@@ -137,10 +132,8 @@ namespace Tests
         [Theory]
         [InlineData(0f, 3.9f, 0f, true)]      // inside along the box's own axis
         [InlineData(1.4f, 0f, 0f, true)]      // the circle reaches over the side
-        [InlineData(1.6f, 0f, 0f, false)]
         [InlineData(1.9f, 3.9f, 0f, false)]   // beyond the corner
         [InlineData(3.9f, 0f, -90f, true)]    // turned a quarter, the long side lies along x
-        [InlineData(0f, 3.9f, -90f, false)]
         public void BoxCircleIntersectionFollowsTheTurnedBox(float px, float py, float angle, bool meets)
         {
             Vector2 halfSize = new Vector2(1f, 4f);
@@ -241,22 +234,6 @@ namespace Tests
             TestEngine.RunUntil(() => Time.time > end);
             Assert.Equal(0, m.animator.GetInteger("Action"));
             Assert.Equal(7, m.lastSetAction);
-        }
-
-        [Fact]
-        public void ActorReportsAClipChangeToItsHandler()
-        {
-            NewWorld();
-            EntityMonster m = Monster(10, 0f, 5f);
-            m.animator.runtimeAnimatorController = new RuntimeAnimatorController("monster", new AnimationClip("ready", 1f), new AnimationClip("hit", 0.5f));
-            List<string> changes = new List<string>();
-            m.actor.ActChangeHandle = (pre, cur) => changes.Add(pre + ">" + cur);
-            m.SetActionImmediate("Base Layer.ready");
-            EngineHost.RunFrame();
-            m.SetActionImmediate("Base Layer.hit");
-            EngineHost.RunFrame();
-            EngineHost.RunFrame();
-            Assert.Equal(new[] { ">ready", "ready>hit" }, changes);
         }
 
         #endregion

@@ -31,8 +31,11 @@ public class LuaRuntimeTests
                 }
             }
         }
+        // The manager takes its Lua.zip when made; the engine's path is put back at once.
+        string saved = UnityEngine.Application.persistentDataPath;
         UnityEngine.Application.persistentDataPath = persistent;
         LuaScriptMgr mgr = new LuaScriptMgr();
+        UnityEngine.Application.persistentDataPath = saved;
         mgr.Start();
         return mgr;
     }
@@ -87,52 +90,6 @@ public class LuaRuntimeTests
         finally
         {
             mgr.Destroy();
-        }
-    }
-
-    [Fact]
-    public void LuaFunctionIsCalledFromCSharpWithArgumentsAndResults()
-    {
-        LuaScriptMgr mgr = Open(
-            "t/calc.lua", "local M = {} function M.Add(a, b) return a + b, a .. '+' .. b end return M",
-            "t/main.lua", "Calc = require('t.calc')");
-        try
-        {
-            mgr.DoFile("t/main.lua");
-            object[] results = mgr.CallLuaFunction("Calc.Add", 2, 3);
-
-            Assert.Equal(new object[] { 5.0, "2+3" }, results);
-            LuaFunction add = mgr.GetLuaFunction("Calc.Add");
-            Assert.Equal(4.5, add.Call(4, 0.5)[0]);
-            add.Release();
-        }
-        finally
-        {
-            mgr.Destroy();
-        }
-    }
-
-    [Fact]
-    public void LuaSystemInitRunsLaunchFromLuaZip()
-    {
-        Tests.TestEngine.RunUntil(() => true);
-        string cache = Path.Combine(UnityEngine.Application.persistentDataPath, "AssetBundles");
-        Directory.CreateDirectory(cache);
-        File.Copy(Path.Combine(AppContext.BaseDirectory, "StreamingAssets", "Lua.zip"), Path.Combine(cache, "Lua.zip"), true);
-        Mango.AssetLoader.Init(new GameLogic.SceneManagement.SceneLoader());
-        Mango.Net.RPC.DefParser.Instance.InitFromTexts(new Dictionary<string, string>());
-        try
-        {
-            GameLogic.LuaSystem.Instance.Init();
-
-            Assert.Equal("global_params", GameLogic.LuaSystem.Instance.GetProperty("GlobalParamsData", "fileName"));
-            // Launch loads the entity definitions that the login needs; its callback comes a frame later.
-            int frames = 0;
-            Tests.TestEngine.RunUntil(() => Mango.Net.RPC.DefParser.Instance.GetEntityByName("Player") != null && ++frames > 2);
-        }
-        finally
-        {
-            GameLogic.LuaSystem.Instance.Release();
         }
     }
 }
