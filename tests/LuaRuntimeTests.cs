@@ -135,4 +135,22 @@ public class LuaRuntimeTests
             GameLogic.LuaSystem.Instance.Release();
         }
     }
+
+    [Fact]
+    public void ChineseTextCrossesBetweenLuaAndCSharp()
+    {
+        LuaScriptMgr mgr = Open("t/main.lua", @"
+            return GameLogic.CSharpBridge.IsOnlyChineseAndEnglish('中文'), '中文' .. text");
+        try
+        {
+            mgr.lua["text"] = "字";
+            object[] results = mgr.DoFile("t/main.lua");
+
+            Assert.Equal(new object[] { true, "中文字" }, results);
+        }
+        finally
+        {
+            mgr.Destroy();
+        }
+    }
 }

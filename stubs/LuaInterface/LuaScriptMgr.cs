@@ -79,12 +79,12 @@ public partial class LuaScriptMgr
 
     /// <summary>
     /// Opens a Lua 5.4 state with the standard libraries and the C# object support; require and
-    /// DoFile read from &lt;persistentDataPath&gt;/AssetBundles/Lua.zip.
+    /// DoFile read from &lt;persistentDataPath&gt;/AssetBundles/Lua.zip. Strings cross in UTF-8.
     /// </summary>
     public LuaScriptMgr()
     {
         string zipPath = Path.Combine(UnityEngine.Application.persistentDataPath, "AssetBundles", "Lua.zip");
-        translator = new ObjectTranslator(new Lua(true), zipPath);
+        translator = new ObjectTranslator(new Lua(true) { Encoding = System.Text.Encoding.UTF8 }, zipPath);
         lua = new LuaState(translator);
     }
 
