@@ -78,8 +78,7 @@ public class TweenUtils
     public static Tweener DOColor(GameObject go, Color to, float duration)
     {
         Graphic graphic = go.GetComponent<Graphic>();
-        Color from = graphic.color;
-        return new Tweener(k => { if (graphic) graphic.color = Color.Lerp(from, to, k); }, duration);
+        return DOTween.To(() => graphic.color, c => graphic.color = c, to, duration);
     }
 
     /// <summary>

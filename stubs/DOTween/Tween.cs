@@ -2,6 +2,7 @@
 // A tween is stepped once per engine frame by a hidden "[DOTween]" object, by Time.deltaTime.
 using System;
 using System.Collections.Generic;
+using DG.Tweening.Core;
 using UnityEngine;
 
 namespace DG.Tweening
@@ -61,7 +62,7 @@ namespace DG.Tweening
         /// <summary>
         /// A tween that calls apply with its eased progress (0 to 1); it starts playing at once, as DOTween's do.
         /// </summary>
-        public Tweener(Action<float> apply, float duration)
+        internal Tweener(Action<float> apply, float duration)
         {
             this.apply = apply;
             this.duration = duration;
@@ -148,6 +149,30 @@ namespace DG.Tweening
                 default:
                     return 1 - (1 - t) * (1 - t);
             }
+        }
+    }
+
+    /// <summary>
+    /// The generic way to tween a value.
+    /// </summary>
+    public class DOTween
+    {
+        /// <summary>
+        /// Tweens a float from the getter's value to endValue, handing each step to the setter.
+        /// </summary>
+        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
+        {
+            float from = getter();
+            return new Tweener(k => setter(from + (endValue - from) * k), duration);
+        }
+
+        /// <summary>
+        /// Tweens a colour from the getter's value to endValue, handing each step to the setter.
+        /// </summary>
+        public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
+        {
+            Color from = getter();
+            return new Tweener(k => setter(Color.Lerp(from, endValue, k)), duration);
         }
     }
 
@@ -307,4 +332,17 @@ namespace DG.Tweening
             tweens.RemoveAll(t => t.isKilled);
         }
     }
+}
+
+namespace DG.Tweening.Core
+{
+    /// <summary>
+    /// Reads the tweened value.
+    /// </summary>
+    public delegate T DOGetter<out T>();
+
+    /// <summary>
+    /// Writes the tweened value.
+    /// </summary>
+    public delegate void DOSetter<in T>(T pNewValue);
 }

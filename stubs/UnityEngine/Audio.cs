@@ -20,14 +20,14 @@ namespace UnityEngine
         /// <summary>
         /// Length in seconds.
         /// </summary>
-        public float length { get; set; } = 1f;
+        public float length { get; private set; }
 
         /// <summary>
-        /// A clip of the given name and length.
+        /// A clip of lengthSamples samples a channel at frequency samples a second; it holds no sound.
         /// </summary>
-        public static AudioClip Create(string name, float length)
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            return new AudioClip { name = name, length = length };
+            return new AudioClip { name = name, length = (float)lengthSamples / frequency };
         }
     }
 

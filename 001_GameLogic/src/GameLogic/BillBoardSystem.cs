@@ -195,7 +195,7 @@ namespace GameLogic
       {
         Image img = bar.GetComponent<Image>();
         img.fillAmount = 0;
-        chargeTweener = new Tweener(k => { if (img) img.fillAmount = k; }, fullTime).SetEase(Ease.Linear);
+        chargeTweener = DOTween.To(() => img.fillAmount, x => img.fillAmount = x, 1f, fullTime).SetEase(Ease.Linear);
       }
     }
 

@@ -17,11 +17,11 @@ namespace GameLogic
 
     /// <summary>
     /// Plays sounds by id on an AudioSource, with a master volume, separate music and effect volumes and switches.
-    /// The build ships no sound assets, so each id plays a clip named "Sound_id".
+    /// The build ships no sound assets, so each id plays a silent one-second clip named "Sound_id".
     /// </summary>
     public class SoundSystem : Singleton<SoundSystem>
     {
-        const float CLIP_LENGTH = 1f;
+        const int CLIP_FREQUENCY = 44100;
 
         /// <summary>
         /// The master volume (0 to 1).
@@ -76,7 +76,7 @@ namespace GameLogic
             AudioClip clip;
             if (!clips.TryGetValue(id, out clip))
             {
-                clip = AudioClip.Create("Sound_" + id, CLIP_LENGTH);
+                clip = AudioClip.Create("Sound_" + id, CLIP_FREQUENCY, 1, CLIP_FREQUENCY, false);
                 clips.Add(id, clip);
             }
             source.clip = clip;
