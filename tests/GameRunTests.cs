@@ -159,5 +159,17 @@ namespace Tests
             TestEngine.RunUntil(() => fx == null);
             Assert.True(Time.time - start >= 0.9f);
         }
+
+        [Fact]
+        public void HeldJoystickWalksTheAvatarToTheMapsEdgeAndNoFurther()
+        {
+            // Half a unit before the east edge (x = 6) of map 1001's ground; the joystick is still held right.
+            EntityAvatar player = GameWorld.Instance.thePlayer;
+            player.Transform.position = new Vector3(5.5f, 0f, 0f);
+            FieldInfo sideCrash = typeof(MotorBase).GetField("sideCrash", BindingFlags.NonPublic | BindingFlags.Instance);
+            TestEngine.RunUntil(() => (bool)sideCrash.GetValue(player.motor));
+
+            Assert.InRange(player.Transform.position.x, 5.6f, 6f);
+        }
     }
 }

@@ -1,13 +1,16 @@
 // Stand-in for the Unity engine (not Unity's code): placeholder prefabs and Object.Instantiate.
 // A prefab is a text file "<name>.prefab" under Resources listing the objects the code looks up by name, one a line,
 // indented two spaces per level below the root, each optionally followed by " : " and the type names of its
-// components (full or short names, comma separated). Lines starting with '#' are comments; a leading '!' marks an
-// inactive object. Example:
+// components (full or short names, comma separated), then optionally by " | " and settings of the object, separated by
+// spaces: layer=N, position=x,y,z and scale=x,y,z (local). Lines starting with '#' are comments; a leading '!' marks
+// an inactive object. Example:
 //   Hero : GameLogic.ActorAvatar
 //     Bip001
 //       slot_billboard
+//   Ground : BoxCollider | layer=8 scale=20,1,20
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 
@@ -35,7 +38,8 @@ namespace UnityEngine
                     continue;
                 }
                 int depth = (line.Length - line.TrimStart().Length) / 2;
-                string[] parts = line.Trim().Split(new[] { " : " }, 2, StringSplitOptions.None);
+                string[] settings = line.Trim().Split(new[] { " | " }, 2, StringSplitOptions.None);
+                string[] parts = settings[0].Split(new[] { " : " }, 2, StringSplitOptions.None);
                 bool inactive = parts[0].StartsWith("!");
                 List<string> typeNames = parts.Length > 1 ? parts[1].Split(',').Select(t => t.Trim()).Where(t => t.Length > 0).ToList() : new List<string>();
                 bool isRect = typeNames.Remove("RectTransform");
@@ -64,8 +68,34 @@ namespace UnityEngine
                     }
                     go.AddComponent(type);
                 }
+                if (settings.Length > 1)
+                {
+                    Set(go, settings[1]);
+                }
             }
             return root;
+        }
+
+        static void Set(GameObject go, string settings)
+        {
+            foreach (string setting in settings.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] pair = setting.Split('=');
+                if (pair[0] == "layer")
+                {
+                    go.layer = int.Parse(pair[1], CultureInfo.InvariantCulture);
+                    continue;
+                }
+                float[] v = pair[1].Split(',').Select(f => float.Parse(f, CultureInfo.InvariantCulture)).ToArray();
+                if (pair[0] == "position")
+                {
+                    go.transform.localPosition = new Vector3(v[0], v[1], v[2]);
+                }
+                else if (pair[0] == "scale")
+                {
+                    go.transform.localScale = new Vector3(v[0], v[1], v[2]);
+                }
+            }
         }
 
         static Type FindType(string typeName)
@@ -141,6 +171,7 @@ namespace UnityEngine
             {
                 ((RectTransform)go.transform).sizeDelta = rect.sizeDelta;
             }
+            go.layer = source.layer;
             map[source] = go;
             map[source.transform] = go.transform;
             if (parent != null)

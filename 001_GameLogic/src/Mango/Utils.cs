@@ -16,11 +16,17 @@ namespace Mango
     public static class Utils
     {
         /// <summary>
+        /// The height the terrain ray is cast down from.
+        /// </summary>
+        const float TERRAIN_RAY_HEIGHT = 1000f;
+
+        /// <summary>
         /// The layers of the game's objects as LayerMask bits (1 &lt;&lt; layer).
         /// </summary>
         [Flags]
         public enum LayerMask
         {
+            Terrain = 1 << 8,
             Monster = 1 << 26,
             Beast = 1 << 27,
             Pet = 1 << 28,
@@ -282,12 +288,19 @@ namespace Mango
         }
 
         /// <summary>
-        /// The ground point below (x, z). The stand-in has no terrain collider: the ground is the plane y = 0.
+        /// The ground point below (x, z): a ray cast down onto the terrain's layer. Off the terrain it answers false,
+        /// with the point (x, 0, z).
         /// </summary>
         public static bool GetPointInTerrain(float x, float z, out Vector3 point)
         {
+            RaycastHit hit;
+            if (Physics.Raycast(new Vector3(x, TERRAIN_RAY_HEIGHT, z), Vector3.down, out hit, TERRAIN_RAY_HEIGHT * 2, (int)LayerMask.Terrain))
+            {
+                point = hit.point;
+                return true;
+            }
             point = new Vector3(x, 0f, z);
-            return true;
+            return false;
         }
 
         /// <summary>
