@@ -66,10 +66,35 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A mesh asset.
+    /// A mesh: it holds its vertices and triangles.
     /// </summary>
     public class Mesh : Object
     {
+        /// <summary>
+        /// The vertex positions, in the object's local space.
+        /// </summary>
+        public Vector3[] vertices { get; set; } = new Vector3[0];
+
+        /// <summary>
+        /// Three vertex indices a triangle.
+        /// </summary>
+        public int[] triangles { get; set; } = new int[0];
+    }
+
+    /// <summary>
+    /// Gives its object a mesh.
+    /// </summary>
+    public class MeshFilter : Component
+    {
+        Mesh own;
+
+        /// <summary>
+        /// The object's own mesh, made empty on first use.
+        /// </summary>
+        public Mesh mesh
+        {
+            get { return own ?? (own = new Mesh()); }
+        }
     }
 
     /// <summary>
