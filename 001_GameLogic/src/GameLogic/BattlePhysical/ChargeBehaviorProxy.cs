@@ -73,7 +73,7 @@ namespace GameLogic.BattlePhysical
 
         public Vector3 GetDropPosition() {
             // There is no null check here, unlike the other forwarding methods.
-            return currentBehavior != null ? currentBehavior.GetDropPosition() : Vector3.zero;
+            return currentBehavior.GetDropPosition();
         }
     }
 }
