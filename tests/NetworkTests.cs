@@ -77,13 +77,13 @@ namespace Tests
             object checkResult = null, ping = null;
             BaseAttachedInfo attached = null;
             CellAttachedInfo cell = null;
-            Action<string, int, string> onBaseLogin = (ip, p, key) => proxy.BaseLogin(key);
+            Action<object[]> onBaseLogin = args => proxy.BaseLogin((string)args[2]);
             Action<Events.DefCheckResult> onCheck = r => checkResult = r;
             Action<BaseAttachedInfo> onAttached = a => attached = a;
             Action<CellAttachedInfo> onCell = c => cell = c;
             Action<AOIFrame> onFrame = f => frames.Add(f);
             Action<object[]> onPing = args => ping = args[0];
-            EventDispatcher.AddEventListener(Events.PlutoEvents.BaseLogin, onBaseLogin);
+            EventDispatcher.AddEventListener_Objects(Events.PlutoEvents.BaseLogin, onBaseLogin);
             EventDispatcher.AddEventListener(Events.PlutoEvents.CheckDef, onCheck);
             EventDispatcher.AddEventListener(Events.PlutoEvents.EntityAttached, onAttached);
             EventDispatcher.AddEventListener(Events.PlutoEvents.CellAttached, onCell);
@@ -114,7 +114,7 @@ namespace Tests
             {
                 proxy.Disconnect();
                 listener.Stop();
-                EventDispatcher.RemoveEventListener(Events.PlutoEvents.BaseLogin, onBaseLogin);
+                EventDispatcher.RemoveEventListener_Objects(Events.PlutoEvents.BaseLogin, onBaseLogin);
                 EventDispatcher.RemoveEventListener(Events.PlutoEvents.CheckDef, onCheck);
                 EventDispatcher.RemoveEventListener(Events.PlutoEvents.EntityAttached, onAttached);
                 EventDispatcher.RemoveEventListener(Events.PlutoEvents.CellAttached, onCell);

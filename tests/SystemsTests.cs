@@ -151,10 +151,10 @@ namespace Tests
             var listener = GameServer.Program.Start(Path.Combine(dir, "001_GameLogic/Resources/data/entity_defs"), 0);
             ServerProxy proxy = ServerProxy.Instance;
             int ping = -1;
-            Action<string, int, string> onBaseLogin = (ip, p, key) => proxy.BaseLogin(key);
+            Action<object[]> onBaseLogin = args => proxy.BaseLogin((string)args[2]);
             Action<BaseAttachedInfo> onAttached = a => GameWorld.Instance.AttachPlayer(a);
             Action<int> onPing = ms => ping = ms;
-            EventDispatcher.AddEventListener(Events.PlutoEvents.BaseLogin, onBaseLogin);
+            EventDispatcher.AddEventListener_Objects(Events.PlutoEvents.BaseLogin, onBaseLogin);
             EventDispatcher.AddEventListener(Events.PlutoEvents.EntityAttached, onAttached);
             EventDispatcher.AddEventListener(LogicEvent.PingEvent.RefreshPing, onPing);
             try
@@ -173,7 +173,7 @@ namespace Tests
             {
                 proxy.Disconnect();
                 listener.Stop();
-                EventDispatcher.RemoveEventListener(Events.PlutoEvents.BaseLogin, onBaseLogin);
+                EventDispatcher.RemoveEventListener_Objects(Events.PlutoEvents.BaseLogin, onBaseLogin);
                 EventDispatcher.RemoveEventListener(Events.PlutoEvents.EntityAttached, onAttached);
                 EventDispatcher.RemoveEventListener(LogicEvent.PingEvent.RefreshPing, onPing);
             }

@@ -36,30 +36,5 @@ namespace GameLogic
             isMoving = (pos - lastPosition).sqrMagnitude > 1e-6f;
             lastPosition = pos;
         }
-
-        public override void OnTriggerEnter(Collider other)
-        {
-            base.OnTriggerEnter(other);
-        }
-
-        public override void OnTriggerExit(Collider other)
-        {
-            base.OnTriggerExit(other);
-        }
-
-        public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
-        {
-            base.OnStateEnter(animator, stateInfo, layerIndex);
-        }
-
-        public override void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
-        {
-            base.OnStateUpdate(animator, stateInfo, layerIndex);
-        }
-
-        public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
-        {
-            base.OnStateExit(animator, stateInfo, layerIndex);
-        }
     }
 }

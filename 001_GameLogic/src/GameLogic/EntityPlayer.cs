@@ -127,14 +127,6 @@ namespace GameLogic
         }
 
         /// <summary>
-        /// Hides or shows the model's renderers.
-        /// </summary>
-        public override void SetModelActive(bool isActive)
-        {
-            base.SetModelActive(isActive);
-        }
-
-        /// <summary>
         /// Called when the skin may have changed: a model whose parts differ from the loaded ones
         /// is rebuilt.
         /// </summary>

@@ -5,7 +5,7 @@ using System.Reflection;
 namespace Mango
 {
     /// <summary>
-    /// 事件分发: listeners keyed by event name, typed (0 to 3 arguments) or taking the arguments as object[].
+    /// Event dispatch: listeners keyed by event name, typed (0 to 2 arguments) or taking the arguments as object[].
     /// A trigger reaches the typed listeners of its key whose arguments match (a listener of other types is logged as an
     /// error), and every _Objects listener of the key.
     /// </summary>
@@ -39,14 +39,6 @@ namespace Mango
         }
 
         /// <summary>
-        /// Adds a listener with three arguments.
-        /// </summary>
-        public static void AddEventListener<T, U, V>(string eventType, Action<T, U, V> handler)
-        {
-            Add(eventType, handler);
-        }
-
-        /// <summary>
         /// Removes a listener without arguments.
         /// </summary>
         public static void RemoveEventListener(string eventType, Action handler)
@@ -66,14 +58,6 @@ namespace Mango
         /// Removes a listener with two arguments.
         /// </summary>
         public static void RemoveEventListener<T, U>(string eventType, Action<T, U> handler)
-        {
-            Remove(eventType, handler);
-        }
-
-        /// <summary>
-        /// Removes a listener with three arguments.
-        /// </summary>
-        public static void RemoveEventListener<T, U, V>(string eventType, Action<T, U, V> handler)
         {
             Remove(eventType, handler);
         }

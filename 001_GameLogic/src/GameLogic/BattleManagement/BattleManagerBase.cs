@@ -19,22 +19,12 @@ namespace GameLogic.BattleManagement
         public const string HIGHLIGHT_FX_KEY = "highlight_fx";
 
         protected EntityBase theOwner;
-        protected Transform ownerTransform;
         private int grassFx;
         private int highlightFx;
 
         public BattleManagerBase(EntityBase owner)
         {
             theOwner = owner;
-            RefreshTransformNodes();
-        }
-
-        /// <summary>
-        /// The entity this manager fights for.
-        /// </summary>
-        public EntityBase Owner
-        {
-            get { return theOwner; }
         }
 
         #region hits
@@ -212,11 +202,11 @@ namespace GameLogic.BattleManagement
         #endregion
 
         /// <summary>
-        /// Looks up the owner's transform again (after a model change).
+        /// Called after the owner's model changes; the manager keeps nothing of the model, so nothing is looked up
+        /// again.
         /// </summary>
         public virtual void RefreshTransformNodes()
         {
-            ownerTransform = theOwner != null ? theOwner.Transform : null;
         }
 
         /// <summary>
@@ -226,7 +216,6 @@ namespace GameLogic.BattleManagement
         {
             ShowGrassEffect(false);
             ShowModelHighlight(false);
-            ownerTransform = null;
         }
     }
 }
