@@ -18,6 +18,5 @@ namespace UnityStandardAssets.ImageEffects
     {
         public Vector2 radius = new Vector2(0.3f, 0.3f);
         public float angle = 50f;
-        public Vector2 center = new Vector2(0.5f, 0.5f);
     }
 }

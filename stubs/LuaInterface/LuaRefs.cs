@@ -213,14 +213,6 @@ namespace LuaInterface
         }
 
         /// <summary>
-        /// The native state, for registering wraps.
-        /// </summary>
-        public IntPtr L
-        {
-            get { return translator.lua.Handle; }
-        }
-
-        /// <summary>
         /// The value at a dotted path from the globals ("Module.prop"); null when a part is missing.
         /// Setting needs every part but the last to be a table.
         /// </summary>

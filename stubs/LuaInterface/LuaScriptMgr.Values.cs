@@ -53,14 +53,6 @@ public partial class LuaScriptMgr
     }
 
     /// <summary>
-    /// Pushes an integer.
-    /// </summary>
-    public static void Push(IntPtr L, long n)
-    {
-        Lua.FromIntPtr(L).PushInteger(n);
-    }
-
-    /// <summary>
     /// Pushes an integer (wrapping above long's range).
     /// </summary>
     public static void Push(IntPtr L, ulong n)
@@ -72,14 +64,6 @@ public partial class LuaScriptMgr
     /// Pushes a number (an integral one as a Lua integer).
     /// </summary>
     public static void Push(IntPtr L, float n)
-    {
-        ObjectTranslator.PushNumber(Lua.FromIntPtr(L), n);
-    }
-
-    /// <summary>
-    /// Pushes a number (an integral one as a Lua integer).
-    /// </summary>
-    public static void Push(IntPtr L, double n)
     {
         ObjectTranslator.PushNumber(Lua.FromIntPtr(L), n);
     }

@@ -5,11 +5,6 @@ namespace UnityEngine
 {
     public class AndroidJavaObject
     {
-        public AndroidJavaObject(string className, params object[] args)
-        {
-            throw new PlatformNotSupportedException("AndroidJavaObject is Android only");
-        }
-
         protected AndroidJavaObject()
         {
         }

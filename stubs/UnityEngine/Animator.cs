@@ -56,24 +56,6 @@ namespace UnityEngine
     /// </summary>
     public struct AnimatorStateInfo
     {
-        internal string stateName;
-
-        /// <summary>
-        /// The hash of the state's full name ("Base Layer.ready").
-        /// </summary>
-        public int fullPathHash
-        {
-            get { return Animator.StringToHash(stateName ?? string.Empty); }
-        }
-
-        /// <summary>
-        /// Whether the state's full name or short name is the name given.
-        /// </summary>
-        public bool IsName(string name)
-        {
-            string s = stateName ?? string.Empty;
-            return s == name || s.EndsWith("." + name);
-        }
     }
 
     /// <summary>
@@ -120,22 +102,6 @@ namespace UnityEngine
         /// </summary>
         public string currentState { get; private set; } = string.Empty;
 
-        /// <summary>
-        /// A name's hash, as the engine keys states and parameters.
-        /// </summary>
-        public static int StringToHash(string name)
-        {
-            unchecked
-            {
-                int h = 23;
-                foreach (char c in name)
-                {
-                    h = h * 31 + c;
-                }
-                return h;
-            }
-        }
-
         public void SetInteger(string name, int value)
         {
             ints[name] = value;
@@ -172,11 +138,6 @@ namespace UnityEngine
         public bool IsInTransition(int layerIndex)
         {
             return false;
-        }
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            return new AnimatorStateInfo { stateName = currentState };
         }
 
         /// <summary>

@@ -66,16 +66,6 @@ namespace UnityEngine
 
         public static bool runInBackground { get; set; }
 
-        public static bool isEditor
-        {
-            get { return false; }
-        }
-
-        public static bool isPlaying
-        {
-            get { return true; }
-        }
-
         /// <summary>
         /// Ends the frame loop.
         /// </summary>
@@ -182,7 +172,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
 
         public static float realtimeSinceStartup
         {
@@ -255,11 +244,6 @@ namespace UnityEngine
         /// True in the frame that the key was pressed.
         /// </summary>
         public static bool GetKeyDown(KeyCode key)
-        {
-            return downThisFrame.Contains(key);
-        }
-
-        public static bool GetKey(KeyCode key)
         {
             return downThisFrame.Contains(key);
         }

@@ -87,13 +87,6 @@ namespace UnityEngine
         {
             return new AssetBundleRequest { allAssets = LoadAllAssets<T>().Cast<Object>().ToArray() };
         }
-
-        /// <summary>
-        /// Closes the bundle (nothing is held open).
-        /// </summary>
-        public void Unload(bool unloadAllLoadedObjects)
-        {
-        }
     }
 
     /// <summary>

@@ -53,11 +53,6 @@ namespace UnityEngine
             get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); }
         }
 
-        public static Color clear
-        {
-            get { return new Color(0f, 0f, 0f, 0f); }
-        }
-
         /// <summary>
         /// Interpolates each part, t clamped to 0..1.
         /// </summary>

@@ -48,25 +48,9 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return gameObject.GetComponent(type);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             return transform.CollectInChildren<T>(includeInactive);
-        }
-
-        /// <summary>
-        /// Calls the named method on every script of the object.
-        /// </summary>
-        public void SendMessage(string methodName, object value = null)
-        {
-            foreach (Component c in gameObject.GetComponents<MonoBehaviour>())
-            {
-                EngineHost.Invoke(c, methodName, value);
-            }
         }
     }
 
@@ -120,17 +104,6 @@ namespace UnityEngine
             EngineHost.coroutines.Add(c);
             c.Step();
             return c;
-        }
-
-        /// <summary>
-        /// Stops a coroutine started by this script.
-        /// </summary>
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.isDone = true;
-            }
         }
 
         /// <summary>

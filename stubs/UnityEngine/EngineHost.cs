@@ -16,7 +16,6 @@ namespace UnityEngine
         internal static readonly List<GameObject> allObjects = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Object> pendingDestroy = new List<Object>();
-        internal static readonly List<KeyValuePair<float, Object>> delayedDestroy = new List<KeyValuePair<float, Object>>();
         static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> methodCache = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
 
         /// <summary>
@@ -58,11 +57,6 @@ namespace UnityEngine
             foreach (MonoBehaviour s in scripts)
             {
                 Invoke(s, "LateUpdate");
-            }
-            foreach (KeyValuePair<float, Object> d in delayedDestroy.Where(d => d.Key <= Time.time).ToArray())
-            {
-                delayedDestroy.Remove(d);
-                pendingDestroy.Add(d.Value);
             }
             foreach (Object o in pendingDestroy.ToArray())
             {
@@ -221,10 +215,6 @@ namespace UnityEngine
                     return www.isDone;
                 case AsyncOperation op:
                     return op.isDone;
-                case WaitForSeconds w:
-                    return Time.time >= w.until;
-                case CustomYieldInstruction custom:
-                    return !custom.keepWaiting;
                 default:
                     return true;
             }
@@ -259,10 +249,6 @@ namespace UnityEngine
                     stack.Push(nested);
                     continue;
                 }
-                if (current is WaitForSeconds w)
-                {
-                    w.until = Time.time + w.seconds;
-                }
                 waitingFor = current;
                 return;
             }
@@ -275,27 +261,5 @@ namespace UnityEngine
     /// </summary>
     public class YieldInstruction
     {
-    }
-
-    /// <summary>
-    /// Waits the given seconds of game time.
-    /// </summary>
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal readonly float seconds;
-        internal float until;
-
-        public WaitForSeconds(float seconds)
-        {
-            this.seconds = seconds;
-        }
-    }
-
-    /// <summary>
-    /// Waits while keepWaiting is true.
-    /// </summary>
-    public abstract class CustomYieldInstruction
-    {
-        public abstract bool keepWaiting { get; }
     }
 }

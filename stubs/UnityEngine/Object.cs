@@ -29,17 +29,6 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Destroys the object after the given seconds.
-        /// </summary>
-        public static void Destroy(Object obj, float t)
-        {
-            if (obj != null)
-            {
-                EngineHost.delayedDestroy.Add(new KeyValuePair<float, Object>(Time.time + t, obj));
-            }
-        }
-
-        /// <summary>
         /// Destroys the object now.
         /// </summary>
         public static void DestroyImmediate(Object obj)
@@ -86,14 +75,6 @@ namespace UnityEngine
             }
             return EngineHost.allObjects.Where(go => go != null && go.activeInHierarchy).SelectMany(go => go.components)
                 .Where(c => c != null && type.IsInstanceOfType(c)).ToArray();
-        }
-
-        /// <summary>
-        /// The first live component of type T.
-        /// </summary>
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return FindObjectsOfType<T>().FirstOrDefault();
         }
 
         public static implicit operator bool(Object obj)

@@ -32,11 +32,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         /// <summary>
-        /// Triggers report OnTriggerEnter/Exit instead of blocking.
-        /// </summary>
-        public bool isTrigger;
-
-        /// <summary>
         /// Whether the collider takes part.
         /// </summary>
         public bool enabled = true;

@@ -154,14 +154,6 @@ namespace UnityEngine
             return (T)map[original];
         }
 
-        /// <summary>
-        /// A copy of the object, as Instantiate&lt;T&gt;.
-        /// </summary>
-        public static Object Instantiate(Object original)
-        {
-            return Instantiate<Object>(original);
-        }
-
         static GameObject CopyHierarchy(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
             RectTransform rect = source.transform as RectTransform;

@@ -86,16 +86,6 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// A rotation of angle degrees around the axis.
-        /// </summary>
-        public static Quaternion AngleAxis(float angle, Vector3 axis)
-        {
-            Vector3 n = axis.normalized;
-            double s = Math.Sin(angle * Deg2Rad / 2);
-            return new Quaternion((float)(n.x * s), (float)(n.y * s), (float)(n.z * s), (float)Math.Cos(angle * Deg2Rad / 2));
-        }
-
-        /// <summary>
         /// The rotation whose forward is the direction and whose up is as close to upwards as it can be.
         /// </summary>
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
@@ -143,49 +133,6 @@ namespace UnityEngine
         public static Quaternion Inverse(Quaternion q)
         {
             return new Quaternion(-q.x, -q.y, -q.z, q.w);
-        }
-
-        /// <summary>
-        /// The angle in degrees between two rotations.
-        /// </summary>
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            double dot = Math.Min(Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w), 1.0);
-            return dot > 0.999999 ? 0f : (float)(Math.Acos(dot) * 2.0 / Deg2Rad);
-        }
-
-        /// <summary>
-        /// Turns from towards to by at most maxDegreesDelta.
-        /// </summary>
-        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-        {
-            float angle = Angle(from, to);
-            return angle == 0f ? to : Slerp(from, to, Math.Min(1f, maxDegreesDelta / angle));
-        }
-
-        /// <summary>
-        /// Spherical interpolation, t clamped to 0..1.
-        /// </summary>
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            double dot = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-            if (dot < 0)
-            {
-                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-                dot = -dot;
-            }
-            double ka = 1 - t, kb = t;
-            if (dot < 0.9995)
-            {
-                double theta = Math.Acos(dot);
-                double sin = Math.Sin(theta);
-                ka = Math.Sin((1 - t) * theta) / sin;
-                kb = Math.Sin(t * theta) / sin;
-            }
-            Quaternion q = new Quaternion((float)(ka * a.x + kb * b.x), (float)(ka * a.y + kb * b.y), (float)(ka * a.z + kb * b.z), (float)(ka * a.w + kb * b.w));
-            float n = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
-            return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)

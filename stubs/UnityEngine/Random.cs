@@ -29,13 +29,5 @@ namespace UnityEngine
                 return min + (float)generator.NextDouble() * (max - min);
             }
         }
-
-        /// <summary>
-        /// A float in [0, 1].
-        /// </summary>
-        public static float value
-        {
-            get { return Range(0f, 1f); }
-        }
     }
 }

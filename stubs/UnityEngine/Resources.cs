@@ -31,11 +31,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; } = true;
-
-        public float progress
-        {
-            get { return isDone ? 1f : 0f; }
-        }
     }
 
     /// <summary>
@@ -59,14 +54,6 @@ namespace UnityEngine
         public static string rootPath
         {
             get { return Path.Combine(Application.dataPath, "Resources"); }
-        }
-
-        /// <summary>
-        /// The asset at the path (no extension), or null.
-        /// </summary>
-        public static Object Load(string path)
-        {
-            return Load<Object>(path);
         }
 
         /// <summary>

@@ -59,14 +59,6 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The child at the index.
-        /// </summary>
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
-
-        /// <summary>
         /// Finds a child by name or by an "a/b" path; inactive children are found too.
         /// </summary>
         public Transform Find(string path)

@@ -77,11 +77,6 @@ namespace UnityEngine
             get { return rotation * Vector3.right; }
         }
 
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-        }
-
         /// <summary>
         /// A local point to world space.
         /// </summary>
@@ -118,19 +113,6 @@ namespace UnityEngine
             {
                 rotation = Quaternion.LookRotation(dir);
             }
-        }
-
-        /// <summary>
-        /// Rotates by the euler angles in local space.
-        /// </summary>
-        public void Rotate(Vector3 eulers)
-        {
-            localRot = localRot * Quaternion.Euler(eulers);
-        }
-
-        public void Translate(Vector3 translation)
-        {
-            position = position + rotation * translation;
         }
     }
 }

@@ -19,10 +19,6 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public Vector3(float x, float y) : this(x, y, 0f)
-        {
-        }
-
         public static Vector3 zero
         {
             get { return new Vector3(0f, 0f, 0f); }
@@ -38,11 +34,6 @@ namespace UnityEngine
             get { return new Vector3(0f, 0f, 1f); }
         }
 
-        public static Vector3 back
-        {
-            get { return new Vector3(0f, 0f, -1f); }
-        }
-
         public static Vector3 up
         {
             get { return new Vector3(0f, 1f, 0f); }
@@ -56,11 +47,6 @@ namespace UnityEngine
         public static Vector3 right
         {
             get { return new Vector3(1f, 0f, 0f); }
-        }
-
-        public static Vector3 left
-        {
-            get { return new Vector3(-1f, 0f, 0f); }
         }
 
         /// <summary>
@@ -89,14 +75,6 @@ namespace UnityEngine
                 float m = magnitude;
                 return m > 1e-5f ? this / m : zero;
             }
-        }
-
-        /// <summary>
-        /// Scales this vector to length 1 (zero when too short).
-        /// </summary>
-        public void Normalize()
-        {
-            this = normalized;
         }
 
         public void Set(float newX, float newY, float newZ)
@@ -164,25 +142,9 @@ namespace UnityEngine
             return a + (b - a) * t;
         }
 
-        /// <summary>
-        /// Moves current towards target by at most maxDistanceDelta.
-        /// </summary>
-        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-        {
-            Vector3 d = target - current;
-            float m = d.magnitude;
-            return m <= maxDistanceDelta || m == 0f ? target : current + d / m * maxDistanceDelta;
-        }
-
         public static Vector3 Scale(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-        }
-
-        public static Vector3 Project(Vector3 vector, Vector3 onNormal)
-        {
-            float sqr = onNormal.sqrMagnitude;
-            return sqr < 1e-15f ? zero : onNormal * (Dot(vector, onNormal) / sqr);
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b)
@@ -193,11 +155,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        }
-
-        public static Vector3 operator -(Vector3 a)
-        {
-            return new Vector3(-a.x, -a.y, -a.z);
         }
 
         public static Vector3 operator *(Vector3 a, float d)
@@ -226,11 +183,6 @@ namespace UnityEngine
         public static bool operator !=(Vector3 a, Vector3 b)
         {
             return !(a == b);
-        }
-
-        public static implicit operator Vector3(Vector2 v)
-        {
-            return new Vector3(v.x, v.y, 0f);
         }
 
         public static implicit operator Vector2(Vector3 v)

@@ -75,10 +75,10 @@ namespace UnityEngine
 namespace UnityEngine.EventSystems
 {
     /// <summary>
-    /// Receives the pointer events on its object; subclasses override the ones they need. Clicks, presses and
-    /// releases reach it through ExecuteEvents.
+    /// Receives the pointer events on its object; subclasses override the ones they need. Clicks reach it through
+    /// ExecuteEvents.
     /// </summary>
-    public class EventTrigger : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler
+    public class EventTrigger : MonoBehaviour, IPointerClickHandler
     {
         public virtual void OnPointerClick(PointerEventData eventData)
         {

@@ -35,7 +35,6 @@ namespace Mango.Net.RPC
         private readonly Type m_valueType;
         private readonly VType m_vType;
         private readonly int m_length;
-        private readonly object m_value;
 
         /// <summary>
         /// A codec of a value type whose encoding takes byteLen bytes (0 when it carries its own length).
@@ -48,13 +47,12 @@ namespace Mango.Net.RPC
         }
 
         /// <summary>
-        /// A codec holding a value.
+        /// A codec made with a value (the codecs' value constructors); the value is not kept.
         /// </summary>
         protected VObject(Type valueType, VType t, object value)
         {
             m_valueType = valueType;
             m_vType = t;
-            m_value = value;
         }
 
         /// <summary>
@@ -66,27 +64,11 @@ namespace Mango.Net.RPC
         }
 
         /// <summary>
-        /// The wire type.
-        /// </summary>
-        public VType VTypeID
-        {
-            get { return m_vType; }
-        }
-
-        /// <summary>
         /// Bytes of one encoded value; 0 for the types that carry a length prefix.
         /// </summary>
         public int VTypeLength
         {
             get { return m_length; }
-        }
-
-        /// <summary>
-        /// The value given to the value constructor.
-        /// </summary>
-        public object Value
-        {
-            get { return m_value; }
         }
 
         /// <summary>
