@@ -5,7 +5,7 @@ using RalvaTix.UI;
 namespace RalvaTix
 {
     /// <summary>
-    /// 启动配置: downloaded from SystemDefine.cfg
+    /// The start configuration: downloaded from SystemDefine.cfg
     /// </summary>
     public static class CfgXml
     {
@@ -15,7 +15,7 @@ namespace RalvaTix
         public static string Version = string.Empty;
 
         /// <summary>
-        /// 资源服务器地址, ending in "/"
+        /// The resource server's address, ending in "/"
         /// </summary>
         public static string Resource = string.Empty;
 

@@ -5,7 +5,7 @@ using UnityEngine;
 namespace RalvaTix
 {
     /// <summary>
-    /// 日志: console and a log file under persistent data.
+    /// Logging: console and a log file under persistent data.
     /// Internal, so that the game's files that import both namespaces see Mango's LoggerHelper.
     /// </summary>
     internal static class LoggerHelper

@@ -1,7 +1,7 @@
 namespace RalvaTix
 {
     /// <summary>
-    /// 单例, created on first use
+    /// A singleton, created on first use
     /// </summary>
     public class Singleton<T> where T : class, new()
     {

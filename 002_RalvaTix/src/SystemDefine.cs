@@ -1,12 +1,12 @@
 namespace RalvaTix
 {
     /// <summary>
-    /// 系统定义: the settings that StreamingAssets/settings.xml holds.
+    /// System definitions: the settings that StreamingAssets/settings.xml holds.
     /// </summary>
     public static class SystemDefine
     {
         /// <summary>
-        /// 发布工程: the launcher copies the package files, updates them and loads the game from its cache
+        /// Publish project: the launcher copies the package files, updates them and loads the game from its cache
         /// </summary>
         public static bool isPublishProject = false;
 

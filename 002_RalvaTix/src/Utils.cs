@@ -14,7 +14,7 @@ namespace RalvaTix
     public static class Utils
     {
         /// <summary>
-        /// 可写目录, without a trailing slash
+        /// The writable folder, without a trailing slash
         /// </summary>
         public static string GetPersistentDataPath()
         {
@@ -22,7 +22,7 @@ namespace RalvaTix
         }
 
         /// <summary>
-        /// 读取文本文件, "" when the file is missing
+        /// A text file's text, "" when the file is missing
         /// </summary>
         public static string LoadFileText(string path)
         {
@@ -34,7 +34,7 @@ namespace RalvaTix
         }
 
         /// <summary>
-        /// 解析xml: each row of the root becomes one T, each child element of the row fills the property of its name
+        /// Parses xml: each row of the root becomes one T, each child element of the row fills the property of its name
         /// (a type suffix such as _i or _s is stripped). Key is the source's name, Value the xml text.
         /// </summary>
         public static List<T> LoadXmlText<T>(KeyValuePair<string, string> xml) where T : new()
@@ -77,7 +77,7 @@ namespace RalvaTix
         }
 
         /// <summary>
-        /// 读取配置: each element of StreamingAssets/settings.xml into the public static field of the same name
+        /// Reads the settings: each element of StreamingAssets/settings.xml into the public static field of the same name
         /// </summary>
         public static void LoadSettings(Type settingsType)
         {

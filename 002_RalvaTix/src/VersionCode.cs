@@ -4,7 +4,7 @@ using System.Linq;
 namespace RalvaTix
 {
     /// <summary>
-    /// 版本号: dotted numbers such as 1.0.0.1; empty text is 0.0.0.0
+    /// A version number: dotted numbers such as 1.0.0.1; empty text is 0.0.0.0
     /// </summary>
     public class VersionCode
     {

@@ -5,7 +5,7 @@ using UnityEngine;
 namespace RalvaTix
 {
     /// <summary>
-    /// 下载器: downloads through WWW on a host object's coroutines, reporting progress each frame and
+    /// Downloader: downloads through WWW on a host object's coroutines, reporting progress each frame and
     /// retrying SystemDefine.maxDownloadRetryCount times; the callback comes on a later frame.
     /// </summary>
     public static class WebDownloader
@@ -13,7 +13,7 @@ namespace RalvaTix
         static WebDownloadRunner runner;
 
         /// <summary>
-        /// 初始化: creates the host object
+        /// Creates the host object
         /// </summary>
         public static void Init()
         {

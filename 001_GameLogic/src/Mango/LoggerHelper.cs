@@ -4,7 +4,7 @@ using System.IO;
 namespace Mango
 {
     /// <summary>
-    /// 日志等级, combined as flags in LoggerHelper.CurrentLogLevels.
+    /// Log levels, combined as flags in LoggerHelper.CurrentLogLevels.
     /// </summary>
     [Flags]
     public enum LogLevel
@@ -20,7 +20,7 @@ namespace Mango
     }
 
     /// <summary>
-    /// 日志: the levels in CurrentLogLevels go to the console and, after Init, to a log file under persistent data.
+    /// Logging: the levels in CurrentLogLevels go to the console and, after Init, to a log file under persistent data.
     /// </summary>
     public class LoggerHelper
     {

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Mango
 {
     /// <summary>
-    /// 服务器时间: the server's clock (unix seconds), escape time and opening time as last received, advanced by the
+    /// Server time: the server's clock (unix seconds), escape time and opening time as last received, advanced by the
     /// time passed since; dates are in the server's time zone (hours from UTC, the local one until the server sends it).
     /// </summary>
     public class MangoTime

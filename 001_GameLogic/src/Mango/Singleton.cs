@@ -1,7 +1,7 @@
 namespace Mango
 {
     /// <summary>
-    /// 单例, created on first use (the launcher's Singleton holds the instance).
+    /// A singleton, created on first use (the launcher's Singleton holds the instance).
     /// </summary>
     public class Singleton<T> : RalvaTix.Singleton<T> where T : class, new()
     {

@@ -1,7 +1,7 @@
 namespace Mango
 {
     /// <summary>
-    /// 系统定义: the game's settings, read from the launcher's settings file (StreamingAssets/settings.xml).
+    /// System definitions: the game's settings, read from the launcher's settings file (StreamingAssets/settings.xml).
     /// </summary>
     public static class SystemDefine
     {
@@ -11,12 +11,12 @@ namespace Mango
         public static bool isPublishProject = false;
 
         /// <summary>
-        /// 强制从AssetBundle加载资源 (else from Resources)
+        /// Loads assets from the AssetBundles (else from Resources)
         /// </summary>
         public static bool isForceLoadAssetBundle = false;
 
         /// <summary>
-        /// 通过各数据类的SetData代码加载xml (else by reflection)
+        /// Loads the xml tables through each data class's SetData (else by reflection)
         /// </summary>
         public static bool isLoadXmlViaSetDataCode = false;
 
@@ -36,7 +36,7 @@ namespace Mango
         public static string cfg = string.Empty;
 
         /// <summary>
-        /// 服务器地址, "ip:port"
+        /// The server's address, "ip:port"
         /// </summary>
         public static string serverIpAndPort = string.Empty;
 

@@ -6,7 +6,7 @@ using UnityEngine;
 namespace Mango
 {
     /// <summary>
-    /// 定时器: callbacks after a delay, once or repeated, in milliseconds of game time (Time.time);
+    /// Timers: callbacks after a delay, once or repeated, in milliseconds of game time (Time.time);
     /// they run in Tick, which the owner calls each frame.
     /// </summary>
     public class TimerManager

@@ -194,7 +194,7 @@ namespace Mango
         }
 
         /// <summary>
-        /// 可写目录, without a trailing slash
+        /// The writable folder, without a trailing slash
         /// </summary>
         public static string GetPersistentDataPath()
         {
@@ -202,7 +202,7 @@ namespace Mango
         }
 
         /// <summary>
-        /// 读取文本文件, "" when the file is missing
+        /// A text file's text, "" when the file is missing
         /// </summary>
         public static string LoadFileText(string path)
         {

@@ -14,18 +14,61 @@ namespace Mango.GameData
             this.id = _item.Key;
 
             Dictionary<string, string> _data = _item.Value;
-            string data;
-            if (_data.TryGetValue("resourcePath", out data)) resourcePath = data;
-            if (_data.TryGetValue("resourcePath_L", out data)) resourcePath_L = data;
-            if (_data.TryGetValue("duration", out data)) duration = System.Convert.ToSingle(data, System.Globalization.CultureInfo.InvariantCulture);
-            if (_data.TryGetValue("group", out data)) group = System.Convert.ToInt32(data);
-            if (_data.TryGetValue("isConflict", out data)) isConflict = (FXConflict)System.Convert.ToInt32(data);
-            if (_data.TryGetValue("replaceType", out data)) replaceType = (FxReplaceType)System.Convert.ToInt32(data);
-            if (_data.TryGetValue("isStatic", out data)) isStatic = System.Convert.ToInt32(data);
-            if (_data.TryGetValue("location", out data)) location = (Vector3)Utils.ConvertValue(data, typeof(Vector3));
-            if (_data.TryGetValue("locationType", out data)) locationType = (FXLocationType)System.Convert.ToInt32(data);
-            if (_data.TryGetValue("scaleType", out data)) scaleType = (FxScaleType)System.Convert.ToInt32(data);
-            if (_data.TryGetValue("slot", out data)) slot = data;
+            if (_data.ContainsKey("resourcePath"))
+            {
+                string data = _data["resourcePath"];
+                resourcePath = data;
+            }
+            if (_data.ContainsKey("resourcePath_L"))
+            {
+                string data = _data["resourcePath_L"];
+                resourcePath_L = data;
+            }
+            if (_data.ContainsKey("duration"))
+            {
+                string data = _data["duration"];
+                duration = System.Convert.ToSingle(data, System.Globalization.CultureInfo.InvariantCulture);
+            }
+            if (_data.ContainsKey("group"))
+            {
+                string data = _data["group"];
+                group = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("isConflict"))
+            {
+                string data = _data["isConflict"];
+                isConflict = (FXConflict)System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("replaceType"))
+            {
+                string data = _data["replaceType"];
+                replaceType = (FxReplaceType)System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("isStatic"))
+            {
+                string data = _data["isStatic"];
+                isStatic = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("location"))
+            {
+                string data = _data["location"];
+                location = (Vector3)Utils.ConvertValue(data, typeof(Vector3));
+            }
+            if (_data.ContainsKey("locationType"))
+            {
+                string data = _data["locationType"];
+                locationType = (FXLocationType)System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("scaleType"))
+            {
+                string data = _data["scaleType"];
+                scaleType = (FxScaleType)System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("slot"))
+            {
+                string data = _data["slot"];
+                slot = data;
+            }
         }
 
         #region 属性

@@ -14,15 +14,46 @@ namespace Mango.GameData
             this.id = _item.Key;
 
             Dictionary<string, string> _data = _item.Value;
-            string data;
-            if (_data.TryGetValue("prefabName", out data)) prefabName = data;
-            if (_data.TryGetValue("scale", out data)) scale = System.Convert.ToSingle(data, System.Globalization.CultureInfo.InvariantCulture);
-            if (_data.TryGetValue("wide", out data)) wide = System.Convert.ToSingle(data, System.Globalization.CultureInfo.InvariantCulture);
-            if (_data.TryGetValue("floatTextAreaSize", out data)) floatTextAreaSize = Utils.ConvertValueList<int>(Utils.ParseList(data, ','));
-            if (_data.TryGetValue("bornFx", out data)) bornFx = Utils.ConvertValueDictionary<int, int>(Utils.ParseMap(data, ':', ','));
-            if (_data.TryGetValue("bornFxMode", out data)) bornFxMode = (BornFxMode)System.Convert.ToInt32(data);
-            if (_data.TryGetValue("dieFx", out data)) dieFx = Utils.ConvertValueDictionary<int, int>(Utils.ParseMap(data, ':', ','));
-            if (_data.TryGetValue("dieFxMode", out data)) dieFxMode = (DieFxMode)System.Convert.ToInt32(data);
+            if (_data.ContainsKey("prefabName"))
+            {
+                string data = _data["prefabName"];
+                prefabName = data;
+            }
+            if (_data.ContainsKey("scale"))
+            {
+                string data = _data["scale"];
+                scale = System.Convert.ToSingle(data, System.Globalization.CultureInfo.InvariantCulture);
+            }
+            if (_data.ContainsKey("wide"))
+            {
+                string data = _data["wide"];
+                wide = System.Convert.ToSingle(data, System.Globalization.CultureInfo.InvariantCulture);
+            }
+            if (_data.ContainsKey("floatTextAreaSize"))
+            {
+                string data = _data["floatTextAreaSize"];
+                floatTextAreaSize = Utils.ConvertValueList<int>(Utils.ParseList(data, ','));
+            }
+            if (_data.ContainsKey("bornFx"))
+            {
+                string data = _data["bornFx"];
+                bornFx = Utils.ConvertValueDictionary<int, int>(Utils.ParseMap(data, ':', ','));
+            }
+            if (_data.ContainsKey("bornFxMode"))
+            {
+                string data = _data["bornFxMode"];
+                bornFxMode = (BornFxMode)System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("dieFx"))
+            {
+                string data = _data["dieFx"];
+                dieFx = Utils.ConvertValueDictionary<int, int>(Utils.ParseMap(data, ':', ','));
+            }
+            if (_data.ContainsKey("dieFxMode"))
+            {
+                string data = _data["dieFxMode"];
+                dieFxMode = (DieFxMode)System.Convert.ToInt32(data);
+            }
         }
 
         #region 属性

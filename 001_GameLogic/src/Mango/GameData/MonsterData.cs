@@ -14,8 +14,11 @@ namespace Mango.GameData
             this.id = _item.Key;
 
             Dictionary<string, string> _data = _item.Value;
-            string data;
-            if (_data.TryGetValue("model", out data)) model = System.Convert.ToInt32(data);
+            if (_data.ContainsKey("model"))
+            {
+                string data = _data["model"];
+                model = System.Convert.ToInt32(data);
+            }
         }
 
         #region 属性

@@ -14,9 +14,16 @@ namespace Mango.GameData
             this.id = _item.Key;
 
             Dictionary<string, string> _data = _item.Value;
-            string data;
-            if (_data.TryGetValue("modelScaleRatio", out data)) modelScaleRatio = System.Convert.ToInt32(data);
-            if (_data.TryGetValue("sfxScaleRatio", out data)) sfxScaleRatio = System.Convert.ToInt32(data);
+            if (_data.ContainsKey("modelScaleRatio"))
+            {
+                string data = _data["modelScaleRatio"];
+                modelScaleRatio = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("sfxScaleRatio"))
+            {
+                string data = _data["sfxScaleRatio"];
+                sfxScaleRatio = System.Convert.ToInt32(data);
+            }
         }
 
         #region 属性

@@ -16,25 +16,96 @@ namespace Mango.GameData
             this.id = _item.Key;
 
             Dictionary<string, string> _data = _item.Value;
-            string data;
-            if (_data.TryGetValue("useAction", out data)) useAction = System.Convert.ToInt32(data);
-            if (_data.TryGetValue("victimAction", out data)) victimAction = System.Convert.ToInt32(data);
-            if (_data.TryGetValue("actionDuration", out data)) actionDuration = System.Convert.ToInt32(data);
-            if (_data.TryGetValue("canMove", out data)) canMove = System.Convert.ToInt32(data);
-            if (_data.TryGetValue("cdClient", out data)) cdClient = System.Convert.ToInt32(data);
-            if (_data.TryGetValue("common", out data)) common = System.Convert.ToInt32(data);
-            if (_data.TryGetValue("chargeID", out data)) chargeID = System.Convert.ToInt32(data);
-            if (_data.TryGetValue("timingID", out data)) timingID = System.Convert.ToInt32(data);
-            if (_data.TryGetValue("autoRotate", out data)) autoRotate = Utils.ConvertValueList<int>(Utils.ParseList(data, ','));
-            if (_data.TryGetValue("distance", out data)) distance = System.Convert.ToInt32(data);
-            if (_data.TryGetValue("effectiveRadius", out data)) effectiveRadius = System.Convert.ToSingle(data, System.Globalization.CultureInfo.InvariantCulture);
-            if (_data.TryGetValue("arrowFx", out data)) arrowFx = data;
-            if (_data.TryGetValue("effectiveRangeFx", out data)) effectiveRangeFx = data;
-            if (_data.TryGetValue("effectiveRangeFxCanMove", out data)) effectiveRangeFxCanMove = System.Convert.ToInt32(data);
-            if (_data.TryGetValue("sfx", out data)) sfx = Utils.ConvertValueDictionary<int, int>(Utils.ParseMap(data, ':', ','));
-            if (_data.TryGetValue("sound", out data)) sound = Utils.ConvertValueList<int>(Utils.ParseList(data, ','));
-            if (_data.TryGetValue("nextSkill", out data)) nextSkill = System.Convert.ToInt32(data);
-            if (_data.TryGetValue("comboTimes", out data)) comboTimes = Utils.ConvertValueList<int>(Utils.ParseList(data, ','));
+            if (_data.ContainsKey("useAction"))
+            {
+                string data = _data["useAction"];
+                useAction = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("victimAction"))
+            {
+                string data = _data["victimAction"];
+                victimAction = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("actionDuration"))
+            {
+                string data = _data["actionDuration"];
+                actionDuration = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("canMove"))
+            {
+                string data = _data["canMove"];
+                canMove = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("cdClient"))
+            {
+                string data = _data["cdClient"];
+                cdClient = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("common"))
+            {
+                string data = _data["common"];
+                common = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("chargeID"))
+            {
+                string data = _data["chargeID"];
+                chargeID = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("timingID"))
+            {
+                string data = _data["timingID"];
+                timingID = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("autoRotate"))
+            {
+                string data = _data["autoRotate"];
+                autoRotate = Utils.ConvertValueList<int>(Utils.ParseList(data, ','));
+            }
+            if (_data.ContainsKey("distance"))
+            {
+                string data = _data["distance"];
+                distance = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("effectiveRadius"))
+            {
+                string data = _data["effectiveRadius"];
+                effectiveRadius = System.Convert.ToSingle(data, System.Globalization.CultureInfo.InvariantCulture);
+            }
+            if (_data.ContainsKey("arrowFx"))
+            {
+                string data = _data["arrowFx"];
+                arrowFx = data;
+            }
+            if (_data.ContainsKey("effectiveRangeFx"))
+            {
+                string data = _data["effectiveRangeFx"];
+                effectiveRangeFx = data;
+            }
+            if (_data.ContainsKey("effectiveRangeFxCanMove"))
+            {
+                string data = _data["effectiveRangeFxCanMove"];
+                effectiveRangeFxCanMove = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("sfx"))
+            {
+                string data = _data["sfx"];
+                sfx = Utils.ConvertValueDictionary<int, int>(Utils.ParseMap(data, ':', ','));
+            }
+            if (_data.ContainsKey("sound"))
+            {
+                string data = _data["sound"];
+                sound = Utils.ConvertValueList<int>(Utils.ParseList(data, ','));
+            }
+            if (_data.ContainsKey("nextSkill"))
+            {
+                string data = _data["nextSkill"];
+                nextSkill = System.Convert.ToInt32(data);
+            }
+            if (_data.ContainsKey("comboTimes"))
+            {
+                string data = _data["comboTimes"];
+                comboTimes = Utils.ConvertValueList<int>(Utils.ParseList(data, ','));
+            }
         }
 
         #region 属性
