@@ -35,6 +35,7 @@ namespace Tests
             }
             if (player != null)
             {
+                TestEngine.Forget(player);
                 UnityEngine.Object.DestroyImmediate(player.GameObject);
             }
             GameWorld.Entities.Clear();
@@ -49,9 +50,9 @@ namespace Tests
         /// A fresh world: the local player (eid 1, faction 1) at the origin facing +z, no other
         /// entities and a skill with a hit action (the battle-state duration is the test's from its start).
         /// </summary>
-        static EntityAvatar player;
+        EntityAvatar player;
 
-        static EntityAvatar NewWorld()
+        EntityAvatar NewWorld()
         {
             GameWorld.Entities.Clear();
             GameWorld.cachedHitQueue.Clear();
@@ -60,7 +61,7 @@ namespace Tests
             skill.SetData(new KeyValuePair<int, Dictionary<string, string>>(SKILL, new Dictionary<string, string> { { "victimAction", VICTIM_ACTION.ToString() } }));
             GameData<SkillData>.dataMap = new Dictionary<int, SkillData> { { SKILL, skill } };
             GameData<PlayerUpgradeData>.dataMap = new Dictionary<int, PlayerUpgradeData>();
-            player = player ?? new EntityAvatar();
+            player = new EntityAvatar();
             player.eid = 1;
             player.factionID = 1;
             GameWorld.Instance.thePlayer = player;

@@ -118,6 +118,7 @@ namespace Tests
             {
                 UnityEngine.Object.DestroyImmediate(panel.gameObject);
                 UnityEngine.Object.DestroyImmediate(go);
+                TestEngine.Forget(GameWorld.Instance.thePlayer);
                 GameWorld.Instance.thePlayer = savedPlayer;
                 TestEngine.SwapGlobalParams(savedParams);
             }

@@ -110,6 +110,18 @@ namespace Tests
         }
 
         /// <summary>
+        /// Takes off the listeners that a test's avatar added when made (its own and the server's calls), as its
+        /// OnLeaveWorld does, without the rest of its leaving (that calls into a Lua side that the test has not).
+        /// </summary>
+        public static void Forget(EntityAvatar avatar)
+        {
+            foreach (string method in new[] { "removeListener", "RemoveRpcListeners" })
+            {
+                typeof(EntityAvatar).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(avatar, null);
+            }
+        }
+
+        /// <summary>
         /// A GlobalParamsData table of the keys and values given in turn.
         /// </summary>
         public static LuaGameData GlobalParams(params string[] keysAndValues)
