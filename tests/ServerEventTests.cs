@@ -100,6 +100,29 @@ namespace Tests
         }
 
         [Fact]
+        public void EachMainWeaponFiresItsOwnSkillsOnAFightingMap()
+        {
+            using (GameFixture game = new GameFixture())
+            {
+                game.server.Command("set 100 sceneID=1002");
+                TestEngine.RunUntil(() => GameWorld.Instance.curMapId == 1002 && !GameWorld.isLoadingScene);
+                EntityAvatar player = GameWorld.Instance.thePlayer;
+                // The rocket gun, the gatling and the shotgun (the default handler), pressed as the skill panel does.
+                foreach (var (item, skill) in new[] { (2, 1001), (5, 1051), (1, 1011) })
+                {
+                    game.server.Command("set 100 weapon=" + item);
+                    TestEngine.RunUntil(() =>
+                    {
+                        CSharpBridge.UI_CastSkillPanel_Button_Down();
+                        CSharpBridge.UI_CastSkillPanel_Button_Press();
+                        CSharpBridge.UI_CastSkillPanel_Button_Up();
+                        return player.curSkillID == skill;
+                    });
+                }
+            }
+        }
+
+        [Fact]
         public void DroppedConnectionReconnectsToTheSameAvatar()
         {
             using (GameFixture game = new GameFixture())

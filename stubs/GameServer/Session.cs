@@ -172,7 +172,7 @@ namespace GameServer
 
         private void HandleRpc(string func, object[] args)
         {
-            Console.WriteLine("RPC " + func);
+            Console.WriteLine("RPC " + func + " " + string.Join(" ", args));
             switch (func)
             {
                 case "PingReq":
