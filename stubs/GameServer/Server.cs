@@ -246,39 +246,29 @@ namespace GameServer
         private string Set(string[] words)
         {
             uint eid = uint.Parse(words[1]);
-            var changed = new Dictionary<string, object>();
+            KeyValuePair<EntityDef, Dictionary<string, object>> entity;
             if (eid == Session.PLAYER_EID)
             {
-                string error = ReadProps(playerDef, words, 2, changed);
-                if (error != null)
-                {
-                    return error;
-                }
-                foreach (var kv in changed)
-                {
-                    player[kv.Key] = kv.Value;
-                }
-                Send(new Message(MSGIDType.CLIENT_AVATAR_ATTRI_SYNC).AddProps(playerDef, changed, false, false).ToArray());
+                entity = new KeyValuePair<EntityDef, Dictionary<string, object>>(playerDef, player);
             }
-            else if (entities.ContainsKey(eid))
-            {
-                var entity = entities[eid];
-                string error = ReadProps(entity.Key, words, 2, changed);
-                if (error != null)
-                {
-                    return error;
-                }
-                foreach (var kv in changed)
-                {
-                    entity.Value[kv.Key] = kv.Value;
-                }
-                Send(new Message(MSGIDType.CLIENT_OTHER_ENTITY_ATTRI_SYNC).Add(VUInt32.Instance, eid).Add(VUInt8.Instance, entity.Key.ID)
-                    .AddProps(entity.Key, changed, false, false).ToArray());
-            }
-            else
+            else if (!entities.TryGetValue(eid, out entity))
             {
                 return "no entity " + eid;
             }
+            var changed = new Dictionary<string, object>();
+            string error = ReadProps(entity.Key, words, 2, changed);
+            if (error != null)
+            {
+                return error;
+            }
+            foreach (var kv in changed)
+            {
+                entity.Value[kv.Key] = kv.Value;
+            }
+            // The avatar's own sync, or another entity's by its eid and type.
+            Message sync = eid == Session.PLAYER_EID ? new Message(MSGIDType.CLIENT_AVATAR_ATTRI_SYNC)
+                : new Message(MSGIDType.CLIENT_OTHER_ENTITY_ATTRI_SYNC).Add(VUInt32.Instance, eid).Add(VUInt8.Instance, entity.Key.ID);
+            Send(sync.AddProps(entity.Key, changed, false, false).ToArray());
             return "set " + eid + " " + string.Join(" ", words, 2, words.Length - 2);
         }
 
