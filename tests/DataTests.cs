@@ -158,8 +158,8 @@ namespace Tests
         {
             Load();
 
-            Assert.Equal("Connecting...", LanguageData.GetContent(1));
-            Assert.Equal("Ann got 5 gold", LanguageData.GetContent(3, "Ann", 5));
+            Assert.Equal("连接中...", LanguageData.GetContent(1));
+            Assert.Equal("Ann获得了5金币", LanguageData.GetContent(3, "Ann", 5));
             Assert.Equal("***", LanguageData.GetContent(999));
             Assert.Equal("map_1002", LuaGameDataControler.Instance.GetValue<string>("MapData", 1002, "sceneName"));
             Assert.Equal(1011, LuaGameDataControler.Instance.GetDataItem("WeaponData", 1).GetValue<int>("skills"));

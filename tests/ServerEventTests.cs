@@ -177,7 +177,7 @@ namespace Tests
                     Console.SetOut(saved);
                 }
                 Assert.Contains("[WaveText] server going down", shown.ToString());
-                Assert.Contains("welcome back", shown.ToString().Split('\n').Single(l => l.Contains("[TipBox]")));
+                Assert.Contains("[TipBox] 系统消息: welcome back", shown.ToString().Split('\n').Single(l => l.Contains("[TipBox]")));
             }
         }
 
