@@ -37,6 +37,8 @@ namespace GameLogic
         private float attackStartTime = 0;
         // 已发射攻击的次数
         private float attackCounter = 0;
+        // 每次进入Begin状态时递增, 用于识别延迟释放所属的蓄力
+        private int chargeSerial = 0;
 
         public ArcherBUI() {
 
@@ -118,6 +120,7 @@ namespace GameLogic
 				if (avatar.CastSkill(SKILLID_BEGIN)) {
 					// 设置状态位
 					curStep = Step.Begin;
+					chargeSerial++;
 					isInSkill = true;
 				}
 			}
@@ -136,6 +139,7 @@ namespace GameLogic
 							LoggerHelper.Debug("一直按住时, 进入了有效拖动, dragTime=" + dragTime + ", duration=" + duration + ", threshold=" + CHARGE_ENTER_THRESHOLD + ", currentTime:" + Time.time);
 							// 设置状态位
 							curStep = Step.Begin;
+							chargeSerial++;
 							isInSkill = true;
 							
 							// Drag time restarts so the Begin stage measures its own entry
@@ -197,10 +201,14 @@ namespace GameLogic
             // 避免释放失败的请求在前摇以前被发送出去, 需要等待人物前摇的动作时间
             // "主动技unlockTime" + 蓄力拒绝时间
             uint enterTime = (uint)(CHARGE_ENTER_THRESHOLD * 1000 * avatar.atkSpeedReciprocal);
+            int serial = chargeSerial;
 
             avatar.timerManager.AddTimer<EntityAvatar>(enterTime, (owner) => {
                 // The weak release is only cast if the step is still Begin when the timer fires.
-                // Step and state are cleared in either case.
+                // Step and state are cleared in either case, unless a newer charge has begun.
+                if (serial != chargeSerial) {
+                    return;
+                }
                 if (owner && curStep == Step.Begin) {
                     owner.CastSkill(SKILLID_RELEASE_FAIL);
                 }
