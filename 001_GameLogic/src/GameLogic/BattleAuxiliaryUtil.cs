@@ -130,6 +130,7 @@ namespace GameLogic
 			if (rangeFxName != fx || rangeScale != distance)
 			{
 				rangeFxColorMap.Clear();
+				rangeFxHasSetRed = false;
 				GameObject.Destroy(rangeFx);
 				rangeFx = null;
 				particleSystems = null;
@@ -149,10 +150,15 @@ namespace GameLogic
 			{
 				var fileName = fx + ".prefab";
 				
-				// The callback may run later; it captures this call's distance, so a later call
-				// with another distance will discard this object only once it is assigned.
+				// The callback may run later; it captures this call's name and distance, so a result
+				// that is stale or already superseded by another load is discarded.
 				SubAssetLoader.GetFx(fileName, delegate(GameObject go)
 				                     {
+					if (rangeFx || rangeFxName != fx || rangeScale != distance)
+					{
+						GameObject.Destroy(go);
+						return;
+					}
 					rangeFx = go;
 					particleSystems = rangeFx.GetComponentsInChildren<ParticleSystem>(true);
 					// The object stays inactive while it is reparented and scaled, then takes
@@ -229,6 +235,7 @@ namespace GameLogic
 			// Only the name is compared because the arrow takes no scale.
 			if (arrowFxName != fx)
 			{
+				arrowFxHasSetRed = false;
 				GameObject.Destroy(arrowFx);
 				arrowFx = null;
 				mrList = null;
@@ -246,6 +253,11 @@ namespace GameLogic
 				var fileName = fx + ".prefab";
 				SubAssetLoader.GetFx(fileName , delegate(GameObject go)
 				                     {
+					if (arrowFx || arrowFxName != fx)
+					{
+						GameObject.Destroy(go);
+						return;
+					}
 					arrowFx = go;
 					mrList = arrowFx.GetComponentsInChildren<MeshRenderer>(true);
 					go.SetActive(false);
@@ -321,6 +333,7 @@ namespace GameLogic
 			if (effectiveRangeFxName != fx || effectiveRangeScale != distance)
 			{
 				effectiveFxColorMap.Clear();
+				effectiveFxHasSetRed = false;
 				GameObject.Destroy (effectiveRangeFx);
 				effectiveRangeFx = null;
 				effectiveParticleSystems = null;
@@ -340,6 +353,11 @@ namespace GameLogic
 				
 				SubAssetLoader.GetFx(fileName, delegate(GameObject go)
 				                     {
+					if (effectiveRangeFx || effectiveRangeFxName != fx || effectiveRangeScale != distance)
+					{
+						GameObject.Destroy(go);
+						return;
+					}
 					effectiveRangeFx = go;
 					effectiveParticleSystems = effectiveRangeFx.GetComponentsInChildren<ParticleSystem>(true);
 					go.SetActive(false);
