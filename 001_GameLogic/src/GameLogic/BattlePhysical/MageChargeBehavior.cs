@@ -155,9 +155,11 @@ namespace GameLogic.BattlePhysical {
             }
 
             chargeDropPointGo.SetActive(isShow);
-            // The drop marker is checked for null but the range effect is not, and it may load
-            // later.
-            chargeRangeFxGo.SetActive(isShow);
+            // The range effect may load later than the drop marker, so it is toggled only once
+            // loaded.
+            if (chargeRangeFxGo) {
+                chargeRangeFxGo.SetActive(isShow);
+            }
 
             if (owner is EntityAvatar) {
                 (owner as EntityAvatar).ShowShadow(!isShow);
