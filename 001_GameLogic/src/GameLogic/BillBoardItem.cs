@@ -138,6 +138,7 @@ namespace GameLogic
 
       updateHpLength();
       updateLevelText();
+      updateBullets();
       UpdateStar();
 
       // 帮派阵营变化
