@@ -535,7 +535,7 @@ namespace GameLogic
 				return;
 			}
 			 
-			GameObject.transform.position = new Vector3(-10, 0, 0);
+			if (GameObject) GameObject.transform.position = new Vector3(-10, 0, 0);
 			HandleSkinChanged();
 		}
 		
