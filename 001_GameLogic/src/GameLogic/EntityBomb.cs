@@ -32,13 +32,13 @@ namespace GameLogic
 		{
 			bombData = GameData<SkillData>.GetData(skillID);
 			bulletData = GameData<BulletData>.GetData(configId);
-			if (bombData == null)
+			if (bombData == null || bulletData == null)
 			{
 				LoggerHelper.Error("MinorWeaponSkillData not exist, id=" + configId);
 				return;
 			}
 
-            // Here bulletData is used without a null check; only bombData is checked above.
+            // Both bombData and bulletData are checked above before bulletData is used here.
             string tragectory = bulletData.trajectory + ".prefab";
             // A GameObject that already exists means the model was loaded before, so a second load
             // is refused.
