@@ -847,7 +847,7 @@ namespace GameLogic
 
         private static void HandleAttackingSound(EntityFightable theOwner, SkillData skill)
         {
-            if (null != skill.sound)
+            if (null != skill.sound && skill.sound.Count > 0)
             {
                 // The upper bound of the integer Random.Range is exclusive, so any list index can
                 // be picked.
