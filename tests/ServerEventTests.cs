@@ -135,6 +135,8 @@ namespace Tests
                 Assert.Same(player, GameWorld.Instance.thePlayer);
                 Assert.False(GameWorld.Instance.isReconneting);
                 Assert.True(ServerProxy.Instance.Connected);
+                // The monster sent again is counted once.
+                Assert.Equal(1, GameWorld.Instance.MonsterCount);
             }
         }
 

@@ -820,7 +820,7 @@ namespace GameLogic
 
         private void ClearBeforeReconnect()
         {
-            // Unlike unloading a scene, this leaves the model counts and AOI caches untouched.
+            // Unlike unloading a scene, this leaves the AOI caches untouched.
             foreach (EntityBase e in Entities.Values)
             {
                 e.isLeavingWorld = true;
@@ -828,6 +828,7 @@ namespace GameLogic
             }
             Entities.Clear();
             Bullets.Clear();
+            ClearModelCount();
 
             // Clears the record of which properties were already set, so the server's full resend
             // after reconnecting is applied as a first-time set.
