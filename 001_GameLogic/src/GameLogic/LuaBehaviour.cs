@@ -48,7 +48,7 @@ namespace GameLogic
                 }
 
                 // 如果是Enable状态，触发OnEnable
-                if (go.activeSelf && onEnableFunc != null)
+                if (go.activeInHierarchy && onEnableFunc != null)
                 {
                     onEnableFunc.Call(luaBehaviour.bindLuaObj);
                 }
