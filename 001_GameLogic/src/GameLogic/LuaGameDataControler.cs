@@ -88,7 +88,7 @@ namespace GameLogic
                 // Column types are read from Lua as strings, for example "int" or "List<int>".
                 var propertyTypes = propertyTypeTable.ToDict().ToDict<string>();
 
-                dataMap[className] = new LuaGameData(className, propertyTypes, LoadXml(fileName));
+                dataMap[className] = new LuaGameData(className, propertyTypes, LoadXml(fileName) ?? new Dictionary<int, Dictionary<string, string>>());
 
                 // 先创建完再同步
                 Singleton<LuaSystem>.Instance.CallMethod("LuaGameDataBridge", "SyncData", className);
@@ -109,8 +109,8 @@ namespace GameLogic
                 string xmlText = xmlTextDic[fileName];
 
                 Dictionary<int, Dictionary<string, string>> dataMap = null;
-                // Returns null when parsing fails, so the LuaGameData built from it then fails
-                // when it iterates the rows.
+                // Returns null when parsing fails; the caller then builds the LuaGameData from
+                // an empty map.
                 if (XmlParser.LoadIntMap(new KeyValuePair<string, string>(fileName, xmlText), out dataMap))
                 {
                     return dataMap;
