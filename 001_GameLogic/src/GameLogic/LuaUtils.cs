@@ -166,7 +166,8 @@ namespace GameLogic
                 int len = typeName.Length - 5 - 1;
                 string insideName = typeName.Substring(5, len);
                 Type insideListType = insideName.ToType(); // 解析用尖括号包裹起来的类型
-                srcType = baseListType.MakeGenericType(insideListType);
+                if (insideListType != null)
+                    srcType = baseListType.MakeGenericType(insideListType);
             }
             else if (typeName.StartsWith("Dictionary<") && typeName.EndsWith(">"))
             {
@@ -182,7 +183,8 @@ namespace GameLogic
                 Type keyType = keyTypeString.ToType();
                 string valueTypeString = insideName1.Substring(commaIndex + 1);   // 再截取出去除keyType中逗号后面的部分为valueString
                 Type valueType = valueTypeString.ToType();
-                srcType = baseDictType.MakeGenericType(keyType, valueType);
+                if (keyType != null && valueType != null)
+                    srcType = baseDictType.MakeGenericType(keyType, valueType);
             }
 
             if (srcType == null)
