@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using GameLogic;
 using Mango;
@@ -21,6 +22,9 @@ namespace GameLogic
         float lastCheckTime = 0;
         float checkDownDuration = 0;
         float checkUpDuration = 0;
+
+        // Layer 20/21 objects deactivated by the quality setting, kept so they can be shown again.
+        List<GameObject> _hiddenGOs = new List<GameObject>();
 
         // 玩家当前的图形画质等级
         GameQualityEffect _curQualityEffect = GameQualityEffect.High;
@@ -102,6 +106,16 @@ namespace GameLogic
         {
             _curQualityEffect = effect;
 
+            // Objects hidden earlier are inactive and not returned by the search below, so they
+            // are re-evaluated from the kept list first.
+            GameObject[] hiddenGOs = _hiddenGOs.ToArray();
+            _hiddenGOs.Clear();
+            foreach (GameObject go in hiddenGOs)
+            {
+                if (go != null)
+                    SetGameObjectQuality(go, false);
+            }
+
             // Applies the new level to every active object without recursing, since
             // FindObjectsOfType returns inactive objects not at all.
             UnityEngine.Object[] allGOs = GameObject.FindObjectsOfType(typeof(GameObject));
@@ -141,6 +155,11 @@ namespace GameLogic
                     break;
                 default:
                     break;
+            }
+
+            if ((go.layer == 20 || go.layer == 21) && !go.activeSelf && !_hiddenGOs.Contains(go))
+            {
+                _hiddenGOs.Add(go);
             }
 
             if (recursion)
