@@ -220,7 +220,7 @@ namespace Mango
 			EntitySpeed = Owner.speed.ToString(CultureInfo.InvariantCulture);
 			// Traps have no motor speed, and an Animator without a controller has no "Speed"
 			// parameter, so both fields keep their last value in those cases.
-			if (!(Owner is EntityTrap) &&
+			if (!(Owner is EntityTrap) && animator &&
 				animator.runtimeAnimatorController)
             {
                 MoveSpeed = Owner.motor.normalMoveSpeed.ToString(CultureInfo.InvariantCulture);
