@@ -37,7 +37,7 @@ namespace Mango.FSM
         {
             var theOwner = Owner as EntityFightable;
             minorSkillID = (int) args[0];
-            var arg = args[1] as CastMinorWeaponSkillArg;
+            var arg = args.Length > 1 ? args[1] as CastMinorWeaponSkillArg : null;
 
             var skillData = GameData<SkillData>.GetData(minorSkillID);
             if (skillData.useAction != 0)
