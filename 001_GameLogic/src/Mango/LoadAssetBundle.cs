@@ -195,9 +195,13 @@ namespace Mango
                     yield return request;
 
                     assetBundleEx.loadState = AssetBundleLoadState.Loaded;
-                    // If the file fails to load, the state still becomes Loaded with a null
-                    // bundle, and later asset loads from it throw.
+                    // If the file fails to load, the entry is dropped from the cache so that a
+                    // later request can try again.
                     assetBundleEx.assetBundle = request.assetBundle;
+                    if (request.assetBundle == null)
+                    {
+                        assetBundleCache.Remove(dep);
+                    }
                 }
                 else
                 {
@@ -220,6 +224,10 @@ namespace Mango
 
                 assetBundleEx.loadState = AssetBundleLoadState.Loaded;
                 assetBundleEx.assetBundle = request.assetBundle;
+                if (request.assetBundle == null)
+                {
+                    assetBundleCache.Remove(bundleName);
+                }
             }
             else
             {
@@ -239,7 +247,16 @@ namespace Mango
 
             // The bundle stays cached and open after the asset is read, and nothing here unloads
             // it.
-            AssetBundleRequest request = assetBundleCache[bundleName].assetBundle.LoadAssetAsync<T>(assetName);
+            AssetBundleEx assetBundleEx;
+            if (!assetBundleCache.TryGetValue(bundleName, out assetBundleEx) || assetBundleEx.assetBundle == null)
+            {
+                if (action != null)
+                {
+                    action(null);
+                }
+                yield break;
+            }
+            AssetBundleRequest request = assetBundleEx.assetBundle.LoadAssetAsync<T>(assetName);
             yield return request;
 
             if (action != null)
@@ -254,7 +271,16 @@ namespace Mango
         {
             yield return StartCoroutine(LoadBundleAsync(bundleName));
 
-            AssetBundleRequest request = assetBundleCache[bundleName].assetBundle.LoadAllAssetsAsync<T>();
+            AssetBundleEx assetBundleEx;
+            if (!assetBundleCache.TryGetValue(bundleName, out assetBundleEx) || assetBundleEx.assetBundle == null)
+            {
+                if (action != null)
+                {
+                    action(new T[0]);
+                }
+                yield break;
+            }
+            AssetBundleRequest request = assetBundleEx.assetBundle.LoadAllAssetsAsync<T>();
             yield return request;
 
             if (action != null)
