@@ -240,7 +240,7 @@ namespace Tests
                 Assert.Equal("name", hero.Properties[2].Name);
                 Assert.Equal(new ushort[] { 0 }, hero.AOIProperties.Keys);
 
-                // The child's own ClientMethods replace the included ones; the Parent chain still finds them.
+                // The child's own ClientMethods are added to the included ones; Parent is the included entity.
                 Assert.Same(DefParser.Instance.GetEntityByName("Base"), hero.Parent);
                 Assert.Equal((ushort)1, hero.TryGetClientMethod("Bye").FuncID);
                 Assert.Equal("Hello", hero.TryGetClientMethod((ushort)0).FuncName);

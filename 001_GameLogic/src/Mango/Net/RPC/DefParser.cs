@@ -282,14 +282,15 @@ namespace Mango.Net.RPC
                         xmlDef.LoadXml(defText);
 
                         ParseDef(xmlDef.GetElementsByTagName("root").Item(0) as XmlElement, ref offset, ref etyDef);
+                        etyDef.ParentName = parentEty;
 
                     }
                 }
                 else if (chileNode.Name == ATTR_CLIENT_METHODS)
                 {
-                    // Each method reader assigns fresh dictionaries. Only the last section of each
-                    // kind parsed, own or included, stays on the entity, while IDs keep counting
-                    // from the shared offset.
+                    // Each method reader extends the entity's existing maps, so own and included
+                    // sections of each kind accumulate, while IDs keep counting from the shared
+                    // offset.
                     GetClientMethods(etyDef, chileNode.ChildNodes, ref offset.clientMethodOffset);
                 }
                 else if (chileNode.Name == ATTR_BASE_METHODS)
@@ -302,7 +303,7 @@ namespace Mango.Net.RPC
                 }
                 else if (chileNode.Name == ATTR_PROPERTIES)
                 {
-                    // Unlike methods, the existing property maps are passed in and extended, so
+                    // As with methods, the existing property maps are passed in and extended, so
                     // included and own properties accumulate.
                     Dictionary<ushort, EntityDefProperty> editProperties = etyDef.Properties;
                     Dictionary<ushort, EntityDefProperty> aOIProperties = etyDef.AOIProperties;
@@ -393,8 +394,8 @@ namespace Mango.Net.RPC
         private void GetClientMethods(EntityDef entity, XmlNodeList methods, ref ushort index)
         {
             //创建方法列表对象
-            Dictionary<ushort, EntityDefMethod> methodsByID = new Dictionary<ushort, EntityDefMethod>();//方法列表
-            Dictionary<string, EntityDefMethod> methodsByName = new Dictionary<string, EntityDefMethod>();//方法列表
+            Dictionary<ushort, EntityDefMethod> methodsByID = entity.ClientMethodsByID ?? new Dictionary<ushort, EntityDefMethod>();//方法列表
+            Dictionary<string, EntityDefMethod> methodsByName = entity.ClientMethodsByName ?? new Dictionary<string, EntityDefMethod>();//方法列表
             if (methods != null)
             {
                 //遍历创建方法
@@ -436,8 +437,8 @@ namespace Mango.Net.RPC
         private void GetBaseMethods(EntityDef entity, XmlNodeList methods, ref ushort index)
         {
             //创建方法列表对象
-            Dictionary<ushort, EntityDefMethod> methodsByID = new Dictionary<ushort, EntityDefMethod>();//方法列表
-            Dictionary<string, EntityDefMethod> methodsByName = new Dictionary<string, EntityDefMethod>();//方法列表
+            Dictionary<ushort, EntityDefMethod> methodsByID = entity.BaseMethodsByID ?? new Dictionary<ushort, EntityDefMethod>();//方法列表
+            Dictionary<string, EntityDefMethod> methodsByName = entity.BaseMethodsByName ?? new Dictionary<string, EntityDefMethod>();//方法列表
             if (methods != null)
             {
                 foreach (XmlNode node in methods)
@@ -478,8 +479,8 @@ namespace Mango.Net.RPC
         private void GetCellMethods(EntityDef entity, XmlNodeList methods, ref ushort index)
         {
             //创建方法列表对象
-            Dictionary<ushort, EntityDefMethod> methodsByID = new Dictionary<ushort, EntityDefMethod>();//方法列表
-            Dictionary<string, EntityDefMethod> methodsByName = new Dictionary<string, EntityDefMethod>();//方法列表
+            Dictionary<ushort, EntityDefMethod> methodsByID = entity.CellMethodsByID ?? new Dictionary<ushort, EntityDefMethod>();//方法列表
+            Dictionary<string, EntityDefMethod> methodsByName = entity.CellMethodsByName ?? new Dictionary<string, EntityDefMethod>();//方法列表
             if (methods != null)
             {
                 foreach (XmlNode node in methods)
