@@ -31,7 +31,9 @@ namespace Tests
             byte[] data = Encoding.UTF8.GetBytes(content);
             if (upload)
             {
-                File.WriteAllBytes(Path.Combine(remote, "res", key + "_" + Md5(data)), data);
+                string file = Path.Combine(remote, "res", key + "_" + Md5(data));
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                File.WriteAllBytes(file, data);
             }
             return key + "|" + Md5(data) + "|" + data.Length;
         }
@@ -88,7 +90,7 @@ namespace Tests
             File.WriteAllText(cache + "change", "old");
             File.WriteAllText(cache + "gone", "old");
             string local = "keep|aaa|1\nchange|old|3\ngone|ccc|3\nbroken|x\n";
-            string remoteMd5 = "keep|aaa|1\n" + Publish("change", "new change") + "\n" + Publish("new", "new file") + "\n" + Publish("../outside", "escape") + "\n";
+            string remoteMd5 = "keep|aaa|1\n" + Publish("change", "new change") + "\n" + Publish("sub/new", "new file") + "\n" + Publish("../outside", "escape") + "\n";
 
             GameObject runner = RunDiff(cache, local, remoteMd5);
             Assert.Contains("2个文件", Shown(ConfirmBox + "/Content"));
@@ -96,7 +98,7 @@ namespace Tests
             RunUntil(() => !File.Exists(cache + "gone"));
 
             Assert.Equal("new change", File.ReadAllText(cache + "change"));
-            Assert.Equal("new file", File.ReadAllText(cache + "new"));
+            Assert.Equal("new file", File.ReadAllText(cache + "sub/new"));
             Assert.False(File.Exists(root + "/outside"));
             Assert.Equal(remoteMd5.Split('\n').Take(3).OrderBy(l => l), File.ReadAllLines(cache + "md5.txt").OrderBy(l => l));
             Object.Destroy(runner);

@@ -247,6 +247,11 @@ namespace RalvaTix
             {
                 if (ok)
                 {
+                    string localDir = Path.GetDirectoryName(localUrl);
+                    if (!string.IsNullOrEmpty(localDir))
+                    {
+                        Directory.CreateDirectory(localDir);
+                    }
                     File.WriteAllBytes(localUrl, bytes);
                     localDic[file.Key] = file.Value;
                     SaveLocalDic();
