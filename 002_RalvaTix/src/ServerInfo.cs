@@ -43,7 +43,7 @@ namespace RalvaTix
         /// </summary>
         public bool CanLogin()
         {
-            return flag != 3 || flag == 4;
+            return flag != 0 && flag != 1;
         }
     }
 }
