@@ -1202,7 +1202,6 @@ namespace GameLogic
 		}
 
 
-		static Action qf;
 		private void GetItemResp(uint itemId, uint count, uint reason, LuaTable lt)
 		{
 			// Only mail and compensation grants show the floating item popup.

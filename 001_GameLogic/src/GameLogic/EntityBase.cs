@@ -295,12 +295,12 @@ namespace GameLogic
             // The lookup is on the runtime type passed in, not on EntityBase. Properties declared
             // only in subclasses are therefore set directly. Names with no matching property fall
             // through to the attribute dictionaries below.
-            PropertyInfo subType = type.GetProperty(propInfo.Name);
+            PropertyInfo property = type.GetProperty(propInfo.Name);
             try
             {
-                if (subType != null)
+                if (property != null)
                 {
-                    subType.SetValue(this, value, null);
+                    property.SetValue(this, value, null);
                 }
                 else
                 {

@@ -211,17 +211,17 @@ namespace GameLogic
                     //与自身敌对 不是自己发的炸弹 把攻击范围设定为 红色
                     if (factionID != GameWorld.Instance.thePlayer.factionID)
                     {
-                        MeshRenderer[] particleSystems = this.arrowFx.GetComponentsInChildren<MeshRenderer>(true);
-                        if (particleSystems.IsNullOrEmpty()) { return; }
-                        for (int i = 0; i < particleSystems.Length; i++)
+                        MeshRenderer[] renderers = this.arrowFx.GetComponentsInChildren<MeshRenderer>(true);
+                        if (renderers.IsNullOrEmpty()) { return; }
+                        for (int i = 0; i < renderers.Length; i++)
                         {
-                            MeshRenderer ps = particleSystems[i];
+                            MeshRenderer renderer = renderers[i];
                             // Only materials that have _TintColor are tinted; others are left as
                             // they are.
-                            if (ps && ps.material && ps.material.HasProperty("_TintColor"))
+                            if (renderer && renderer.material && renderer.material.HasProperty("_TintColor"))
                             {
-                                Color startColor = ps.material.GetColor("_TintColor");
-                                ps.material.SetColor("_TintColor", new Color(1f, 0.1f, 0.1f, startColor.a));
+                                Color startColor = renderer.material.GetColor("_TintColor");
+                                renderer.material.SetColor("_TintColor", new Color(1f, 0.1f, 0.1f, startColor.a));
                             }
                         }
                     }

@@ -656,7 +656,7 @@ namespace GameLogic
         /// <summary>
         /// 放副武器技能
         /// </summary>
-        /// <param name="skillID">副武器culltivance id</param>
+        /// <param name="skillID">副武器技能id</param>
         /// <param name="fromRpc"></param>
         /// <returns></returns>
         public virtual bool CastMinorWeaponSkill(int skillID, bool fromRpc = false, ushort castFace = 65535, float3 ownerPos = null, float3 startPos = null, float3 endPos = null)

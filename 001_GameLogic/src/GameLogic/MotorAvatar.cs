@@ -138,11 +138,11 @@ namespace GameLogic
         {
             bool isDragging;
             Vector2 vec;
-            var measureResult = LuaSystem.Instance.GetJoystickParams(out isDragging, out vec);
+            var isMoving = LuaSystem.Instance.GetJoystickParams(out isDragging, out vec);
 
             // 角度刷新分为是(虚拟摇杆)否
             // 是怪的时候是不会走进去的
-            if (measureResult && isDragging)
+            if (isMoving && isDragging)
             {
                 var ang = VecToAngle(vec);
                 var rad = ang / 180f * Mathf.PI;
@@ -152,7 +152,7 @@ namespace GameLogic
 
             var isAllowDoubleStick = SystemDefine.isUseDoubleStick && isSkillStickDragging;
 
-            if (measureResult && isDragging && !isAllowDoubleStick && isLeftStickEffect)
+            if (isMoving && isDragging && !isAllowDoubleStick && isLeftStickEffect)
             {
                 curTargetPos = null;
                 isRotateImmediate = true;

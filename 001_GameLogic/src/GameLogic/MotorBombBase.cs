@@ -7,11 +7,11 @@ namespace GameLogic
     /// </summary>
     public class MotorBombBase : MonoBehaviour
     {
-        protected EntityBomb qs;
+        protected EntityBomb bomb;
 
         public virtual void SetOwner(EntityBomb bomb)
         {
-            qs = bomb;
+            this.bomb = bomb;
         }
 
         public virtual void StopMove()

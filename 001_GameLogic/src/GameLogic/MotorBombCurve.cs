@@ -70,22 +70,22 @@ namespace GameLogic
             localCurPos = Vector3.zero;
 
             // 提前计算公式里抛体运动的各个速度值
-            var quoted = endPos - startPos;
+            var delta = endPos - startPos;
             // vy = 4h/T and g = 2vy/T, so y reaches h at T/2 and returns to 0 at T.
             speedVec.y = 4 * height / totalMoveTime;
             g = 2 * speedVec.y / totalMoveTime;
 
-            var theta = Mathf.Atan(Mathf.Abs(quoted.z / quoted.x));
+            var theta = Mathf.Atan(Mathf.Abs(delta.z / delta.x));
 
             // swept surface vertical up
-            speedVec.x = quoted.x == 0 ? 0 : speed * Mathf.Cos(theta);
-            speedVec.z = quoted.z == 0 ? 0 : speed * Mathf.Sin(theta);
-            if (quoted.x < 0)
+            speedVec.x = delta.x == 0 ? 0 : speed * Mathf.Cos(theta);
+            speedVec.z = delta.z == 0 ? 0 : speed * Mathf.Sin(theta);
+            if (delta.x < 0)
             {
                 speedVec.x *= -1;
             }
 
-            if (quoted.z < 0)
+            if (delta.z < 0)
             {
                 speedVec.z *= -1;
             }

@@ -17,7 +17,7 @@ namespace GameLogic
 
         public override void SetOwner(EntityBomb bomb)
         {
-            qs = bomb;
+            this.bomb = bomb;
 
             startPos = new Vector3(bomb.startx * 0.01f, this.transform.position.y, bomb.starty * 0.01f);
             endPos = new Vector3(bomb.endx * 0.01f, this.transform.position.y, bomb.endy * 0.01f);
@@ -45,9 +45,9 @@ namespace GameLogic
             this.transform.position += (this.transform.forward * amount);
 
             // 如果有就下特效
-            if (qs.bombData.effectiveRangeFxCanMove == 1 && qs.dropFx)
+            if (bomb.bombData.effectiveRangeFxCanMove == 1 && bomb.dropFx)
             {
-                qs.dropFx.transform.position = this.transform.position;
+                bomb.dropFx.transform.position = this.transform.position;
             }
         }
     }

@@ -10,8 +10,8 @@ namespace GameLogic.BattleManagement
     /// </summary>
     public class BoxBattleManager : BattleManagerBase
     {
-        public BoxBattleManager(EntityBox trap)
-            : base(trap)
+        public BoxBattleManager(EntityBox owner)
+            : base(owner)
         {
         }
     }

@@ -52,12 +52,12 @@ namespace GameLogic.BattlePhysical
             float per = localTime / time;
 
             // Uses the target's current position each frame, so a moving target is followed.
-            Vector3 ayDir = Vector3.Lerp(StartPos, AimEntity.Transform.position, per);
+            Vector3 pos = Vector3.Lerp(StartPos, AimEntity.Transform.position, per);
             // The hop is v·t − g·t²/2. At t = 0.5 it still adds 2·0.5 − 1.5·0.25 = 0.625 above the
             // straight line.
             float y = vV * localTime - 0.5f * g * localTime * localTime;
-            ayDir.y += y;
-            this.transform.position = ayDir;
+            pos.y += y;
+            this.transform.position = pos;
             // Lerp clamps per at 1, so the final frame sits on the target plus the hop.
             if (per > 1)
             {

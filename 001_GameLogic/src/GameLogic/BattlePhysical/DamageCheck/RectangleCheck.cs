@@ -48,9 +48,9 @@ namespace GameLogic.BattlePhysical.DamageCheck
                     // Model width is used as the hit radius. FIX_FACTOR 1 leaves it unchanged.
                     float entityRadius = oneEntity.GetAvatarModelWide() * FIX_FACTOR;
     
-                    Vector2 oneEntityRect = new Vector2(transform.position.x, transform.position.z);
+                    Vector2 oneEntityPos = new Vector2(transform.position.x, transform.position.z);
                     Vector2 boxSize = new Vector2(rectLength, rectWidth * 0.5f);
-                    if (BattleManagerHelper.OBB_BoxCircleIntersect(centerPos, boxSize, oneEntityRect, entityRadius, rotationAngle))
+                    if (BattleManagerHelper.OBB_BoxCircleIntersect(centerPos, boxSize, oneEntityPos, entityRadius, rotationAngle))
                     {
                         sMatchedEntityList.Add(oneEntity);
                     }
