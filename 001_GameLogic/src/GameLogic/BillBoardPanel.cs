@@ -90,15 +90,15 @@ namespace GameLogic
         BillboardItemBase item;
         if (data.type == BillBoardType.HpBoard0)
         { 
-          item = (BillboardItemBase)go.AddComponent<BillboardItemSmall>();
+          item = go.AddComponent<BillboardItemSmall>();
         }
         else if (data.type == BillBoardType.HpBoard1)
         {
-          item = (BillboardItemBase)go.AddComponent<BillboardItem>();
+          item = go.AddComponent<BillboardItem>();
         }
         else
         {
-          item = (BillboardItemBase)go.AddComponent<BillboardItemBase>();
+          item = go.AddComponent<BillboardItemBase>();
         }
 
         // InitData must come before Start, which reads _data.

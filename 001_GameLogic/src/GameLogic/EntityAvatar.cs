@@ -231,7 +231,7 @@ namespace GameLogic
 			// exist.
 			failOverCheckTimer = timerManager.AddTimer(5000, 5000, this.SkillFailoverTolerance);
 			motor = GameObject.AddComponent<MotorAvatar>();
-			sfxHandler = GameObject.AddComponent<SfxHandler>() as SfxHandler;
+			sfxHandler = GameObject.AddComponent<SfxHandler>();
 			battleManager = new AvatarBattleManager(this);
 			// The weapon controller is reused across model setups so its state survives.
 			if (null == mwController)
@@ -484,7 +484,7 @@ namespace GameLogic
 					// reloading with an empty magazine.
 					if (weaponItem.GetValue<int>("MakeUpBulletState") == 1)
 					{
-						(motor as MotorBase).canMove = !(add && curBullet == 0);
+						motor.canMove = !(add && curBullet == 0);
 					}
 					//添加卡壳音效
 					PlayMakeupSound(add);
@@ -589,8 +589,8 @@ namespace GameLogic
 			{
 				if (motor)
 				{
-					(motor as MotorBase).SetNormalMoveSpeed(0);
-					(motor as MotorBase).SetBlendTreeSpeed(0);
+					motor.SetNormalMoveSpeed(0);
+					motor.SetBlendTreeSpeed(0);
 				}
 			}
 			else

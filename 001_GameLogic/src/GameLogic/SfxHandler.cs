@@ -706,7 +706,7 @@ namespace GameLogic
 		{
 			if (!m_curFxObjDic.ContainsKey (id) || !m_curFxObjDic [id].ContainsKey (guid))
 				return;
-			UnityEngine.Object.Destroy (m_curFxObjDic [id] [guid].go as UnityEngine.Object);
+			UnityEngine.Object.Destroy (m_curFxObjDic [id] [guid].go);
 			m_curFxObjDic [id].Remove (guid);
 			m_loadedFxQueue.Remove (guid);
 		}
