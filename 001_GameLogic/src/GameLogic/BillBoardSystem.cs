@@ -32,16 +32,14 @@ namespace GameLogic
       if( !HpBoardEnable || !eb )
         return;
 
-      BillBoardData yData = GetHpBoardData( eb );
-      showBillBoardItem(yData);
+      showBillBoardItem(GetHpBoardData( eb ));
 
       ShowChatBoard(eb);
     }
 
     public void ShowChatBoard( EntityBase eb )
     {
-      BillBoardData yData = GetChatBoardData( eb );
-      showBillBoardItem(yData);
+      showBillBoardItem(GetChatBoardData( eb ));
     }
 
     public void ReleaseBillboard(uint eid)

@@ -818,13 +818,12 @@ namespace GameLogic
 			{
 				// Server coordinates are in hundredths. Example: 1234 becomes 12.34.
 				float3 castPos = new float3(castPosX * 0.01f, 0, castPosZ * 0.01f);
-				Vector3 C = castPos.GetVec3();
 				float3 targetCenter =  ParseCastCenter(lt);
 				var targetList = ParseTargetList(lt);
 				//属性
 				var concernedPropDic = ParsePropDic(lt);
 				ef.face = face;
-				ef.position = C;
+				ef.position = castPos.GetVec3();
 				ef.MoveTo_FromServer(ef.position.x, ef.position.z,true);
 				ef.CastSkill((int)skillID,true, face, targetCenter, targetList, concernedPropDic);
 				

@@ -788,9 +788,7 @@ namespace GameLogic
         public void OnGetServerTimestamp(byte type, uint value){
             MangoTime.Instance.SetTimeFromServer((int)value);
 
-            float curTimeTick = Time.time;
-
-            lastSyncTimeTick = curTimeTick;
+            lastSyncTimeTick = Time.time;
         }
 
         public void Invoke(Action action)

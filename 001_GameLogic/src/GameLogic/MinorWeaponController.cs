@@ -65,9 +65,7 @@ namespace GameLogic
 			// cast.
 			if (!isCancelSkill && owner.state_canAttack)
 			{
-				var res = false;
-
-				res = owner.CastMinorWeaponSkill(skillData.id, false,
+				var res = owner.CastMinorWeaponSkill(skillData.id, false,
 				                                 owner.face,
 				                                 new float3(owner.Transform.position),
 				                                 new float3(owner.Transform.position),

@@ -305,8 +305,7 @@ namespace Mango
             var rand = Utils.CreateRandom();
             // Appends random query parameters to get around caches. The parameters are added with
             // "?", so a url that already has a query string gets a second "?".
-            string urlEx = string.Format("{0}?type={1}&ver={2}&sign={3}", url.Trim(), rand.Next(100), rand.Next(100), System.Guid.NewGuid().ToString().Substring(0, 8));
-            return urlEx;
+            return string.Format("{0}?type={1}&ver={2}&sign={3}", url.Trim(), rand.Next(100), rand.Next(100), System.Guid.NewGuid().ToString().Substring(0, 8));
         }
 
         public void GetHttp(string url, Action<string> onDone, Action<string> onFail)

@@ -164,8 +164,7 @@ namespace Mango
         private string BundleNameToResourcePath(string bundleName)
         {
             // assets$resources$animator$xxxx.uab -> animator/
-            string path = bundleName.Replace("$", "/").Replace(".uab", "/").Replace("assets/resources/", string.Empty);
-            return path;
+            return bundleName.Replace("$", "/").Replace(".uab", "/").Replace("assets/resources/", string.Empty);
         }
     }
 }

@@ -268,8 +268,7 @@ namespace Mango.GameData
             // through reflection.
             MethodInfo refMethodInfo = typeof(GameDataControler).GetMethod("FormatXMLDataTemplateMethod");
             MethodInfo tempMethodInfo = refMethodInfo.MakeGenericMethod(new[] { type });
-            object result = tempMethodInfo.Invoke(this, new object[] { fileName });
-            return result;
+            return tempMethodInfo.Invoke(this, new object[] { fileName });
         }
 
         public Dictionary<int, T> FormatXMLDataTemplateMethod<T>(string fileName)

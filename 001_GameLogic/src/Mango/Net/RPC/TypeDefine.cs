@@ -58,8 +58,7 @@ namespace Mango.Net.RPC
 
         public override byte[] Encode(object vValue)
         {
-            byte[] data = BitConverter.GetBytes(Convert.ToBoolean(vValue));
-            return data;
+            return BitConverter.GetBytes(Convert.ToBoolean(vValue));
         }
 
         public override object Decode(byte[] data, ref int index)
@@ -88,8 +87,7 @@ namespace Mango.Net.RPC
 
         public override byte[] Encode(object vValue)
         {
-            byte[] data = BitConverter.GetBytes(Convert.ToDouble(vValue));
-            return data;
+            return BitConverter.GetBytes(Convert.ToDouble(vValue));
         }
 
         public override object Decode(byte[] data, ref int index)
@@ -142,8 +140,7 @@ namespace Mango.Net.RPC
 
         public override byte[] Encode(object vValue)
         {
-            byte[] data = BitConverter.GetBytes(Convert.ToSingle(vValue));
-            return data;
+            return BitConverter.GetBytes(Convert.ToSingle(vValue));
         }
 
         public override object Decode(byte[] data, ref int index)
@@ -171,9 +168,7 @@ namespace Mango.Net.RPC
         {
             // Convert.ToInt16 throws OverflowException outside -32768..32767 rather than
             // truncating.
-            var vShort = Convert.ToInt16(vValue);
-            byte[] data = BitConverter.GetBytes(vShort);
-            return data;
+            return BitConverter.GetBytes(Convert.ToInt16(vValue));
         }
 
         public override object Decode(byte[] data, ref int index)
