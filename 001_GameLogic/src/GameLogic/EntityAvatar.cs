@@ -482,7 +482,7 @@ namespace GameLogic
 					LuaGameDataItem weaponItem = LuaGameDataControler.Instance.GetDataItem(GameDataDefine.WeaponData, curWeaponID);
 					// For weapons flagged with MakeUpBulletState 1, movement is locked only while
 					// reloading with an empty magazine.
-					if (weaponItem.GetValue<int>("MakeUpBulletState") == 1)
+					if (weaponItem.GetValue<int>("MakeUpBulletState") == (int)MakeUpBulletState.CanNotMove)
 					{
 						motor.canMove = !(add && curBullet == 0);
 					}

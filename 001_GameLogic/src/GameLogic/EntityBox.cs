@@ -81,7 +81,7 @@ namespace GameLogic
             }
 
             // Loading is asynchronous; setup continues in CreateModelCallback.
-            SubAssetLoader.GetAvatarInstance(modelData.prefabName, CreateModelCallback, 2);
+            SubAssetLoader.GetAvatarInstance(modelData.prefabName, CreateModelCallback, SubAssetLoader.MeshQualityFlag.MID);
         }
 
         void CreateModelCallback(GameObject go)

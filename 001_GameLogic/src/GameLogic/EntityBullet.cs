@@ -263,7 +263,7 @@ namespace GameLogic
 			{
 				// The special rocket is weapon 2 firing its last shot: number equals
 				// rocket_attack_max_i minus 1, for example 4 when the limit is 5.
-				return (byte)curWeaponID == 2 && number == GlobalParamsData.GetInt("rocket_attack_max_i") - 1;
+				return (Weapon)(byte)curWeaponID == Weapon.Rocketgun && number == GlobalParamsData.GetInt("rocket_attack_max_i") - 1;
 			}
 		}
 

@@ -32,7 +32,7 @@ namespace GameLogic
                 LoggerHelper.Warning("no model: " + entity);
                 return;
             }
-            SubAssetLoader.GetAvatarInstance(data.prefabName, loaded, 2);
+            SubAssetLoader.GetAvatarInstance(data.prefabName, loaded, SubAssetLoader.MeshQualityFlag.MID);
         }
     }
 }

@@ -163,7 +163,7 @@ namespace GameLogic
                 {
                     LoggerHelper.Debug("场景中已有Entity，后端再次发来Add信息， eid：  " + eid, true);
                 }
-                else if (type.etype != 3 && type.etype != 7)   //不是子弹，不是炸弹
+                else if (type.etype != (ushort)CLIENT_AOI_ETYPE.ENTITY_TYPE_BULLET && type.etype != (ushort)CLIENT_AOI_ETYPE.ENTITY_TYPE_BOMB)   //不是子弹，不是炸弹
                 {
                     cachedAOINonBulletUpdateInfos.Add(eid, type);
                 }

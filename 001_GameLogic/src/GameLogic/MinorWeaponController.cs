@@ -210,7 +210,7 @@ namespace GameLogic
 					var res = BattleManagerHelper.LookAtBestTarget(owner.Transform,
 					                                               skillData.distance,
 					                                               360,
-					                                               (LayerMask)0x44000000,
+					                                               LayerMask.Hero | LayerMask.Monster,
 					                                               LayerMask.Beast);
 				
 					// With no target found, the marker goes straight ahead at full skill distance.
@@ -227,7 +227,7 @@ namespace GameLogic
 				BattleManagerHelper.LookAtBestTarget(owner.Transform,
 				                                     skillData.distance,
 				                                     360,
-				                                     (LayerMask)0x44000000,
+				                                     LayerMask.Hero | LayerMask.Monster,
 				                                     LayerMask.Beast);
 			}
 		}

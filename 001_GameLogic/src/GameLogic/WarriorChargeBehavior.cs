@@ -13,7 +13,7 @@ namespace GameLogic
         public override void Init(EntityPlayer entity)
         {
             base.Init(entity);
-            var chargeId = Mango.GameData.GameData<Mango.GameData.SkillData>.GetData(1001).timingID;
+            var chargeId = Mango.GameData.GameData<Mango.GameData.SkillData>.GetData(WarriorBUI.SKILLID_RUN_START).timingID;
             chargeData = Mango.GameData.GameData<Mango.GameData.SkillChargeData>.GetData(chargeId);
             // Table ranges are stored as percentages, so a rangeMax of 150 gives an extra speed of
             // 1.5.

@@ -29,7 +29,7 @@ namespace GameLogic.BattlePhysical {
 
             // Must read the same charge entry as ArcherBUI.SKILLID_RELEASE_SUCC so the visual
             // timing matches the input thresholds.
-            int cid = GameData<SkillData>.GetData(3004).chargeID;
+            int cid = GameData<SkillData>.GetData(ArcherBUI.SKILLID_RELEASE_SUCC).chargeID;
             chargeData = GameData<SkillChargeData>.GetData(cid);
 
             // The effect loads through a callback, so StartCharge and DoShowChargeFx do nothing

@@ -36,7 +36,7 @@ namespace GameLogic.BattlePhysical {
 
             // Must match MageBUI.SKILLID_RELEASE_SUCC so the radius and range agree with the
             // skill.
-            int cid = GameData<SkillData>.GetData(2003).chargeID;
+            int cid = GameData<SkillData>.GetData(MageBUI.SKILLID_RELEASE_SUCC).chargeID;
             chargeData = GameData<SkillChargeData>.GetData(cid);
 
             // rangeMin serves as the blast radius and rangeMax as the furthest drop distance, both
