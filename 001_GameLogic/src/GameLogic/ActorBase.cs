@@ -129,13 +129,13 @@ namespace GameLogic
         /// </summary>
         private static void ResetActionToIdle(EntityBase entity)
         {
-            if (entity.animator && entity.animator.runtimeAnimatorController && entity.animator.GetInteger("Action") != 0)
+            if (entity.animator && entity.animator.runtimeAnimatorController && entity.animator.GetInteger("Action") != ActionConstants.IDLE)
             {
-                entity.animator.SetInteger("Action", 0);
+                entity.animator.SetInteger("Action", ActionConstants.IDLE);
             }
-            if (entity.cloakAnimator && entity.cloakAnimator.GetInteger("Action") != 0)
+            if (entity.cloakAnimator && entity.cloakAnimator.GetInteger("Action") != ActionConstants.IDLE)
             {
-                entity.cloakAnimator.SetInteger("Action", 0);
+                entity.cloakAnimator.SetInteger("Action", ActionConstants.IDLE);
             }
         }
 
@@ -307,7 +307,7 @@ namespace GameLogic
                 {
                     entity.weaponAnimators = new List<Animator>(go.GetComponentsInChildren<Animator>(true));
                 }
-            }, 2);
+            }, SubAssetLoader.MeshQualityFlag.MID);
         }
 
         /// <summary>

@@ -423,7 +423,7 @@ namespace GameLogic
 
             // Once the last action was one of the death actions (17, 38 or 37), only action 19 or
             // action 0 is accepted. Any other action is logged and refused.
-            if (this.IsLastActDead()  &&  act != 19 && act != 0)
+            if (this.IsLastActDead()  &&  act != ActionConstants.RELIVE && act != ActionConstants.IDLE)
             {
                 LoggerHelper.Error("[客户端] 死亡后, 不应该做除了复活/清理之外其他的动作: act=" + act + " eid=" + this.eid + " entityDef:" + this.entityDefType, true);
                 return;
@@ -434,7 +434,7 @@ namespace GameLogic
             // lastAction/lastActionSpeed instead of being played. Action 0 is the exception and is
             // always applied immediately. The parked request is also not recorded in
             // lastSetAction.
-            if (this.IsInTransition() && 0 != act)   //当在动作过渡时，强制动作播放可能导致动作错误，所以记录后，放在过渡完成之后进行播放
+            if (this.IsInTransition() && ActionConstants.IDLE != act)   //当在动作过渡时，强制动作播放可能导致动作错误，所以记录后，放在过渡完成之后进行播放
             {
                 if (this.actor)
                 {
@@ -498,7 +498,7 @@ namespace GameLogic
         /// <returns></returns>
         private bool IsLastActDead()
         {
-            return (lastSetAction == 17 || lastSetAction == 38 || lastSetAction == 37);
+            return (lastSetAction == ActionConstants.DIE || lastSetAction == ActionConstants.DIE_AIR || lastSetAction == ActionConstants.DIE_KNOCK_DOWN);
         }
         /// <summary>
         /// 判断上次的动作是否是复活
@@ -506,7 +506,7 @@ namespace GameLogic
         /// <returns></returns>
         private bool IsLastActRelive()
         {
-            return (lastSetAction == 19);
+            return (lastSetAction == ActionConstants.RELIVE);
         }
         #endregion
 
@@ -1593,7 +1593,7 @@ namespace GameLogic
                         UnityEngine.Object.DontDestroyOnLoad(go);
                     }
                     tryCombineModel(loaded);
-                }, 2);
+                }, SubAssetLoader.MeshQualityFlag.MID);
                 SubAssetLoader.GetAvatarInstance(hairModelPrefab, (GameObject go) =>
                 {
                     hairGo = go;
@@ -1602,7 +1602,7 @@ namespace GameLogic
                         UnityEngine.Object.DontDestroyOnLoad(go);
                     }
                     tryCombineModel(loaded);
-                }, 2);
+                }, SubAssetLoader.MeshQualityFlag.MID);
                 SubAssetLoader.GetAvatarInstance(dressModelPrefab, (GameObject go) =>
                 {
                     dressGo = go;
@@ -1611,7 +1611,7 @@ namespace GameLogic
                         UnityEngine.Object.DontDestroyOnLoad(go);
                     }
                     tryCombineModel(loaded);
-                }, 2);
+                }, SubAssetLoader.MeshQualityFlag.MID);
             }
             else
             {

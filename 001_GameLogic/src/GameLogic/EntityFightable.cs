@@ -171,7 +171,7 @@ namespace GameLogic
 
                 // Bit 0 of the state flag is the death bit. StateChange runs before the new value
                 // is stored, so state handlers still read the old _stateFlag.
-                byte deathFlag = (byte) _stateFlag.BitTest(0);
+                byte deathFlag = (byte) _stateFlag.BitTest((int)StateFlag.DEAD);
                 if (deathFlag != this.deathFlag)
                     this.deathFlag = deathFlag;
             }
@@ -259,7 +259,7 @@ namespace GameLogic
                 motor.SetNormalMoveSpeed(0);
 
             ResetAnimator();
-            SetAction(19);
+            SetAction(ActionConstants.RELIVE);
             SetActionImmediate("Base Layer.getup");
 
             // The length is in seconds and the timer takes milliseconds. For example, 1.9 s
@@ -869,7 +869,7 @@ namespace GameLogic
                 float actionSpeed = 1f;
                 theOwner.SetAction(skill.useAction, actionSpeed);
             }
-            theOwner.SetWeaponAction(10);
+            theOwner.SetWeaponAction(ActionConstants.WEAPON_ATTACK);
 
             // 技能表现完成
             int actionDuration = skill.actionDuration; // 主模型占位时间
@@ -1078,7 +1078,7 @@ namespace GameLogic
                 }
                 else
                 {
-                    SetAction(0);
+                    SetAction(ActionConstants.IDLE);
                 }
             }
 

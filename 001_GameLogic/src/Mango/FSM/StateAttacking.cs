@@ -42,7 +42,7 @@ namespace Mango.FSM
                 EntityFightable o = theOwner as EntityFightable;
                 if (o != null) o.LeaveSkill(skillID);
 
-                theOwner.SetWeaponAction(0);
+                theOwner.SetWeaponAction(ActionConstants.WEAPON_NORMAL);
             }
         }
 

@@ -106,7 +106,7 @@ namespace Mango.FSM
                         // state.
                         if (owner.CurrentMotionState == "walking" || owner.CurrentMotionState == "idle")
                         {
-                            owner.SetAction(0);
+                            owner.SetAction(ActionConstants.IDLE);
                         }
                     }
                 }, theOwner

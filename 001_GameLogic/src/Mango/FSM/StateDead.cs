@@ -1,4 +1,5 @@
 using GameLogic;
+using Mango.GameData;
 using UnityEngine;
 
 namespace Mango.FSM
@@ -20,7 +21,7 @@ namespace Mango.FSM
 
         public void Process(EntityBase theOwner, params object[] args)
         {
-            const int dieMotionID = 17;
+            const int dieMotionID = ActionConstants.DIE;
             theOwner.SetAction(dieMotionID);
             // Jumps straight to the die clip instead of waiting for the animator transition.
             theOwner.SetActionImmediate("Base Layer.die");

@@ -1,4 +1,5 @@
 using GameLogic;
+using Mango.GameData;
 using UnityEngine;
 
 namespace Mango.FSM
@@ -42,7 +43,7 @@ namespace Mango.FSM
                 theOwner.enableStick = true;
             }
 
-            theOwner.SetAction(0);
+            theOwner.SetAction(ActionConstants.IDLE);
         }
     }
 }
