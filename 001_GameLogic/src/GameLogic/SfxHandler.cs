@@ -207,14 +207,11 @@ namespace GameLogic
 			if (fx.isConflict == FXConflict.Conflict) {
 				// 如果中招成功则 新粒子特效只有替换
 				if (m_curFxObjDic.ContainsKey (fx.id) && m_curFxObjDic [fx.id] != null && m_curFxObjDic [fx.id].Count > 0) {
-					if (m_curFxObjDic [fx.id] != null && m_curFxObjDic [fx.id].Count > 0) {
-						if (fx.replaceType == FxReplaceType.EXTEND) {
-							ExtendLoadedFxDuration (fx);
-							return;
-						} else {
-							RemoveFXs (fx.id);
-						}
-
+					if (fx.replaceType == FxReplaceType.EXTEND) {
+						ExtendLoadedFxDuration (fx);
+						return;
+					} else {
+						RemoveFXs (fx.id);
 					}
 				} else {
 					// Reached only when no live entry exists for this id; a matching load still in
