@@ -112,6 +112,15 @@ namespace Tests
         public void PingReplyReachesTheLuaSide()
         {
             TestEngine.RunUntil(() => LuaSystem.Instance.GetProperty("LuaSystemBridge", "ping") is double ms && ms >= 10 && ms < 500);
+
+            // A reply 600 ms late shows as the 500 ms limit.
+            TestEngine.RunUntil(() => Time.time > 1f);
+            int shown = 0;
+            Action<int> show = ms => shown = ms;
+            EventDispatcher.AddEventListener<int>("LogicEvent.PingEvent.RefreshFPS", show);
+            PingSystem.Instance.PingResp((uint)Math.Floor(Time.time * 1000) - 600);
+            EventDispatcher.RemoveEventListener<int>("LogicEvent.PingEvent.RefreshFPS", show);
+            Assert.Equal(500, shown);
         }
 
         [Fact]

@@ -46,6 +46,11 @@ namespace Tests
                 Assert.Equal("removed " + spawned[2].Item2, game.server.Command("remove " + spawned[2].Item2));
                 TestEngine.RunUntil(() => !GameWorld.Entities.ContainsKey(spawned[2].Item2));
                 Assert.Equal("no entity 999", game.server.Command("remove 999"));
+
+                // The monster's die effect plays where it stood as it leaves.
+                Vector3 at = GameWorld.Entities[Session.MONSTER_EID].Transform.position;
+                game.server.Command("remove " + Session.MONSTER_EID);
+                TestEngine.RunUntil(() => UnityEngine.Object.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>().Any(go => go.name.StartsWith("fx_born") && go.transform.position == at));
             }
         }
 

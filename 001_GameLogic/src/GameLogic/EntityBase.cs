@@ -353,6 +353,7 @@ namespace GameLogic
             this.RemoveRpcListeners();
 
             TimerManager.Destroy(this.timerManager);
+            this.HandleDieFx();
 
             // Release order matters. The actor and battle manager are released before the
             // GameObject they sit on is destroyed, and all references are nulled afterwards so
@@ -376,10 +377,6 @@ namespace GameLogic
             motor = null;
             sfxHandler = null;
             battleManager = null;
-
-            // The death effects run after sfxHandler has been set to null. With no handler,
-            // HandleDieFx plays nothing.
-            this.HandleDieFx();
         }
 
         //作为entity的ticker，所有entity的tick将由统一的entityManager管理

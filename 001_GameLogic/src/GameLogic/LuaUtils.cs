@@ -206,14 +206,11 @@ namespace GameLogic
         /// <returns></returns>
         public static string StringFormat(string str, Mango.LuaTable lt)
         {
-            // Values are used in the table's enumeration order, so placeholders must be positional
-            // like {0} and {1}, not named keys.
-            var valList = new List<object>();
             foreach (var item in lt)
             {
-                valList.Add(item.Value);
+                str = str.Replace("{" + item.Key + "}", Convert.ToString(item.Value));
             }
-            return string.Format(str, valList.ToArray());
+            return str;
         }
     }
 }

@@ -70,8 +70,8 @@ namespace GameLogic
             }
             else if (ping > 500)
             {
-                // Results over 500 ms are published as 0, not clamped to 500.
-                ping = 0;
+                // Results over 500 ms are clamped to 500.
+                ping = 500;
             }
             Mango.EventDispatcher.TriggerEvent<int>("LogicEvent.PingEvent.RefreshFPS", ping);
         }
